@@ -1,0 +1,6 @@
+using System.ComponentModel;
+
+namespace Licensing {
+	internal partial class ActivationLicenseProvider : LicenseProvider {
+	}
+}

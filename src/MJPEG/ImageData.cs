@@ -1,0 +1,268 @@
+namespace MJPEG
+{
+    using System;
+    using System.Drawing;
+    using System.Drawing.Imaging;
+    using System.IO;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Holds one frame: the compressed JPEG bytes and the decoded 24-bit pixels, plus its counters
+    /// and timing.
+    /// </summary>
+    public class ImageData
+    {
+        private bool _sizeChanged = true;
+        private byte buffer;
+        /// <summary>
+        /// Static, so every ImageData shares these four bitmaps; each instance walks through them
+        /// with its own index.
+        /// </summary>
+        private static Bitmap[] buffers = new Bitmap[4];
+        private Rectangle clientRect = new Rectangle(0, 0, 1, 1);
+        private static object drawSync = new object();
+        private int index;
+        private int packetNumber;
+        private int imageNumber;
+        private int totalImageNumber;
+        private int jpegLength;
+        private ulong millisecond;
+        private int packetCount;
+        private int duration;
+        private const int MaxBuffers = 4;
+        private byte[] jpegData;
+        private byte[] bitmapData;
+
+        /// <summary>
+        /// Both arrays are fixed here, so JpegLength and BitmapLength must never exceed these
+        /// sizes.
+        /// </summary>
+        public ImageData(int jpegMaxSize, int bitmapMaxSize)
+        {
+            this.JpegData = new byte[jpegMaxSize];
+            this.BitmapData = new byte[bitmapMaxSize];
+        }
+
+        /// <summary>
+        /// One entry per level 0-255. Pixels are stored blue, green, red, so bytes 10,20,30 add one
+        /// to B[10], G[20] and R[30].
+        /// </summary>
+        public RGB[] GetHistogram()
+        {
+            RGB[] rgbArray = null;
+            rgbArray = new RGB[0x100];
+            for (int i = 0; i < this.BitmapLength; i += 3)
+            {
+                rgbArray[this.BitmapData[i + 2]].R++;
+                rgbArray[this.BitmapData[i + 1]].G++;
+                rgbArray[this.BitmapData[i]].B++;
+            }
+            return rgbArray;
+        }
+
+        public Image GetImage()
+        {
+            Bitmap bitmap = null;
+            // With no size set, the JPEG is decoded directly into a new image on every call.
+            if ((this.Width == 0) || (this.Height == 0))
+            {
+                return Image.FromStream(new MemoryStream(this.JpegData, 0, this.JpegLength), false, false);
+            }
+            bitmap = buffers[this.buffer];
+            // A bitmap is built only when the slot is empty or the frame size has changed.
+            if (this._sizeChanged || (bitmap == null))
+            {
+                buffers[this.buffer] = new Bitmap(this.Width, this.Height, PixelFormat.Format24bppRgb);
+                bitmap = buffers[this.buffer];
+                this._sizeChanged = false;
+            }
+            // Moves to the next of the four slots, wrapping 3 to 0, so the bitmap just returned is
+            // not rewritten by this instance's next call.
+            this.buffer = (byte)(this.buffer + 1);
+            this.buffer = (byte)(this.buffer % 4);
+            BitmapData bitmapdata = bitmap.LockBits(this.clientRect, ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+            IntPtr scan = bitmapdata.Scan0;
+            // One block copy, so BitmapData must already be in the bitmap's row layout and hold at
+            // least BitmapLength bytes.
+            System.Runtime.InteropServices.Marshal.Copy(this.BitmapData, 0, scan, this.BitmapLength);
+            bitmap.UnlockBits(bitmapdata);
+            return bitmap;
+        }
+
+        /// <summary>
+        /// Zero width and height send the next GetImage down the JPEG decode path. Index, the
+        /// numbers and Time are kept.
+        /// </summary>
+        public void Reset()
+        {
+            this.PacketCount = 0;
+            this.Duration = 0;
+            this.JpegLength = 0;
+            this.Width = 0;
+            this.Height = 0;
+        }
+
+        /// <summary>
+        /// Three bytes per pixel, for example 640 x 480 gives 921,600.
+        /// </summary>
+        public int BitmapLength
+        {
+            get
+            {
+                return ((this.Width * this.Height) * 3);
+            }
+        }
+
+        public byte[] BitmapData
+        {
+            get
+            {
+                return this.bitmapData;
+            }
+            private set
+            {
+                this.bitmapData = value;
+            }
+        }
+
+        public int Duration
+        {
+            get
+            {
+                return this.duration;
+            }
+            set
+            {
+                this.duration = value;
+            }
+        }
+
+        public int Height
+        {
+            get
+            {
+                return this.clientRect.Height;
+            }
+            set
+            {
+                // Setting the same height does not force new bitmaps.
+                if (value != this.clientRect.Height)
+                {
+                    this.clientRect.Height = value;
+                    this._sizeChanged = true;
+                }
+            }
+        }
+
+        public byte[] JpegData
+        {
+            get
+            {
+                return this.jpegData;
+            }
+            private set
+            {
+                this.jpegData = value;
+            }
+        }
+
+        public int Index
+        {
+            get
+            {
+                return this.index;
+            }
+            set
+            {
+                this.index = value;
+            }
+        }
+
+        public int PacketNumber
+        {
+            get
+            {
+                return this.packetNumber;
+            }
+            set
+            {
+                this.packetNumber = value;
+            }
+        }
+        public int ImageNumber
+        {
+            get
+            {
+                return this.imageNumber;
+            }
+            set
+            {
+                this.imageNumber = value;
+            }
+        }
+        public int TotalImageNumber
+        {
+            get
+            {
+                return this.totalImageNumber;
+            }
+            set
+            {
+                this.totalImageNumber = value;
+            }
+        }
+
+        public int JpegLength
+        {
+            get
+            {
+                return this.jpegLength;
+            }
+            set
+            {
+                this.jpegLength = value;
+            }
+        }
+
+        public int PacketCount
+        {
+            get
+            {
+                return this.packetCount;
+            }
+            set
+            {
+                this.packetCount = value;
+            }
+        }
+
+        public ulong Time
+        {
+            get
+            {
+                return this.millisecond;
+            }
+            set
+            {
+                this.millisecond = value;
+            }
+        }
+
+        public int Width
+        {
+            get
+            {
+                return this.clientRect.Width;
+            }
+            set
+            {
+                // Setting the same width does not force new bitmaps.
+                if (value != this.clientRect.Width)
+                {
+                    this.clientRect.Width = value;
+                    this._sizeChanged = true;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using PacketDotNet;
+using System.Windows.Forms;
+
+namespace MJPEG
+{
+   public static class TimeCalc
+    {
+        /// <summary>
+        /// Converts the capture time of a packet to a microsecond precise value
+        /// </summary>
+        /// <returns>ulong timestamp value in microseconds</returns>
+       public static UInt64 TotalMicroseconds(PosixTimeval time)
+       {
+           // For example, 12 s and 345 µs give 12000345 µs.
+           return ((ulong)time.Seconds * 1000000) + (ulong)time.MicroSeconds;
+       }
+    }
+}
