@@ -1,5 +1,5 @@
 using System;
-using PacketDotNet;
+using SharpPcap;
 using System.Windows.Forms;
 
 namespace MJPEG

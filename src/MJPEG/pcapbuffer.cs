@@ -5,6 +5,7 @@
 using System ;
 using MiscUtil.Conversion ;
 using PacketDotNet ;
+using SharpPcap ;
 
 namespace MJPEG
 {
@@ -16,7 +17,7 @@ namespace MJPEG
  public class PCAPBuffer
   {
    public delegate void
-    DataCallback( Packet packet ) ;
+    DataCallback( RawCapture packet ) ;
   public PCAPBuffer( int size )
     {
      readPos = -1 ;
@@ -37,7 +38,7 @@ namespace MJPEG
      buffer = null ;
     }
   public void
-    Write( RawPacket packet, DataCallback callback )
+    Write( RawCapture packet, DataCallback callback )
     {
      int length = 16 + packet.Data.Length ;
 
@@ -55,7 +56,7 @@ namespace MJPEG
            PosixTimeval timeval = new PosixTimeval(  EndianBitConverter.Little.ToUInt32(  buffer, readPos + 0 ),
                                                      EndianBitConverter.Little.ToUInt32(  buffer, readPos + 4 ) ) ;
 
-           PacketDotNet.Packet packet_temp = PacketDotNet.Packet.ParsePacket( LinkLayers.Ethernet, timeval, data ) ;
+           RawCapture packet_temp = new RawCapture( LinkLayers.Ethernet, timeval, data ) ;
            callback( packet_temp ) ;
           }
 
