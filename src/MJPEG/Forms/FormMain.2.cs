@@ -43,7 +43,7 @@ namespace MJPEG.Forms
                 if (this.packageDumpEnabled && (this.activeDevice != null) && this.activeDevice.Opened)
                 {
                     LivePcapDevice device1 = (LivePcapDevice) this.activeDevice;
-                    PcapStatistics statistics1 = this.activeDevice.Statistics();
+                    ICaptureStatistics statistics1 = this.activeDevice.Statistics;
                     uint num1 = statistics1.DroppedPackets;
                     uint num2 = statistics1.ReceivedPackets;
                     num1 += device1.FIFO_DroppedPackets;
@@ -63,10 +63,10 @@ namespace MJPEG.Forms
                         ProcessMemoryHelper.DecryptResourceString(14352),
                         (this.receivedBytes >> 17).ToString(),
                         ProcessMemoryHelper.DecryptResourceString(14370),
-                        this.imagePanel.PaintCount
+                        this.pictureControl1.PaintCount
                     });
                     this.lastSequence = 0;
-                    this.imagePanel.PaintCount = 0;
+                    this.pictureControl1.PaintCount = 0;
                     this.fifoProgressBar.Value = this.imageBuffer.Capacity - this.imageBuffer.FreeImageCount;
                     this.kernelProgressBar.Value = device1.FIFO_BufferDataSize;
                     if (this.sequenceNumber < num1)
@@ -89,10 +89,10 @@ namespace MJPEG.Forms
                         ProcessMemoryHelper.DecryptResourceString(14562),
                         (this.lastSequence >> 17).ToString(),
                         ProcessMemoryHelper.DecryptResourceString(14580),
-                        this.imagePanel.PaintCount
+                        this.pictureControl1.PaintCount
                     });
                     this.lastSequence = 0;
-                    this.imagePanel.PaintCount = 0;
+                    this.pictureControl1.PaintCount = 0;
                     this.fifoProgressBar.Value = this.imageBuffer.Capacity - this.imageBuffer.FreeImageCount;
                 }
                 else
@@ -132,7 +132,7 @@ namespace MJPEG.Forms
             {
                 if (value)
                 {
-                    this.sourceOpenCheck.Checked = true;
+                    this.firstRadio.Checked = true;
                     string text1 = this.mjpegPathTextBox.Text;
                     for (int num1 = 0; num1 < 6; num1++)
                     {
@@ -225,8 +225,8 @@ namespace MJPEG.Forms
                     }
                 }
                 this.startButton.Enabled = value;
-                this.buttonFilter.Enabled = value;
-                this.buttonPicture.Enabled = value;
+                this.connectButton.Enabled = value;
+                this.setTimeButton.Enabled = value;
                 this.clearMenuItem.Enabled = value;
                 this.copyMenuItem.Enabled = value;
                 this.settingsMenuItem.Enabled = value;
@@ -586,6 +586,29 @@ namespace MJPEG.Forms
             catch (Exception exception1)
             {
                 this.LogException(exception1, "ビットマップ保存");
+            }
+        }
+
+        private void OnExportClick(object sender, EventArgs e)
+        {
+            try
+            {
+                // The errors listed, in the error file's format.
+                if (this.saveReportDialog.ShowDialog() == DialogResult.OK)
+                {
+                    using (StreamWriter writer1 = new StreamWriter(this.saveReportDialog.FileName))
+                    {
+                        writer1.WriteLine(CheckInfo.Header);
+                        foreach (ListViewItem item1 in this.errorList.Items)
+                        {
+                            writer1.WriteLine(item1.Tag.ToString());
+                        }
+                    }
+                }
+            }
+            catch (Exception exception1)
+            {
+                this.LogException(exception1, "Export");
             }
         }
 

@@ -108,7 +108,7 @@ namespace MJPEG.Forms
             }
         }
 
-        private void _timerScreen100ms_Tick(object sender, EventArgs e)
+        private void OnRefreshTimerTick(object sender, EventArgs e)
         {
             if (captureStatus != default(CaptureStatus))
             {
@@ -137,7 +137,7 @@ namespace MJPEG.Forms
             refreshTimer.Interval = 1000 / int.Parse(fpsComboBox.Text);
         }
 
-        private void _chackcekkSearchSOI_CheckedChanged(object sender, EventArgs e)
+        private void OnAutoStartChanged(object sender, EventArgs e)
         {
             captureOptions.SearchSOI = autoStartCheckBox.Checked;
         }

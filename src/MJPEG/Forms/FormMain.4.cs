@@ -364,10 +364,10 @@ namespace MJPEG.Forms
             this.denomComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.denomComboBox.FormattingEnabled = true;
             this.denomComboBox.Items.AddRange(new object[] {
-            "Automatic",
             "1",
             "2",
-            "Custom"});
+            "4",
+            "8"});
             this.denomComboBox.Location = new System.Drawing.Point(519, 6);
             this.denomComboBox.Name = "cbDenominator";
             this.denomComboBox.Size = new System.Drawing.Size(73, 21);
@@ -1742,8 +1742,6 @@ namespace MJPEG.Forms
         /// </summary>
         private System.Windows.Forms.RadioButton firstRadio;
         private System.Windows.Forms.Label currentLineLabel;
-        private PictControl pictureControl1;
-        private ColorBorderControlsLibrary.TextBoxWithColorBorder cityBox;
         private ColorBorderControlsLibrary.TextBoxWithColorBorder portTextBox;
         private ColorBorderControlsLibrary.TextBoxWithColorBorder hostTextBox;
 

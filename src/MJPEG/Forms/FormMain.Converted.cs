@@ -17,9 +17,13 @@ namespace MJPEG.Forms
 		private bool isStopping;
 
 		private Data[] streamData;
+		// The six channels, named differently in the other parts of the form.
+		private Data[] channelData { get { return streamData; } set { streamData = value; } }
+		private Data[] ArrayData { get { return streamData; } }
+		private Data[] ejy3tSTmco { get { return streamData; } }
 
-		private SharpPcap.PcapDevice activeDevice;
-		private SharpPcap.LivePcapDevice liveDevice;
+		private SharpPcap.LibPcap.PcapDevice activeDevice;
+		private SharpPcap.Statistics.StatisticsDevice liveDevice;
 
 		private object syncLock;
 		private System.Text.StringBuilder logBuilder;
@@ -186,7 +190,6 @@ namespace MJPEG.Forms
 		private ColorBorderControlsLibrary.TextBoxWithColorBorder zipBox;
 		private System.Windows.Forms.Label contactLabel;
 		private System.Windows.Forms.GroupBox radioGroup;
-		private System.Windows.Forms.RadioButton firstRadio;
 		private System.Windows.Forms.RadioButton secondRadio;
 		private System.Windows.Forms.Timer refreshTimer;
 		private System.Windows.Forms.ComboBox fpsComboBox;
@@ -221,6 +224,29 @@ namespace MJPEG.Forms
 
 		private string[] argValues;
 
+		public FormMain()
+		{
+			InitializeComponent();
+			syncLock = new object();
+			logBuilder = new System.Text.StringBuilder();
+			checkInfos = new System.Collections.Generic.List<CheckInfo>();
+			captureOptions = new UserInput();
+			pcapDump = new PCAPDump();
+			captureTimer = new System.Diagnostics.Stopwatch();
+			uptimeTimer = new System.Diagnostics.Stopwatch();
+			rateSeries = new ZedGraph.PointPairList();
+			sizeSeries = new ZedGraph.PointPairList();
+			errorSeries = new ZedGraph.PointPairList();
+			// Stream 0's recording ends in "_0"; playback finds the others by its name.
+			streamNames = new string[] { "0", "1", "2", "3", "4", "5" };
+			// Connected to its peer once the settings are loaded.
+			udpClient = new System.Net.Sockets.UdpClient();
+			argValues = new string[0];
+			// The settings file and the log lie beside the program.
+			mjpegFileExtension = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "MJPEG.xml");
+			reportFileExtension = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "MJPEG.log");
+		}
+
 		private string GetProductVersion()
 		{
 			return System.Windows.Forms.Application.ProductVersion;
@@ -241,8 +267,8 @@ namespace MJPEG.Forms
 			captureOptions.MJPEG = mjpegCheckBox.Checked;
 			captureOptions.Trace = logCheckBox.Checked;
 			captureOptions.View = filterCheckBox.Checked;
-			// Index 0 selects MJPEG; any other index, including -1, selects MPEG2.
-			Settings.Instance.DataFormat = dataFormatComboBox.SelectedIndex == 0 ? DataFormat.MJPEG : DataFormat.MPEG2;
+			// Index 0 selects IP; any other index, including -1, selects MAC.
+			Settings.Instance.DataFormat = dataFormatComboBox.SelectedIndex == 0 ? DataFormat.IP : DataFormat.MAC;
 			Settings.Instance.AdapterIndex = adapterComboBox.SelectedIndex;
 			// With no adapter selected the index is -1 and is stored as 0.
 			if (Settings.Instance.AdapterIndex < 0)
@@ -407,7 +433,7 @@ namespace MJPEG.Forms
 			{
 				SetSourceOpen(false);
 			}
-			activeDevice.Open();
+			activeDevice.Open(new SharpPcap.DeviceConfiguration());
 			SetRunning(false);
 			long delay = 0;
 			if (delayCheckBox.Checked)
@@ -534,7 +560,7 @@ namespace MJPEG.Forms
 			try
 			{
 				ApplyCaptureSettings();
-				var device = new SharpPcap.OfflinePcapDevice(captureOptions.FilenamePcap);
+				var device = new SharpPcap.LibPcap.CaptureFileReaderDevice(captureOptions.FilenamePcap);
 				// Removing the handler before adding it keeps exactly one subscription.
 				device.OnPacketArrival -= OnPacketArrived;
 				device.OnPacketArrival += OnPacketArrived;
@@ -561,7 +587,7 @@ namespace MJPEG.Forms
 				// Both lists are read at the same index, so they must list the adapters in the
 				// same order.
 				var device = deviceList[adapterComboBox.SelectedIndex];
-				liveDevice = liveDeviceList[adapterComboBox.SelectedIndex];
+				liveDevice = new SharpPcap.Statistics.StatisticsDevice(liveDeviceList[adapterComboBox.SelectedIndex].Interface);
 
 				// ******************** PCAP-Datei löschen ********************
 				if (captureOptions.Trace && System.IO.File.Exists(captureOptions.FilenamePcap))
@@ -581,16 +607,13 @@ namespace MJPEG.Forms
 				// bar maximum.
 				device.FIFO_BufferSize = Settings.Instance.FifoBuffer * 1024 * 1024;
 				kernelProgressBar.Maximum = device.FIFO_BufferSize;
-				// The second device only delivers statistics, so it gets a small buffer.
-				liveDevice.FIFO_BufferSize = 10 * 1024;
-				liveDevice.Open();
-				// The mode is set after Open because it applies to an open capture handle.
-				liveDevice.Mode = SharpPcap.CaptureMode.Statistics;
+				// The second device only delivers statistics.
+				liveDevice.Open(new SharpPcap.DeviceConfiguration());
 				liveDevice.StartCapture();
 				// Promiscuous mode receives frames addressed to the cameras' targets as well; the
-				// read timeout is 1000 ms.
-				device.Open(SharpPcap.DeviceMode.Promiscuous, 1000);
-				device.KernelBufferSize = Settings.Instance.KernelBuffer * 1024 * 1024;
+				// read timeout is 1000 ms. The kernel buffer setting is in megabytes.
+				device.Open(new SharpPcap.DeviceConfiguration { Mode = SharpPcap.DeviceModes.Promiscuous, ReadTimeout = 1000,
+					KernelBufferSize = Settings.Instance.KernelBuffer * 1024 * 1024 });
 				if (captureOptions.Trace)
 				{
 					// The trace file is created before streaming starts, so it exists before the
@@ -608,9 +631,9 @@ namespace MJPEG.Forms
 			}
 		}
 		
-		private void OnPcapStatistics(object sender, SharpPcap.StatisticsModeEventArgs e)
+		private void OnPcapStatistics(object sender, SharpPcap.Statistics.StatisticsEventArgs e)
 		{
-			receivedBytes = e.Statistics.RecievedBytes;
+			receivedBytes = e.ReceivedBytes;
 		}
 	}
 }

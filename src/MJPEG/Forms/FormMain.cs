@@ -26,8 +26,9 @@ namespace MJPEG.Forms
         /// </summary>
         /// <param name="a">送信元</param>
         /// <param name="b">キャプチャイベント引数</param>
-        private void OnPacketArrived(object a, CaptureEventArgs b)
+        private void OnPacketArrived(object a, PacketCapture b)
         {
+            RawCapture raw = b.GetPacket();
             // num is the offset of JPEG data inside the payload, num2 its length, and num5 the
             // position of a start-of-image marker found by searching, or -1.
             int num = 0;
@@ -44,21 +45,21 @@ namespace MJPEG.Forms
                 {
                     // Trace writes every packet before any filtering, so packets belonging to no
                     // channel are also recorded.
-                    this.pcapDump.Write(b.Packet);
+                    this.pcapDump.Write(raw);
                 }
                 // The first captured packet fixes the time origin for frame times, graph x-values
                 // and report timestamps.
                 if (this.frameTicks == 0L)
                 {
-                    this.frameTicks = TimeCalc.TotalMicroseconds(b.Packet.Timeval);
+                    this.frameTicks = TimeCalc.TotalMicroseconds(raw.Timeval);
                 }
                 if (captureOptions.PackageDump)
                 {
                     // Buffered before parsing, so the packets kept for a later dump include ones
                     // that are then ignored here.
-                    this.packetBuffer.Write(b.Packet, new PCAPBuffer.DataCallback(this.WriteBufferedPacket));
+                    this.packetBuffer.Write(raw, new PCAPBuffer.DataCallback(this.WriteBufferedPacket));
                 }
-                packet = Packet.ParsePacket(b.Packet) as EthernetPacket;
+                packet = raw.GetPacket() as EthernetPacket;
                 if (packet == null)
                 {
                     return;
@@ -98,7 +99,7 @@ namespace MJPEG.Forms
                     if (this.statsSocket == null)
                     {
                         IPEndPoint localEP = new IPEndPoint(IPAddress.Any, (int)packet4.DestinationPort);
-                        this.statsSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                        this.statsSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
                         this.statsSocket.Bind(localEP);
                     }
                     // In IP mode the whole UDP payload is JPEG data, starting at offset 0.
@@ -110,15 +111,15 @@ namespace MJPEG.Forms
                 {
                     // Each VLAN tag ahead of the EtherType adds 4 bytes: untagged 0x88B5 gives
                     // offset 24, one 0x8100 tag gives 28, a 0x9100 tag gives 32.
-                    if (packet.Type == 0x88b5)
+                    if (packet.Type == (EthernetType)0x88b5)
                     {
                         num = 0x18;
                     }
-                    else if (packet.Type == 0x8100)
+                    else if (packet.Type == (EthernetType)0x8100)
                     {
                         num = 0x1c;
                     }
-                    else if (packet.Type == 0x9100)
+                    else if (packet.Type == (EthernetType)0x9100)
                     {
                         num = 0x20;
                     }
@@ -133,12 +134,14 @@ namespace MJPEG.Forms
                     {
                         return;
                     }
-                    data = packet.PayloadData;
+                    // A VLAN-tagged payload is parsed as a packet; its bytes still begin right after
+                    // the Ethernet header.
+                    data = packet.PayloadData ?? packet.PayloadPacket.Bytes;
                     index = 0;
                     while (index < 6)
                     {
                         // Channels without a MAC address are skipped.
-                        if ((this.channelData[index].MacAddress != null) && packet.SourceHwAddress.Equals(this.channelData[index].MacAddress))
+                        if ((this.channelData[index].MacAddress != null) && packet.SourceHardwareAddress.Equals(this.channelData[index].MacAddress))
                         {
                             objB = this.channelData[index];
                             break;
@@ -160,9 +163,9 @@ namespace MJPEG.Forms
                 }
                 // Adds the captured byte count; being uint, it wraps past 4 GiB in the default
                 // unchecked context.
-                this.lastSequence += (uint)b.Packet.Data.Length;
+                this.lastSequence += (uint)raw.Data.Length;
                 // Must be set before StartNewImage, which uses it as the frame boundary time.
-                this.lastTicks = TimeCalc.TotalMicroseconds(b.Packet.Timeval);
+                this.lastTicks = TimeCalc.TotalMicroseconds(raw.Timeval);
                 // A payload whose data begins with FF D8 starts a new frame; the length test
                 // ensures both bytes exist.
                 if ((data.Length > num + 1) && (data[num] == 0xff) && (data[num + 1] == 0xd8))
@@ -347,6 +350,28 @@ namespace MJPEG.Forms
         }
 
         /// <summary>
+        /// Writes a packet leaving the packet buffer into the open error dump. checkCount holds the
+        /// bytes still to be written; at 0 the dump is closed.
+        /// </summary>
+        ///
+        /// <param name="a">パケット</param>
+        private void WriteBufferedPacket(RawCapture a)
+        {
+            lock (this.syncLock)
+            {
+                if (this.pcapDump.IsOpened)
+                {
+                    this.pcapDump.Write(a);
+                    this.checkCount -= a.Data.Length;
+                    if (this.checkCount <= 0)
+                    {
+                        this.pcapDump.Close();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// テキストボックスの更新
         /// </summary>
         ///
@@ -468,6 +493,11 @@ namespace MJPEG.Forms
                 this.captureThreads = new ThreadHandler(new ThreadStart(this.ProcessImageQueue));
 
                 Settings.Load(this.mjpegFileExtension);
+                // A sequence gap is reported to the camera's UDP port, the one the update window uses.
+                if (!string.IsNullOrEmpty(Settings.Instance.Camera.SoftwareUpdate.IP))
+                {
+                    this.udpClient.Connect(Settings.Instance.Camera.SoftwareUpdate.IP, Settings.Instance.Camera.SoftwareUpdate.UDP_Port);
+                }
                 this.pcapFileTextBox.Text = Settings.Instance.FilenamePcap;
                 // Settings may hold at most six IPs, and at least as many MACs as IPs; otherwise
                 // an index exception skips the rest of loading.
@@ -530,7 +560,7 @@ namespace MJPEG.Forms
                 this.LogMessage("");
                 this.bufferThreads = Environment.ProcessorCount;
                 this.LogMessage(this.bufferThreads.ToString() + " core");
-                // The buffer holds half the packet count that an error dump is set to record.
+                // The buffer holds half the bytes that an error dump is set to record.
                 this.packetBuffer = new PCAPBuffer(Settings.Instance.Check.PcapPacketSize / 2);
 
                 //一時的にDLLをロードする
