@@ -93,20 +93,20 @@ namespace MJPEG
                   // The frame's source is the capturing NIC's own MAC, so replies are addressed
                   // back to this interface.
                   EthernetPacket p = new EthernetPacket(
-                      liveDevice.Interface.MacAddress ,destination, EthernetPacketType.IpV4  );
-                  p.Type = EthernetPacketType.IpV4;
+                      liveDevice.Interface.MacAddress ,destination, EthernetType.IPv4  );
+                  p.Type = EthernetType.IPv4;
 
                 ip = new PacketDotNet.IPv4Packet(source, target);
                 packet = new UdpPacket(portSource, portDest);
 
-                ip.Version = IpVersion.IPv4;
+                ip.Version = IPVersion.IPv4;
                 packet.PayloadData = sendData;
 
                 // The UDP checksum covers the IPv4 pseudo-header, so the UDP packet must be
                 // attached to its IP parent before the checksum is computed.
                 ip.PayloadPacket = packet;
                 p.PayloadPacket = ip;
-                packet.UpdateUDPChecksum();
+                packet.UpdateUdpChecksum();
                 // The IP checksum is updated last, after the header and payload are complete.
                 ip.UpdateIPChecksum();
 
@@ -126,10 +126,10 @@ namespace MJPEG
                 // target to source are skipped but still use up the time.
                 while (_watch.ElapsedMilliseconds < timeout)
                 {
-                    RawPacket raw = liveDevice.GetNextPacket();
+                    RawCapture raw = liveDevice.GetNextPacket(out PacketCapture e) == GetPacketStatus.PacketRead ? e.GetPacket() : null;
                     if (raw != null)
                     {
-                        EthernetPacket etherPacket = PacketDotNet.Packet.ParsePacket(raw) as EthernetPacket;
+                        EthernetPacket etherPacket = PacketDotNet.Packet.ParsePacket(raw.LinkLayerType, raw.Data) as EthernetPacket;
                         if (etherPacket != null)
                         {
                             ip = etherPacket.PayloadPacket as PacketDotNet.IPv4Packet;
@@ -174,8 +174,8 @@ namespace MJPEG
         {
             try
             {
-                // data must hold a whole frame that Packet.Parse can read.
-                Packet p = Packet.Parse(data);
+                // data must hold a whole Ethernet frame that Packet.ParsePacket can read.
+                Packet p = Packet.ParsePacket(LinkLayers.Ethernet, data);
                 liveDevice.SendPacket(p);
                 if (expect == "")
                     return null;
@@ -187,7 +187,7 @@ namespace MJPEG
                 // frame captured, whatever its addresses.
                 while (_watch.ElapsedMilliseconds < timeout)
                 {
-                    RawPacket raw = liveDevice.GetNextPacket();
+                    RawCapture raw = liveDevice.GetNextPacket(out PacketCapture e) == GetPacketStatus.PacketRead ? e.GetPacket() : null;
                     if (raw != null)
                     {
                         tmp = DataConverter.bytes2string(raw.Data, ProcessMemoryHelper.DecryptResourceString(6302));
@@ -227,7 +227,7 @@ namespace MJPEG
                 PhysicalAddress targetAddress = PhysicalAddress.Parse(target);
                 // The ushort goes through int into the EtherType enum, so any 16-bit value is
                 // accepted, including ones the enum does not name.
-                EthernetPacket p = new EthernetPacket(sourceAddress, targetAddress, ((EthernetPacketType)(int)type));
+                EthernetPacket p = new EthernetPacket(sourceAddress, targetAddress, ((EthernetType)(int)type));
                 p.PayloadData = payload;
 
                 liveDevice.SendPacket(p);
@@ -239,13 +239,13 @@ namespace MJPEG
                 string tmp = @"timeout";
                 while (_watch.ElapsedMilliseconds < timeout)
                 {
-                    RawPacket raw = liveDevice.GetNextPacket();
+                    RawCapture raw = liveDevice.GetNextPacket(out PacketCapture e) == GetPacketStatus.PacketRead ? e.GetPacket() : null;
                     if (raw != null)
                     {
                         // p is reused for the reply. A match needs the source and destination MACs
                         // reversed relative to the sent frame.
-                        p = PacketDotNet.Packet.ParsePacket(raw) as EthernetPacket;
-                        if (p != null && p.DestinationHwAddress.Equals(sourceAddress) && p.SourceHwAddress.Equals(targetAddress))
+                        p = PacketDotNet.Packet.ParsePacket(raw.LinkLayerType, raw.Data) as EthernetPacket;
+                        if (p != null && p.DestinationHardwareAddress.Equals(sourceAddress) && p.SourceHardwareAddress.Equals(targetAddress))
                         {
                             tmp = DataConverter.bytes2string(p.PayloadData, ProcessMemoryHelper.DecryptResourceString(6326));
                             break;
