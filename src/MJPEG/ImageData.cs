@@ -90,6 +90,38 @@ namespace MJPEG
         }
 
         /// <summary>
+        /// Decodes JpegData[0..JpegLength) at 1/denom of its size into BitmapData, in the row
+        /// layout of a 24-bit bitmap, and sets Width and Height. Returns "" or the decoder's
+        /// message; Width and Height are 0 when the frame does not decode or does not fit.
+        /// </summary>
+        public string DecodeJpeg(int denom)
+        {
+            try
+            {
+                using (Image jpeg = Image.FromStream(new MemoryStream(this.JpegData, 0, this.JpegLength)))
+                using (Bitmap scaled = new Bitmap(jpeg, (jpeg.Width + denom - 1) / denom, (jpeg.Height + denom - 1) / denom))
+                {
+                    BitmapData rows = scaled.LockBits(new Rectangle(Point.Empty, scaled.Size), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+                    bool fits = rows.Stride * rows.Height <= this.BitmapData.Length;
+                    if (fits)
+                    {
+                        Marshal.Copy(rows.Scan0, this.BitmapData, 0, rows.Stride * rows.Height);
+                    }
+                    scaled.UnlockBits(rows);
+                    this.Width = fits ? scaled.Width : 0;
+                    this.Height = fits ? scaled.Height : 0;
+                }
+                return "";
+            }
+            catch (Exception exception)
+            {
+                this.Width = 0;
+                this.Height = 0;
+                return exception.Message;
+            }
+        }
+
+        /// <summary>
         /// Zero width and height send the next GetImage down the JPEG decode path. Index, the
         /// numbers and Time are kept.
         /// </summary>
