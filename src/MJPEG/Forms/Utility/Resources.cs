@@ -1,0 +1,23 @@
+namespace MJPEG.Forms.Utility
+{
+    using System.Resources;
+
+    /// <summary>
+    /// The main window's status texts, from Resources.resx embedded as
+    /// MJPEG.Forms.Utility.Resources.resources.
+    /// </summary>
+    internal static class Resources
+    {
+        private static ResourceManager resourceMan = new ResourceManager("MJPEG.Forms.Utility.Resources", typeof(Resources).Assembly);
+
+        internal static string TimerScreen
+        {
+            get { return resourceMan.GetString("TimerScreen"); }
+        }
+
+        internal static string DeltaScreen
+        {
+            get { return resourceMan.GetString("DeltaScreen"); }
+        }
+    }
+}
