@@ -593,17 +593,16 @@ namespace MJPEG.Forms
         {
             try
             {
-                // The errors listed, in the error file's format.
+                // The errors listed, written as an error file.
                 if (this.saveReportDialog.ShowDialog() == DialogResult.OK)
                 {
-                    using (StreamWriter writer1 = new StreamWriter(this.saveReportDialog.FileName))
+                    CheckErrorFile file1 = new CheckErrorFile();
+                    file1.Create(this.saveReportDialog.FileName);
+                    foreach (ListViewItem item1 in this.errorList.Items)
                     {
-                        writer1.WriteLine(CheckInfo.Header);
-                        foreach (ListViewItem item1 in this.errorList.Items)
-                        {
-                            writer1.WriteLine(item1.Tag.ToString());
-                        }
+                        file1.Write((CheckInfo) item1.Tag);
                     }
+                    file1.Close();
                 }
             }
             catch (Exception exception1)

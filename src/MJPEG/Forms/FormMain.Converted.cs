@@ -344,9 +344,12 @@ namespace MJPEG.Forms
 				{
 					captureThreads.Start(bufferThreads);
 				}
-				// With -1 this call blocks the worker thread until capture ends, for a file at its
-				// last packet.
-				activeDevice.Capture(-1);
+				// The worker thread waits until capture ends, for a file at its last packet, for an
+				// adapter when it is closed.
+				var stopped = new System.Threading.ManualResetEvent(false);
+				activeDevice.OnCaptureStopped += (s, status) => stopped.Set();
+				activeDevice.StartCapture();
+				stopped.WaitOne();
 			}
 			catch (System.Exception ex)
 			{
@@ -611,9 +614,9 @@ namespace MJPEG.Forms
 				liveDevice.Open(new SharpPcap.DeviceConfiguration());
 				liveDevice.StartCapture();
 				// Promiscuous mode receives frames addressed to the cameras' targets as well; the
-				// read timeout is 1000 ms. The kernel buffer setting is in megabytes.
+				// read timeout is 1000 ms. The kernel buffer setting, in megabytes, is libpcap's buffer size.
 				device.Open(new SharpPcap.DeviceConfiguration { Mode = SharpPcap.DeviceModes.Promiscuous, ReadTimeout = 1000,
-					KernelBufferSize = Settings.Instance.KernelBuffer * 1024 * 1024 });
+					BufferSize = Settings.Instance.KernelBuffer * 1024 * 1024 });
 				if (captureOptions.Trace)
 				{
 					// The trace file is created before streaming starts, so it exists before the

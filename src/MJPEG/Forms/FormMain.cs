@@ -781,8 +781,9 @@ namespace MJPEG.Forms
             // Nothing happens when no device is open, and the worker is not cancelled then.
             if (this.activeDevice != null)
             {
-                this.activeDevice.Close();
+                // Cancelled first: closing the device ends the capture at once.
                 this.captureWorker.CancelAsync();
+                this.activeDevice.Close();
             }
         }
 
