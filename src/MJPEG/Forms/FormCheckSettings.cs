@@ -317,10 +317,10 @@ namespace MJPEG.Forms
             get
             {
                 CheckSettings cs = new CheckSettings();
-                cs.DurationMax = (int)numericUpDownPacketCountMax.Value;
-                cs.DurationMin = (int)numericUpDownPacketCountMin.Value;
-                cs.PacketCountMax = (int)numericUpDownDurationMax.Value;
-                cs.PacketCountMin = (int)numericUpDownDurationMin.Value;
+                cs.DurationMax = (int)numericUpDownDurationMax.Value;
+                cs.DurationMin = (int)numericUpDownDurationMin.Value;
+                cs.PacketCountMax = (int)numericUpDownPacketCountMax.Value;
+                cs.PacketCountMin = (int)numericUpDownPacketCountMin.Value;
                 // The spinner holds MiB and the setting holds bytes, so 30 gives 31,457,280. The
                 // 1000 maximum gives 1,048,576,000, which still fits in an int.
                 cs.PcapPacketSize = (int)numericUpDownPcapPacketSize.Value * 1024 * 1024;
@@ -331,10 +331,10 @@ namespace MJPEG.Forms
                 // Each assignment fires the ValueChanged handlers, which narrow the paired
                 // control's range. A lower value larger than its paired upper value then throws
                 // ArgumentOutOfRangeException.
-                numericUpDownPacketCountMax.Value = value.DurationMax;
-                numericUpDownPacketCountMin.Value = value.DurationMin;
-                numericUpDownDurationMax.Value = value.PacketCountMax;
-                numericUpDownDurationMin.Value = value.PacketCountMin;
+                numericUpDownDurationMax.Value = value.DurationMax;
+                numericUpDownDurationMin.Value = value.DurationMin;
+                numericUpDownPacketCountMax.Value = value.PacketCountMax;
+                numericUpDownPacketCountMin.Value = value.PacketCountMin;
                 // Integer division truncates to whole MiB. A result outside 10 to 1000 throws
                 // ArgumentOutOfRangeException.
                 numericUpDownPcapPacketSize.Value = value.PcapPacketSize / (1024 * 1024);
