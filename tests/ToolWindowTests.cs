@@ -1,7 +1,15 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
 using System.Reflection;
 using System.Windows.Forms;
 using MJPEG.Forms;
+using PacketDotNet;
+using SharpPcap;
+using SharpPcap.LibPcap;
 using Xunit;
 
 namespace MJPEG.Tests
@@ -16,6 +24,108 @@ namespace MJPEG.Tests
         static void Call(object o, string name, params object[] args)
         {
             o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+        }
+
+        static void Set(object o, string name, string text)
+        {
+            Get<Control>(o, name).Text = text;
+        }
+
+        /// <summary>Pumps the window's messages until done() holds, closing any message box on the way.</summary>
+        static void Pump(Func<bool> done, int seconds = 20)
+        {
+            var deadline = DateTime.Now.AddSeconds(seconds);
+            while (!done())
+            {
+                Assert.True(DateTime.Now < deadline, "timed out");
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>Runs act while a timer closes each message box it opens; returns what the program logged.</summary>
+        static string Logged(Action act)
+        {
+            string log = Path.GetTempFileName();
+            Logger.Init(log);
+            var known = Application.OpenForms.Cast<Form>().ToList();
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Except(known).ToList())
+                        f.Close();
+                };
+                timer.Start();
+                act();
+            }
+            Logger.Init(null);
+            return File.ReadAllText(log);
+        }
+
+        static string WriteCapture(params EthernetPacket[] packets)
+        {
+            string path = Path.GetTempFileName();
+            using (var writer = new CaptureFileWriterDevice(path, FileMode.Create))
+            {
+                writer.Open(LinkLayers.Ethernet);
+                uint second = 1000;
+                foreach (EthernetPacket p in packets)
+                    writer.Write(new RawCapture(LinkLayers.Ethernet, new PosixTimeval(second++, 0), p.Bytes, null));
+            }
+            return path;
+        }
+
+        static List<RawCapture> ReadCapture(string path)
+        {
+            var list = new List<RawCapture>();
+            using (var reader = new CaptureFileReaderDevice(path))
+            {
+                reader.Open();
+                while (reader.GetNextPacket(out PacketCapture e) == GetPacketStatus.PacketRead)
+                    list.Add(e.GetPacket());
+            }
+            return list;
+        }
+
+        static EthernetPacket Udp(string srcMac, string src, string dst)
+        {
+            var ip = new IPv4Packet(IPAddress.Parse(src), IPAddress.Parse(dst)) { PayloadPacket = new UdpPacket(5000, 6000) { PayloadData = new byte[] { 1, 2, 3 } } };
+            var eth = new EthernetPacket(PhysicalAddress.Parse(srcMac), PhysicalAddress.Parse("00-00-00-00-00-09"), EthernetType.IPv4) { PayloadPacket = ip };
+            eth.UpdateCalculatedValues();
+            ip.UpdateIPChecksum();
+            return eth;
+        }
+
+        [Fact]
+        public void IpReplaceRewritesAddressesAndTimesAndReportsABadLine()
+        {
+            string input = WriteCapture(Udp("00-00-00-00-00-01", "10.0.0.1", "10.0.0.9"), Udp("00-00-00-00-00-09", "10.0.0.9", "10.0.0.1"));
+            File.Move(input, input + ".ip.cap");
+            using (var form = new FormIP())
+            {
+                form.Show();
+                Set(form, "iFile", input + ".ip.cap");
+                Assert.Equal(input, Get<TextBox>(form, "oFile").Text);
+                Set(form, "iPs", "10.0.0.1 => 192.168.0.1\r\n\r\n10.0.0.2 => 10.0.0.3");
+                Set(form, "mACs", "00-00-00-00-00-01 => 02-00-00-00-00-aa");
+                Get<NumericUpDown>(form, "iSeconds").Value = 60;
+                Call(form, "Adapter_Click", null, EventArgs.Empty);
+                Pump(() => Get<Button>(form, "adapters").Text == "Start");
+
+                List<RawCapture> output = ReadCapture(input);
+                Assert.Equal(new ulong[] { 1060, 1061 }, output.Select(r => r.Timeval.Seconds));
+                var first = (EthernetPacket)output[0].GetPacket();
+                var second = (EthernetPacket)output[1].GetPacket();
+                Assert.Equal("0200000000AA", first.SourceHardwareAddress.ToString());
+                Assert.Equal("192.168.0.1", ((IPv4Packet)first.PayloadPacket).SourceAddress.ToString());
+                Assert.Equal("192.168.0.1", ((IPv4Packet)second.PayloadPacket).DestinationAddress.ToString());
+                Assert.Equal("10.0.0.9", ((IPv4Packet)second.PayloadPacket).SourceAddress.ToString());
+                Assert.True(((IPv4Packet)first.PayloadPacket).ValidIPChecksum && ((IPv4Packet)second.PayloadPacket).ValidIPChecksum);
+
+                Set(form, "iPs", "10.0.0.1 => 192.168.0.1\r\n10.0.0.2 -> 10.0.0.3");
+                Assert.Contains("Error in line:2", Logged(() => Call(form, "Adapter_Click", null, EventArgs.Empty)));
+            }
         }
 
         [Fact]

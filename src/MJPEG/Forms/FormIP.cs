@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using PacketDotNet;
 using SharpPcap;
+using SharpPcap.LibPcap;
+using System.IO;
 using System.ComponentModel;
 using System.Drawing;
 using System.Net;
@@ -44,7 +46,8 @@ namespace MJPEG.Forms
         private List<Replace<PhysicalAddress>> macs;
         private ulong seconds;
         private string ifile, dfile;
-        private OfflinePcapDevice device;
+        private CaptureFileReaderDevice device;
+        private CaptureFileWriterDevice writer;
         private Exception error;
         public FormIP()
         {
@@ -357,7 +360,7 @@ namespace MJPEG.Forms
                     ifile = iFile.Text;
                     dfile = oFile.Text;
 
-                    device = new OfflinePcapDevice(ifile);
+                    device = new CaptureFileReaderDevice(ifile);
                     device.OnPacketArrival -= new PacketArrivalEventHandler(OnPacketArrival);
                     device.OnPacketArrival += new PacketArrivalEventHandler(OnPacketArrival);
 
@@ -380,16 +383,17 @@ namespace MJPEG.Forms
                 onError(ex);
             }
         }
-        private void OnPacketArrival(object a, CaptureEventArgs b)
+        private void OnPacketArrival(object a, PacketCapture c)
         {
+            RawCapture b = c.GetPacket();
             // Shifts the capture timestamp before parsing, so every packet is moved, including
             // non-Ethernet ones. The shift can only go forward: 3600 moves each packet one hour
             // later.
-            b.Packet.Timeval.Seconds += seconds;
-            var ethernetPacket = Packet.ParsePacket(b.Packet) as EthernetPacket;
+            b.Timeval.Seconds += seconds;
+            var ethernetPacket = b.GetPacket() as EthernetPacket;
             if (ethernetPacket == null)
             {
-                b.Device.Dump(b.Packet);
+                writer.Write(b);
                 return;
             }
 
@@ -397,13 +401,13 @@ namespace MJPEG.Forms
             // chain: with A => B and B => C, A ends up as C.
             foreach (Replace<PhysicalAddress> item in macs)
             {
-                if (ethernetPacket.SourceHwAddress.Equals(item.Old))
+                if (ethernetPacket.SourceHardwareAddress.Equals(item.Old))
                 {
-                    ethernetPacket.SourceHwAddress = item.New;
+                    ethernetPacket.SourceHardwareAddress = item.New;
                 }
-                if (ethernetPacket.DestinationHwAddress.Equals(item.Old))
+                if (ethernetPacket.DestinationHardwareAddress.Equals(item.Old))
                 {
-                    ethernetPacket.DestinationHwAddress = item.New;
+                    ethernetPacket.DestinationHardwareAddress = item.New;
                 }
             }
             ethernetPacket.UpdateCalculatedValues();
@@ -412,7 +416,7 @@ namespace MJPEG.Forms
             var ipPacket = ethernetPacket.PayloadPacket as IPv4Packet;
             if (ipPacket == null)
             {
-                b.Device.Dump(b.Packet);
+                writer.Write(b);
                 return;
             }
             // Same chaining as the MAC pairs: each pair sees the result of the ones before it.
@@ -429,7 +433,7 @@ namespace MJPEG.Forms
             }
             // Recomputed after the swaps so the IPv4 header checksum covers the new addresses.
             ipPacket.UpdateIPChecksum();
-            b.Device.Dump(b.Packet);
+            writer.Write(b);
         }
 
         private void iFile_TextChanged(object sender, EventArgs e)
@@ -445,7 +449,8 @@ namespace MJPEG.Forms
             try
             {
                 device.Open();
-                device.DumpOpen(dfile);
+                writer = new CaptureFileWriterDevice(dfile, FileMode.Create);
+                writer.Open(device);
                 // -1 reads until the end of the file or until the device is closed.
                 device.Capture(-1);
                 e.Cancel = SettingWorker.CancellationPending;
@@ -466,7 +471,7 @@ namespace MJPEG.Forms
             // Runs after errors and cancels too, so the output file is always closed.
             if (device != null)
             {
-                device.DumpClose();
+                writer?.Close();
                 device.Close();
             }
             PGB.Style = ProgressBarStyle.Blocks;
