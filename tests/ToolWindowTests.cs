@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using MJPEG.Forms;
 using PacketDotNet;
@@ -126,6 +129,30 @@ namespace MJPEG.Tests
                 Set(form, "iPs", "10.0.0.1 => 192.168.0.1\r\n10.0.0.2 -> 10.0.0.3");
                 Assert.Contains("Error in line:2", Logged(() => Call(form, "Adapter_Click", null, EventArgs.Empty)));
             }
+        }
+
+        [Fact]
+        public void SendPcapReplaysACaptureOntoLoopback()
+        {
+            string input = WriteCapture(Udp("00-00-00-00-00-01", "127.0.0.1", "127.0.0.2"), Udp("00-00-00-00-00-02", "127.0.0.2", "127.0.0.1"));
+            var seen = new List<string>();
+            using (var lo = LibPcapLiveDeviceList.New().First(d => d.Name == "lo"))
+            using (var form = new FormSendPcap())
+            {
+                lo.Open();
+                lo.Filter = "udp port 6000";
+                lo.OnPacketArrival += (s, e) => { lock (seen) seen.Add(((IPv4Packet)e.GetPacket().GetPacket().PayloadPacket).SourceAddress.ToString()); };
+                lo.StartCapture();
+                form.Show();
+                var adapters = Get<ComboBox>(form, "comboBoxNetwork");
+                adapters.SelectedItem = adapters.Items.Cast<DeviceDescriptions.CaptureDeviceInfo>().First(i => i.GetDevice().Name == "lo");
+                Set(form, "textBoxFile", input);
+                Call(form, "buttonGo_Click", null, EventArgs.Empty);
+                Pump(() => Get<Button>(form, "buttonGo").Text == "GO");
+                Pump(() => { lock (seen) return seen.Count >= 2; }, 5);
+                lo.StopCapture();
+            }
+            Assert.Equal(new[] { "127.0.0.1", "127.0.0.2" }, seen);
         }
 
         [Fact]

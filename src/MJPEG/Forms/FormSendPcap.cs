@@ -5,6 +5,7 @@ using System.Threading ;
 using System.Diagnostics ;
 
 using SharpPcap ;
+using SharpPcap.LibPcap ;
 
 namespace MJPEG.Forms
 {
@@ -86,12 +87,12 @@ namespace MJPEG.Forms
     {
      try
        {
-        offlineDevice = new OfflinePcapDevice(pcapFileName);
+        offlineDevice = new CaptureFileReaderDevice(pcapFileName);
         offlineDevice.Open();
         fillQueue = new SendQueue(cacheSizeMB * 1024 * 1024);
 
-        PacketDotNet.RawPacket packet;
-        while ((packet = offlineDevice.GetNextPacket()) != null)
+        RawCapture packet;
+        while (offlineDevice.GetNextPacket(out PacketCapture e) == GetPacketStatus.PacketRead && (packet = e.GetPacket()) != null)
           {
            // Add fails when the queue is full. The reader waits until the previous queue has been
            // sent, then swaps in the full one and puts the rejected packet into a fresh queue.
@@ -407,7 +408,7 @@ namespace MJPEG.Forms
       queueCount ;
  
    private
-    OfflinePcapDevice
+    CaptureFileReaderDevice
       offlineDevice ;
  
    private
