@@ -132,6 +132,53 @@ namespace MJPEG.Tests
         }
 
         [Fact]
+        public void CameraUpdateTriggersThenUploadsSizeCrcAndFirmware()
+        {
+            // tftpd-hpa stands in for the camera; it runs as nobody, so its directory is open to all.
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            Process.Start("chmod", "777 " + dir).WaitForExit();
+            int tftpPort;
+            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                tftpPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            var tftpd = Process.Start(new ProcessStartInfo("/usr/sbin/in.tftpd", "-L -l -a 127.0.0.1:" + tftpPort + " -c -s " + dir) { UseShellExecute = false });
+            string firmware = Path.GetTempFileName();
+            File.WriteAllText(firmware, "123456789");
+            try
+            {
+                using (var camera = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                using (var form = new FormCameraUpdate())
+                {
+                    form.Show();
+                    Set(form, "tbxIP", "127.0.0.1");
+                    Get<NumericUpDown>(form, "nudUDP_Port").Value = ((IPEndPoint)camera.Client.LocalEndPoint).Port;
+                    Get<NumericUpDown>(form, "nudTFTP_port").Value = tftpPort;
+                    Set(form, "tbxFilename", firmware + ".missing");
+                    Call(form, "btnUpdate_Click", null, EventArgs.Empty);
+                    Assert.Contains(".missing does not exist!", Get<TextBox>(form, "tbxLog").Text);
+
+                    Set(form, "tbxFilename", firmware);
+                    Call(form, "btnUpdate_Click", null, EventArgs.Empty);
+                    Pump(() => Get<Button>(form, "btnUpdate").Text == "Update", 30);
+                    Assert.Contains("Update finished", Get<TextBox>(form, "tbxLog").Text);
+
+                    var from = new IPEndPoint(IPAddress.Any, 0);
+                    camera.Client.ReceiveTimeout = 5000;
+                    Assert.Equal(new byte[] { 0x0C, 0x04, 0x02, 0xAB, 0xCD, 0x05, 0x0C, 0x05, 0x00, 0x04, 0x00, 0xAB, 0xCD, 0x1A, 0x01, 0x00, 0x50, 0x00, 0x45 },
+                        camera.Receive(ref from));
+                    // Size 9 big-endian, then CRC-16/ARC of "123456789" (0xBB3D), then the firmware.
+                    Assert.Equal(new byte[] { 0, 0, 0, 9, 0xBB, 0x3D }.Concat(Encoding.ASCII.GetBytes("123456789")),
+                        File.ReadAllBytes(Path.Combine(dir, "embUpdate.bin")));
+                }
+            }
+            finally
+            {
+                tftpd.Kill();
+                tftpd.WaitForExit();
+            }
+        }
+
+        [Fact]
         public void SendPcapReplaysACaptureOntoLoopback()
         {
             string input = WriteCapture(Udp("00-00-00-00-00-01", "127.0.0.1", "127.0.0.2"), Udp("00-00-00-00-00-02", "127.0.0.2", "127.0.0.1"));
