@@ -151,7 +151,8 @@ namespace MJPEG.Tests
 
             Assert.Same(frame, buffer.GetNextImage());
             Assert.True(watch.ElapsedMilliseconds - set >= 1000);
-            // The frame was set a second ago, so it has left the receive rate.
+            // Once the frame was set more than a second ago, it has left the receive rate.
+            Thread.Sleep(20);
             Assert.Equal(0, buffer.FrameRateReceive);
             buffer.ReleaseImageData(frame, false);
             Assert.Equal(1, buffer.FrameRateDecode);
