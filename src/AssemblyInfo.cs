@@ -4,3 +4,4 @@ using System.Runtime.InteropServices;
 
 [assembly: ComVisible(false)]
 [assembly: AssemblyVersion("0.0.0.0")]
+[assembly: InternalsVisibleTo("MJPEG.Tests")]

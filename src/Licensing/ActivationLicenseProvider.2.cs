@@ -16,7 +16,7 @@ namespace Licensing
             string text;
             // The whole build runs under one shared lock, so concurrent calls never interleave on
             // this method.
-            lock (ActivationLicenseProvider.eqodc0igul)
+            lock (ActivationLicenseProvider.SyncRootA)
             {
                 text = "";
                 // One MD5 instance serves every block. ComputeHash returns a fresh 16-byte array

@@ -13,10 +13,10 @@ internal partial class ActivationLicenseProvider : LicenseProvider
     private static readonly byte[] PlaceholderIv = new byte[16];
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static string DecryptString(string text)
+    internal static string DecryptString(string text, byte[] key = null, byte[] iv = null)
     {
-        byte[] key = PlaceholderKey;
-        byte[] iv = PlaceholderIv;
+        key = key ?? PlaceholderKey;
+        iv = iv ?? PlaceholderIv;
 
         RijndaelManaged rijndael = new RijndaelManaged();
         SetCipherMode(rijndael, CipherMode.CBC);
@@ -33,7 +33,7 @@ internal partial class ActivationLicenseProvider : LicenseProvider
         CloseStream(memoryStream);
         CloseStream(cryptoStream);
 
-        return (string)BytesToText(output);
+        return (string)ToBase64Text(output);
     }
 }
 }

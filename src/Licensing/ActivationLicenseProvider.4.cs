@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
+using Licensing.Callbacks;
 
 namespace Licensing;
 
@@ -146,7 +147,7 @@ internal partial class ActivationLicenseProvider : LicenseProvider
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static void AttachListener(object hub, ConnectionState.ListenerSink listener)
     {
-        ((NotificationHub)hub).AttachListener(listener);
+        ((NotificationHub)hub).SetListenerState(listener);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -242,7 +243,7 @@ internal partial class ActivationLicenseProvider : LicenseProvider
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static object BuildFromSixFlags(bool first, bool second, bool third, bool fourth, bool fifth, bool sixth)
     {
-        return CreateFromFlags(first, second, third, fourth, fifth, sixth);
+        return ComputeFingerprint(first, second, third, fourth, fifth, sixth);
     }
 
     /// <summary>
@@ -494,7 +495,7 @@ internal partial class ActivationLicenseProvider : LicenseProvider
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static CallbackSink GetRegisteredCallback(object hub)
     {
-        return ((NotificationHub)hub).GetRegisteredCallback();
+        return ((NotificationHub)hub).GetCallbackState();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -705,7 +706,7 @@ internal partial class ActivationLicenseProvider : LicenseProvider
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static void ReleaseStream(object checker)
     {
-        ((LicenseChecker)checker).Reset();
+        ((ExpiryChecker)checker).Reset();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
