@@ -237,7 +237,7 @@ namespace MJPEG.Forms
 			rateSeries = new ZedGraph.PointPairList();
 			sizeSeries = new ZedGraph.PointPairList();
 			errorSeries = new ZedGraph.PointPairList();
-			// Stream 0's recording ends in "_0"; playback finds the others by its name.
+			// Playback finds stream N's file by replacing "_0.mjpeg" in stream 0's name with "_N.mjpeg".
 			streamNames = new string[] { "0", "1", "2", "3", "4", "5" };
 			// Connected to its peer once the settings are loaded.
 			udpClient = new System.Net.Sockets.UdpClient();
