@@ -134,7 +134,7 @@ namespace MJPEG.Tests
             Assert.Equal(2, errors.Count);
             Assert.Contains(errors, e => e.Index == 0 && e.ImageNumber == 3);
             Assert.Contains(errors, e => e.Index == 1 && e.ImageNumber == 1 && e.ErrorMessage.Contains("Duration zu gro"));
-            Assert.Equal(Path.Combine(dir, "rec_0_mjpg"), Channel(0).FilenameMjpeg);
+            Assert.Equal(Path.Combine(dir, "rec_0.mjpeg"), Channel(0).FilenameMjpeg);
             // A frame is written when the next one starts: channel 0's last frame is not.
             Assert.Equal(Channel0.Take(4).SelectMany(f => f).ToArray(), File.ReadAllBytes(Channel(0).FilenameMjpeg));
             Assert.Equal(2 + 4, File.ReadAllLines(Channel(0).FilenameReport).Length);
@@ -217,7 +217,7 @@ namespace MJPEG.Tests
             Assert.True(ReadCapture(Path.Combine(dir, "live.pcap")).Count >= 9);
         }
 
-        [Fact(Skip = "LivePcapDevice starts a second delivery thread when opened twice (StartStreaming opens the open adapter again)")]
+        [Fact]
         public void LiveCaptureDumpsThePacketsAroundASequenceGap()
         {
             // A buffer of 1000 bytes; the dump closes after 2000 bytes.
@@ -251,11 +251,7 @@ namespace MJPEG.Tests
         public void RecordingIsPlayedBackSoughtAndSavedAndItsErrorsExported()
         {
             AnalyseIpCapture();
-            // Playback finds the streams by the name of stream 0 as "_0.mjpeg".
-            for (int i = 0; i < 2; i++)
-                foreach (string extension in new[] { "", ".txt", ".err.txt" })
-                    File.Move(Path.Combine(dir, "rec_" + i + "_mjpg" + extension), Path.Combine(dir, "play_" + i + (extension == "" ? ".mjpeg" : extension)));
-            Get<TextBox>("mjpegPathTextBox").Text = Path.Combine(dir, "play_0.mjpeg");
+            Get<TextBox>("mjpegPathTextBox").Text = Path.Combine(dir, "rec_0.mjpeg");
 
             Click("OnPlayPauseClick");
             Pump(() => !Get<System.ComponentModel.BackgroundWorker>("dumpWorker").IsBusy);

@@ -29,9 +29,13 @@ namespace SharpPcap
         /// <summary>Bytes in the FIFO now.</summary>
         public int FIFO_BufferDataSize { get; private set; }
 
-        /// <summary>Opens the adapter and starts the thread that hands queued packets to OnPacketArrival.</summary>
+        /// <summary>Opens the adapter and starts the thread that hands queued packets to OnPacketArrival; an open adapter stays as it is.</summary>
         public override void Open(DeviceConfiguration configuration)
         {
+            if (Opened)
+            {
+                return;
+            }
             base.Open(configuration);
             lock (fifo)
             {

@@ -288,9 +288,8 @@ namespace MJPEG.Forms
 			for (var i = 0; i < StreamCount; i++)
 			{
 				streamData[i].Reset();
-				// Every dot in the path is replaced, including dots in folder names; "video.mjpg"
-				// with stream name "S1" becomes "video_S1_mjpg".
-				streamData[i].FilenameMjpeg = fileName.Replace(".", "_" + streamNames[i] + "_");
+				// "video.mjpg" with stream name "1" becomes "video_1.mjpeg", the name playback looks for.
+				streamData[i].FilenameMjpeg = System.IO.Path.ChangeExtension(fileName, null) + "_" + streamNames[i] + ".mjpeg";
 			}
 		}
 
