@@ -13,6 +13,7 @@ using PacketDotNet;
 using SharpPcap;
 using SharpPcap.LibPcap;
 using Xunit;
+using static MJPEG.Tests.Reflect;
 
 namespace MJPEG.Tests
 {

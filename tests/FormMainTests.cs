@@ -11,6 +11,7 @@ using System.Threading;
 using System.Windows.Forms;
 using MJPEG.Forms;
 using Xunit;
+using static MJPEG.Tests.Reflect;
 using ZedGraph;
 
 namespace MJPEG.Tests
@@ -48,15 +49,9 @@ namespace MJPEG.Tests
             form.Show();
         }
 
-        protected static object Get(object o, string name)
-        {
-            FieldInfo field = o.GetType().GetField(name, Any);
-            return field != null ? field.GetValue(o) : o.GetType().GetProperty(name, Any).GetValue(o);
-        }
-
         protected T Get<T>(string name)
         {
-            return (T)Get(form, name);
+            return Reflect.Get<T>(form, name);
         }
 
         protected object Call(string name, params object[] args)
@@ -79,26 +74,6 @@ namespace MJPEG.Tests
             return Get<Data[]>("channelData")[index];
         }
 
-        protected static void Pump(Func<bool> done, int seconds = 20)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!done() && watch.Elapsed.TotalSeconds < seconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
-        }
-
-        protected static void Idle(int milliseconds)
-        {
-            var watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
 
         /// <summary>Runs a handler that shows a file dialog, and accepts the dialog with this file.</summary>
         protected void WithDialog(string dialog, string file, string handler)

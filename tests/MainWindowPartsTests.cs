@@ -6,27 +6,17 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Net;
 using System.Net.NetworkInformation;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ColorBorderControlsLibrary;
 using MJPEG.Forms;
 using Xunit;
+using static MJPEG.Tests.Reflect;
 
 namespace MJPEG.Tests
 {
     public class MainWindowPartsTests
     {
-        static T Get<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static void Call(object o, string name)
-        {
-            o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { o, EventArgs.Empty });
-        }
-
         static Data NewData(string ip, string mac)
         {
             return new Data(new PictControl(), new ChangeControl(), new TextBox { Text = ip }, new TextBox { Text = mac });
@@ -46,15 +36,6 @@ namespace MJPEG.Tests
             {
                 bitmap.Save(stream, ImageFormat.Jpeg);
                 return stream.ToArray();
-            }
-        }
-
-        static void Pump(Func<bool> done)
-        {
-            for (int i = 0; i < 200 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
             }
         }
 
@@ -179,7 +160,7 @@ namespace MJPEG.Tests
             {
                 Get<TextBox>(form, "fileTextBox").Text = data.FilenameMjpeg;
                 Get<TextBox>(form, "folderTextBox").Text = folder;
-                Call(form, "OnSaveClick");
+                Click(form, "OnSaveClick");
             }
             string[] files = Directory.GetFiles(folder);
             Array.Sort(files);
@@ -201,7 +182,7 @@ namespace MJPEG.Tests
                 Get<NumericUpDown>(form, "kernelBufferUpDown").Value = 64;
                 Get<NumericUpDown>(form, "fifoBufferUpDown").Value = 128;
                 Get<NumericUpDown>(form, "imageBufferUpDown").Value = 30;
-                Call(form, "OnCancelClick");
+                Click(form, "OnCancelClick");
                 Assert.Equal(50, Settings.Instance.KernelBuffer);
             }
             using (var form = new FormCameraSettings())
@@ -209,7 +190,7 @@ namespace MJPEG.Tests
                 Get<NumericUpDown>(form, "kernelBufferUpDown").Value = 64;
                 Get<NumericUpDown>(form, "fifoBufferUpDown").Value = 128;
                 Get<NumericUpDown>(form, "imageBufferUpDown").Value = 30;
-                Call(form, "OnOkClick");
+                Click(form, "OnOkClick");
             }
             Assert.Equal(new[] { 64, 128, 30 }, new[] { Settings.Instance.KernelBuffer, Settings.Instance.FifoBuffer, Settings.Instance.ImageBuffer });
         }
@@ -252,7 +233,7 @@ namespace MJPEG.Tests
                     form.Controls.Add(box);
                     form.Show();
                     box.Invalidate();
-                    Pump(() => false);
+                    Idle(2000);
                 }
             }
             finally

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using MJPEG.Forms;
@@ -14,36 +13,15 @@ using PacketDotNet;
 using SharpPcap;
 using SharpPcap.LibPcap;
 using Xunit;
+using static MJPEG.Tests.Reflect;
 
 namespace MJPEG.Tests
 {
     public class ToolWindowTests
     {
-        static T Get<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static void Call(object o, string name, params object[] args)
-        {
-            o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-        }
-
         static void Set(object o, string name, string text)
         {
             Get<Control>(o, name).Text = text;
-        }
-
-        /// <summary>Pumps the window's messages until done() holds, closing any message box on the way.</summary>
-        static void Pump(Func<bool> done, int seconds = 20)
-        {
-            var deadline = DateTime.Now.AddSeconds(seconds);
-            while (!done())
-            {
-                Assert.True(DateTime.Now < deadline, "timed out");
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
         }
 
         /// <summary>Runs act while a timer closes each message box it opens; returns what the program logged.</summary>
@@ -113,7 +91,7 @@ namespace MJPEG.Tests
                 Set(form, "iPs", "10.0.0.1 => 192.168.0.1\r\n\r\n10.0.0.2 => 10.0.0.3");
                 Set(form, "mACs", "00-00-00-00-00-01 => 02-00-00-00-00-aa");
                 Get<NumericUpDown>(form, "iSeconds").Value = 60;
-                Call(form, "Adapter_Click", null, EventArgs.Empty);
+                Click(form, "Adapter_Click");
                 Pump(() => Get<Button>(form, "adapters").Text == "Start");
 
                 List<RawCapture> output = ReadCapture(input);
@@ -127,7 +105,7 @@ namespace MJPEG.Tests
                 Assert.True(((IPv4Packet)first.PayloadPacket).ValidIPChecksum && ((IPv4Packet)second.PayloadPacket).ValidIPChecksum);
 
                 Set(form, "iPs", "10.0.0.1 => 192.168.0.1\r\n10.0.0.2 -> 10.0.0.3");
-                Assert.Contains("Error in line:2", Logged(() => Call(form, "Adapter_Click", null, EventArgs.Empty)));
+                Assert.Contains("Error in line:2", Logged(() => Click(form, "Adapter_Click")));
             }
         }
 
@@ -154,11 +132,11 @@ namespace MJPEG.Tests
                     Get<NumericUpDown>(form, "nudUDP_Port").Value = ((IPEndPoint)camera.Client.LocalEndPoint).Port;
                     Get<NumericUpDown>(form, "nudTFTP_port").Value = tftpPort;
                     Set(form, "tbxFilename", firmware + ".missing");
-                    Call(form, "btnUpdate_Click", null, EventArgs.Empty);
+                    Click(form, "btnUpdate_Click");
                     Assert.Contains(".missing does not exist!", Get<TextBox>(form, "tbxLog").Text);
 
                     Set(form, "tbxFilename", firmware);
-                    Call(form, "btnUpdate_Click", null, EventArgs.Empty);
+                    Click(form, "btnUpdate_Click");
                     Pump(() => Get<Button>(form, "btnUpdate").Text == "Update", 30);
                     Assert.Contains("Update finished", Get<TextBox>(form, "tbxLog").Text);
 
@@ -194,7 +172,7 @@ namespace MJPEG.Tests
                 var adapters = Get<ComboBox>(form, "comboBoxNetwork");
                 adapters.SelectedItem = adapters.Items.Cast<DeviceDescriptions.CaptureDeviceInfo>().First(i => i.GetDevice().Name == "lo");
                 Set(form, "textBoxFile", input);
-                Call(form, "buttonGo_Click", null, EventArgs.Empty);
+                Click(form, "buttonGo_Click");
                 Pump(() => Get<Button>(form, "buttonGo").Text == "GO");
                 Pump(() => { lock (seen) return seen.Count >= 2; }, 5);
                 lo.StopCapture();
