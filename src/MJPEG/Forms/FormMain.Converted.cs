@@ -346,9 +346,11 @@ namespace MJPEG.Forms
 				// The worker thread waits until capture ends, for a file at its last packet, for an
 				// adapter when it is closed.
 				var stopped = new System.Threading.ManualResetEvent(false);
-				activeDevice.OnCaptureStopped += (s, status) => stopped.Set();
+				SharpPcap.CaptureStoppedEventHandler onStopped = (s, status) => stopped.Set();
+				activeDevice.OnCaptureStopped += onStopped;
 				activeDevice.StartCapture();
 				stopped.WaitOne();
+				activeDevice.OnCaptureStopped -= onStopped;
 			}
 			catch (System.Exception ex)
 			{
