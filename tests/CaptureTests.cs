@@ -28,9 +28,10 @@ namespace MJPEG.Tests
         static byte[] Jpeg(int shade)
         {
             using (var bitmap = new Bitmap(16, 16))
+            using (var graphics = Graphics.FromImage(bitmap))
             using (var stream = new MemoryStream())
             {
-                bitmap.SetPixel(3, 3, Color.FromArgb(shade, shade, shade));
+                graphics.Clear(Color.FromArgb(shade, shade, shade));
                 bitmap.Save(stream, ImageFormat.Jpeg);
                 return stream.ToArray();
             }
@@ -91,10 +92,11 @@ namespace MJPEG.Tests
             }
         }
 
-        /// <summary>Opens the window in file mode with checks, view and "MJPEG" on, and analyses the capture.</summary>
+        /// <summary>Opens the window, unless a test has, in file mode with checks, view and "MJPEG" on, and analyses the capture.</summary>
         void Analyse(string capture, int dataFormat, params string[] channels)
         {
-            Open();
+            if (form == null)
+                Open();
             Get<RadioButton>("firstRadio").Checked = true;
             Get<CheckBox>("bypassCheckBox").Checked = Get<CheckBox>("mjpegCheckBox").Checked = Get<CheckBox>("filterCheckBox").Checked = true;
             Get<ComboBox>("dataFormatComboBox").SelectedIndex = dataFormat;
@@ -150,14 +152,64 @@ namespace MJPEG.Tests
             string capture = WriteCapture(Frames(0, Channel1, chunk => Avtp(1, false, ++sequence0, chunk))
                 // Channel 1's frames carry a VLAN tag, and one sequence number is missing.
                 .Concat(Frames(5000, Channel1, chunk => Avtp(2, true, sequence1 += (byte)(sequence1 == 4 ? 2 : 1), chunk))));
+            Open();
+            Get<CheckBox>("dumpCheckBox").Checked = false;
             Analyse(capture, 1, "02-00-00-00-00-01", "02-00-00-00-00-02");
 
             Assert.Equal(new[] { 3, 3 }, new[] { Channel(0).ImageCount, Channel(1).ImageCount });
             CheckInfo gap = Assert.Single(Errors());
             Assert.Equal(1, gap.Index);
             Assert.StartsWith("Data!=+1 - 6:4-1", gap.ErrorMessage);
-            // The 24-byte header and the last 4 bytes are not part of the frames.
+            // With "Alert Frame Lost" unchecked, the 24-byte header and the last 4 bytes are not part of the frames.
             Assert.Equal(Channel1.Take(2).SelectMany(f => f).ToArray(), File.ReadAllBytes(Channel(1).FilenameMjpeg));
+        }
+
+        [Fact]
+        public void OptionsCheckedAsTheWindowOpensApplyToTheCapture()
+        {
+            // The second packet ends the first frame and starts the second: "Man Atteneted Action"
+            // finds that start, "Alert Frame Lost" keeps each packet's last 4 bytes.
+            byte[] first = Channel1[0], second = Channel1[1];
+            var packets = new[] { first.Take(20), first.Skip(20).Concat(second), Channel1[2] };
+            Analyse(WriteCapture(packets.Select((data, i) => new KeyValuePair<long, byte[]>(i * 40000, Avtp(1, false, (byte)i, data.ToArray())))), 1, "02-00-00-00-00-01");
+
+            Assert.Equal(3, Channel(0).ImageCount);
+            Assert.Equal(first.Length + second.Length + 2 * 4, File.ReadAllBytes(Channel(0).FilenameMjpeg).Length);
+        }
+
+        [Fact]
+        public void EachChannelShowsItsOwnFrames()
+        {
+            int[] shades = { 30, 130, 230 };
+            string capture = WriteCapture(Enumerable.Range(0, 3).SelectMany(c =>
+                Frames(c * 13000, Enumerable.Repeat(Jpeg(shades[c]), 20).ToArray(), chunk => Udp("10.0.0." + (c + 1), chunk))));
+            Analyse(capture, 0, "10.0.0.1", "10.0.0.2", "10.0.0.3");
+            Idle(200);
+
+            for (int c = 0; c < 3; c++)
+                Assert.InRange(((Bitmap)Channel(c).pictureBox.Image).GetPixel(8, 8).G, shades[c] - 8, shades[c] + 8);
+        }
+
+        /// <summary>Binds a UDP port that no other socket may share (Mono's sockets share by default).</summary>
+        static Socket Take(int port)
+        {
+            var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
+            socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, false);
+            socket.Bind(new IPEndPoint(IPAddress.Any, port));
+            return socket;
+        }
+
+        [Fact]
+        public void CaptureFileFailingOnATakenPortEndsWithItsErrorAndStartsAgain()
+        {
+            using (Take(5002))
+                AnalyseIpCapture();
+            Assert.Contains("Capturing", Log);
+            Assert.Equal(0, Channel(0).ImageCount);
+
+            Call("StartOfflineCapture");
+            Pump(() => !Get<System.ComponentModel.BackgroundWorker>("captureWorker").IsBusy);
+            Assert.Equal(5, Channel(0).ImageCount);
         }
 
         /// <summary>Starts a live capture on the loopback adapter, checks on, channel 0 at this address.</summary>
@@ -226,8 +278,9 @@ namespace MJPEG.Tests
             {
                 typeof(FormMain).GetField("packetBuffer", Any).SetValue(form, new PCAPBuffer(1000));
                 Settings.Instance.Check.PcapPacketSize = 2000;
-                // The frames come at once: no error but the gap.
+                // The frames come at once and without their last 4 bytes: no error but the gap.
                 Settings.Instance.Check.DurationMin = 0;
+                Get<CheckBox>("dumpCheckBox").Checked = false;
             });
             LibPcapLiveDevice lo = LibPcapLiveDeviceList.New().Single(device => device.Name == "lo");
             lo.Open(new DeviceConfiguration());
@@ -246,6 +299,54 @@ namespace MJPEG.Tests
             Assert.InRange(dumped.Sum(packet => packet.Data.Length), 2000, 2000 + dumped.Max(packet => packet.Data.Length) - 1);
             // From before the gap (sequence 6) to after it.
             Assert.True(dumped.First().Data[16] < 6 && dumped.Last().Data[16] > 6);
+        }
+
+        [Fact]
+        public void LiveCaptureFailingOnATakenPortEndsWithItsErrorAndStopsRightAfterStart()
+        {
+            using (Socket taken = Take(5003))
+            {
+                StartLive(0, "127.0.0.1", () => { });
+                taken.SendTo(Channel1[0], new IPEndPoint(IPAddress.Loopback, 5003));
+                Pump(() => !Get<System.ComponentModel.BackgroundWorker>("captureWorker").IsBusy);
+            }
+            Assert.Contains("Capturing", Log);
+
+            for (int i = 0; i < 10; i++)
+            {
+                Assert.True((bool)Call("StartLiveCapture"));
+                Click("CancelCapture");
+                Pump(() => !Get<System.ComponentModel.BackgroundWorker>("captureWorker").IsBusy, 5);
+            }
+        }
+
+        [Fact]
+        public void StopDeliversEveryPacketTheFifoHolds()
+        {
+            StartLive(0, "127.0.0.1", () => { });
+            // A slow subscriber keeps the packets in the FIFO until Stop.
+            Get<PcapDevice>("activeDevice").OnPacketArrival += (s, e) => System.Threading.Thread.Sleep(20);
+            using (var sender = new UdpClient())
+                for (int i = 0; i < 30; i++)
+                    sender.Send(Channel1[0], Channel1[0].Length, "127.0.0.1", 5003);
+            // Stopped once the first packet is through: the rest wait in the FIFO.
+            Pump(() => Channel(0).ImageCount > 0);
+            StopLive();
+            Assert.Equal(30, Channel(0).ImageCount);
+        }
+
+        [Fact]
+        public void RefusedLicenceAtStartClosesTheWindowAndStartsNothing()
+        {
+            Analyse(WriteCapture(Frames(0, Channel1, chunk => Udp("10.0.0.1", chunk))), 0, "10.0.0.1");
+            File.Delete(Channel(0).FilenameMjpeg);
+
+            // The About window that the refusal opens is accepted.
+            Accepting("OnFormLoad");
+            Idle(500);
+            Assert.True(form.IsDisposed);
+            Assert.False(Get<System.ComponentModel.BackgroundWorker>("captureWorker").IsBusy);
+            Assert.False(File.Exists(Channel(0).FilenameMjpeg));
         }
 
         [Fact]

@@ -79,6 +79,12 @@ namespace MJPEG.Tests
         protected void WithDialog(string dialog, string file, string handler)
         {
             Get<FileDialog>(dialog).FileName = file;
+            Accepting(handler);
+        }
+
+        /// <summary>Runs a handler that shows a modal window, and accepts that window.</summary>
+        protected void Accepting(string handler)
+        {
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += delegate
             {

@@ -15,10 +15,10 @@ namespace MJPEG
         private bool _sizeChanged = true;
         private byte buffer;
         /// <summary>
-        /// Static, so every ImageData shares these four bitmaps; each instance walks through them
-        /// with its own index.
+        /// Each ImageData walks through four bitmaps of its own, so a bitmap handed out stays this
+        /// frame's picture while the next frames are drawn.
         /// </summary>
-        private static Bitmap[] buffers = new Bitmap[4];
+        private Bitmap[] buffers = new Bitmap[4];
         private Rectangle clientRect = new Rectangle(0, 0, 1, 1);
         private static object drawSync = new object();
         private int index;

@@ -5,6 +5,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading;
+using System.Threading.Tasks;
 using SharpPcap.LibPcap;
 
 namespace SharpPcap
@@ -13,7 +14,6 @@ namespace SharpPcap
     {
         private readonly Queue<KeyValuePair<PcapHeader, byte[]>> fifo = new Queue<KeyValuePair<PcapHeader, byte[]>>();
         private Thread deliveryThread;
-        private bool closing;
 
         public LivePcapDevice(PcapInterface pcapInterface) : base(pcapInterface)
         {
@@ -29,7 +29,7 @@ namespace SharpPcap
         /// <summary>Bytes in the FIFO now.</summary>
         public int FIFO_BufferDataSize { get; private set; }
 
-        /// <summary>Opens the adapter and starts the thread that hands queued packets to OnPacketArrival; an open adapter stays as it is.</summary>
+        /// <summary>Opens the adapter with an empty FIFO; an open adapter stays as it is.</summary>
         public override void Open(DeviceConfiguration configuration)
         {
             if (Opened)
@@ -39,28 +39,24 @@ namespace SharpPcap
             base.Open(configuration);
             lock (fifo)
             {
-                closing = false;
-                deliveryThread = new Thread(Deliver) { IsBackground = true, Name = "FIFO " + Name };
-                deliveryThread.Start();
+                fifo.Clear();
+                FIFO_BufferDataSize = 0;
             }
         }
 
-        /// <summary>Closes the adapter, then waits until the packets still queued are delivered.</summary>
+        /// <summary>Ends the capture, waits until the packets still queued are delivered, then closes the adapter.</summary>
         public override void Close()
         {
-            base.Close();
-            Thread thread;
             lock (fifo)
             {
-                closing = true;
-                Monitor.PulseAll(fifo);
-                thread = deliveryThread;
-                deliveryThread = null;
+                threadCancellationTokenSource.Cancel();
+                threadCancellationTokenSource = new CancellationTokenSource();
+                while (deliveryThread != null && deliveryThread != Thread.CurrentThread)
+                {
+                    Monitor.Wait(fifo);
+                }
             }
-            if (thread != null && thread != Thread.CurrentThread)
-            {
-                thread.Join();
-            }
+            base.Close();
         }
 
         /// <summary>Queues a captured packet instead of raising OnPacketArrival at once.</summary>
@@ -79,25 +75,46 @@ namespace SharpPcap
             }
         }
 
-        private void Deliver()
+        /// <summary>
+        /// Captures into the FIFO on a task of its own and hands the queued packets to
+        /// OnPacketArrival on the thread that captures (Capture(-1) returns, or throws what a
+        /// subscriber throws), until the capture has ended and the FIFO is empty.
+        /// </summary>
+        protected override void CaptureThread(CancellationToken cancellationToken)
         {
-            while (true)
+            lock (fifo)
             {
-                KeyValuePair<PcapHeader, byte[]> packet;
+                deliveryThread = Thread.CurrentThread;
+            }
+            Task capture = Task.Run(() => base.CaptureThread(cancellationToken));
+            try
+            {
+                while (true)
+                {
+                    KeyValuePair<PcapHeader, byte[]> packet;
+                    lock (fifo)
+                    {
+                        while (fifo.Count == 0 && !capture.IsCompleted)
+                        {
+                            Monitor.Wait(fifo, 100);
+                        }
+                        if (fifo.Count == 0)
+                        {
+                            return;
+                        }
+                        packet = fifo.Dequeue();
+                        FIFO_BufferDataSize -= packet.Value.Length;
+                    }
+                    base.SendPacketArrivalEvent(packet.Key, packet.Value);
+                }
+            }
+            finally
+            {
                 lock (fifo)
                 {
-                    while (fifo.Count == 0 && !closing)
-                    {
-                        Monitor.Wait(fifo);
-                    }
-                    if (fifo.Count == 0)
-                    {
-                        return;
-                    }
-                    packet = fifo.Dequeue();
-                    FIFO_BufferDataSize -= packet.Value.Length;
+                    deliveryThread = null;
+                    Monitor.PulseAll(fifo);
                 }
-                base.SendPacketArrivalEvent(packet.Key, packet.Value);
             }
         }
     }

@@ -550,6 +550,7 @@ namespace MJPEG.Forms
                 if (!ServiceAdapter.Instance.IsActive())
                 {
                     this.Close();
+                    return;
                 }
             }
             if (this.captureWorker.IsBusy)

@@ -267,6 +267,8 @@ namespace MJPEG.Forms
 			captureOptions.MJPEG = mjpegCheckBox.Checked;
 			captureOptions.Trace = logCheckBox.Checked;
 			captureOptions.View = filterCheckBox.Checked;
+			captureOptions.SearchSOI = autoStartCheckBox.Checked;
+			captureOptions.keepLast4Bytes = dumpCheckBox.Checked;
 			// Index 0 selects IP; any other index, including -1, selects MAC.
 			Settings.Instance.DataFormat = dataFormatComboBox.SelectedIndex == 0 ? DataFormat.IP : DataFormat.MAC;
 			Settings.Instance.AdapterIndex = adapterComboBox.SelectedIndex;
@@ -343,14 +345,9 @@ namespace MJPEG.Forms
 				{
 					captureThreads.Start(bufferThreads);
 				}
-				// The worker thread waits until capture ends, for a file at its last packet, for an
-				// adapter when it is closed.
-				var stopped = new System.Threading.ManualResetEvent(false);
-				SharpPcap.CaptureStoppedEventHandler onStopped = (s, status) => stopped.Set();
-				activeDevice.OnCaptureStopped += onStopped;
-				activeDevice.StartCapture();
-				stopped.WaitOne();
-				activeDevice.OnCaptureStopped -= onStopped;
+				// With -1 this call blocks the worker thread until capture ends, for a file at its
+				// last packet, for an adapter when it is closed.
+				activeDevice.Capture(-1);
 			}
 			catch (System.Exception ex)
 			{
