@@ -13,6 +13,7 @@ using PacketDotNet;
 using SharpPcap;
 using SharpPcap.LibPcap;
 using Xunit;
+using ZedGraph;
 using static MJPEG.Tests.Reflect;
 
 namespace MJPEG.Tests
@@ -246,6 +247,26 @@ namespace MJPEG.Tests
             Assert.InRange(dumped.Sum(packet => packet.Data.Length), 2000, 2000 + dumped.Max(packet => packet.Data.Length) - 1);
             // From before the gap (sequence 6) to after it.
             Assert.True(dumped.First().Data[16] < 6 && dumped.Last().Data[16] > 6);
+        }
+
+        [Fact]
+        public void GraphShowsItsCurvesInItsPanelInManualMode()
+        {
+            Open();
+            Channel(0).GraphDataList.Add(0, 0);
+            Channel(0).GraphDataList.Add(1000000, 1);
+            ZedGraphControl graph = Get<ZedGraphControl>("graphControl");
+            graph.AxisChange();
+            Click("OnRefreshTimerTick");
+            Idle(500);
+            // The screen where the panel holds the graph shows channel 0's curve.
+            Rectangle area = Get<SplitContainer>("graphSplitter").Panel1.RectangleToScreen(graph.Bounds);
+            using (var shot = new Bitmap(area.Width, area.Height))
+            {
+                using (Graphics screen = Graphics.FromImage(shot))
+                    screen.CopyFromScreen(area.Location, Point.Empty, area.Size);
+                Assert.Contains(Enumerable.Range(0, area.Width * area.Height), i => shot.GetPixel(i % area.Width, i / area.Width).ToArgb() == Channel(0).pictureBox.BorderColor.ToArgb());
+            }
         }
 
         [Fact]

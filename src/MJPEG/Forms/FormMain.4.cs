@@ -566,7 +566,6 @@ namespace MJPEG.Forms
             this.graphControl.ScrollMinY2 = 0D;
             this.graphControl.Size = new System.Drawing.Size(427, 251);
             this.graphControl.TabIndex = 23;
-            this.graphControl.Visible = false;
             // 
             // startButton
             // 
