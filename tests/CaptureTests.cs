@@ -253,12 +253,16 @@ namespace MJPEG.Tests
         {
             AnalyseIpCapture();
             Get<TextBox>("mjpegPathTextBox").Text = Path.Combine(dir, "rec_0.mjpeg");
+            // The pictures of the analysis are cleared.
+            Channel(0).pictureBox.Image = Channel(1).pictureBox.Image = null;
 
             Click("OnPlayPauseClick");
             Pump(() => !Get<System.ComponentModel.BackgroundWorker>("dumpWorker").IsBusy);
             ImageInfo[] frames = Get<ImageInfo[]>("imageInfos");
             Assert.Equal(4 + 2, frames.Length);
-            Assert.Equal(frames.Length - 1, Get<int>("packetCount"));
+            // Every frame is played, and each channel shows its frames.
+            Assert.Equal(frames.Length, Get<int>("packetCount"));
+            Pump(() => Channel(0).pictureBox.Image != null && Channel(1).pictureBox.Image != null);
 
             Get<TrackBar>("bufferTrackBar").Value = 2;
             Assert.Equal(frames[2], Get<ImageInfo>("currentImage"));
@@ -272,15 +276,49 @@ namespace MJPEG.Tests
             Assert.Equal(frames[1], Get<ImageInfo>("currentImage"));
             Assert.Equal(new[] { 1, 1 }, new[] { frames[1].Index, frames[1].ImageNumber });
 
+            // Saved over a larger file, its overwrite prompt answered yes.
             string saved = Path.Combine(dir, "frame.bas");
+            File.WriteAllBytes(saved, new byte[Channel1[0].Length + 100]);
+            Get<SaveFileDialog>("savePcapDialog").OverwritePrompt = false;
             WithDialog("savePcapDialog", saved, "SaveCurrentImage");
             Assert.Equal(Channel1[0], File.ReadAllBytes(saved));
+
+            // The frame that does not decode shows its data and no picture; the recording stays open.
+            Get<ListView>("errorList").Items.Cast<ListViewItem>().Single(item => ((CheckInfo)item.Tag).Index == 0).Selected = true;
+            Assert.Equal(frames[3], Get<ImageInfo>("currentImage"));
+            Assert.Null(Channel(0).pictureBox.Image);
+            Assert.Contains("#14934" + frames[3].Size, Get<TextBox>("denomTextBox").Text);
+            Assert.Equal(2, Errors().Count);
 
             string export = Path.Combine(dir, "errors.txt");
             WithDialog("saveReportDialog", export, "OnExportClick");
             string[] lines = File.ReadAllLines(export);
             Assert.Equal(CheckInfo.Header, lines[2]);
             Assert.Equal(Errors().Select(e => e.ToString()), lines.Skip(3));
+        }
+
+        [Fact]
+        public void ErrorsOfARecordingInMacModeSeekToTheirFrames()
+        {
+            byte sequence0 = 0, sequence1 = 0;
+            // Channel 1's second frame has a sequence gap; channel 0's second frame lasts 100 ms and
+            // starts between that frame's start and the gap, so its error is listed first.
+            string capture = WriteCapture(Frames(0, Channel1, chunk => Avtp(2, false, sequence1 += (byte)(sequence1 == 4 ? 2 : 1), chunk))
+                .Concat(Frames(500, Channel1, chunk => Avtp(1, false, ++sequence0, chunk), 1)));
+            Analyse(capture, 1, "02-00-00-00-00-01", "02-00-00-00-00-02");
+            Get<TextBox>("mjpegPathTextBox").Text = Path.Combine(dir, "rec_0.mjpeg");
+            Click("OnPlayPauseClick");
+            Pump(() => !Get<System.ComponentModel.BackgroundWorker>("dumpWorker").IsBusy);
+            Click("UpdateStatusDisplay");
+
+            Assert.Equal(new[] { 0, 1 }, Errors().Select(e => e.Index));
+            foreach (ListViewItem item in Get<ListView>("errorList").Items)
+            {
+                item.Selected = true;
+                CheckInfo error = (CheckInfo)item.Tag;
+                ImageInfo frame = Get<ImageInfo>("currentImage");
+                Assert.Equal(new[] { error.Index, error.ImageNumber }, new[] { frame.Index, frame.ImageNumber });
+            }
         }
     }
 }

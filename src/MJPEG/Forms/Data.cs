@@ -131,13 +131,21 @@ namespace MJPEG.Forms
 
         /// <summary>
         /// On the UI thread while seeking a recording: JpegData holds the frame just read, so the
-        /// size of an earlier decoded frame is cleared and GetImage decodes the JPEG.
+        /// size of an earlier decoded frame is cleared and GetImage decodes the JPEG. A frame
+        /// that does not decode shows no picture.
         /// </summary>
         public void ShowImage2(ImageData image)
         {
             image.Width = 0;
             image.Height = 0;
-            this.pictureBox.Image = image.GetImage();
+            try
+            {
+                this.pictureBox.Image = image.GetImage();
+            }
+            catch (ArgumentException)
+            {
+                this.pictureBox.Image = null;
+            }
         }
     }
 }

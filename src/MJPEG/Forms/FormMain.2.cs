@@ -103,7 +103,7 @@ namespace MJPEG.Forms
                 }
                 if (this.IsWorkerBusy())
                 {
-                    this.bufferTrackBar.Value = this.packetCount;
+                    this.bufferTrackBar.Value = Math.Min(this.packetCount, this.bufferTrackBar.Maximum);
                 }
                 if ((this.captureDrive != null) && (this.captureDrive.AvailableFreeSpace < 104857600L))
                 {
@@ -194,12 +194,11 @@ namespace MJPEG.Forms
                     if (this.errorList.Items.Count == 0)
                     {
                         list2.Sort();
-                        int num5 = 0;
                         foreach (CheckInfo info4 in list2)
                         {
-                            for (; num5 < this.imageInfos.Length; num5++)
+                            for (int num5 = 0; num5 < this.imageInfos.Length; num5++)
                             {
-                                if ((long) this.imageInfos[num5].PacketNumber == info4.PacketNumber)
+                                if ((this.imageInfos[num5].Index == info4.Index) && (this.imageInfos[num5].ImageNumber == info4.ImageNumber))
                                 {
                                     info4.TotalImageNumber = num5 + 1;
                                     break;
@@ -247,7 +246,7 @@ namespace MJPEG.Forms
             }
             this.captureThreads.Start(this.bufferThreads);
             this.elapsedTicks = 0UL;
-            while (this.packetCount < this.bufferTrackBar.Maximum)
+            while (this.packetCount <= this.bufferTrackBar.Maximum)
             {
                 this.currentImage = this.imageInfos[this.packetCount++];
                 if (this.elapsedTicks == 0UL)
@@ -269,6 +268,8 @@ namespace MJPEG.Forms
                 Data data1 = this.ArrayData[this.currentImage.Index];
                 data1.MJpegReader.BaseStream.Position = this.currentImage.PositionInMJPEG;
                 data1.ImageData = this.imageBuffer.GetFreeImageData();
+                // No size: GetImage decodes the JPEG.
+                data1.ImageData.Reset();
                 data1.ImageData.ImageNumber = (int) this.currentImage.ImageNumber;
                 data1.ImageData.Index = this.currentImage.Index;
                 data1.ImageData.JpegLength = (int) this.currentImage.Size;
@@ -288,7 +289,7 @@ namespace MJPEG.Forms
             }
             else
             {
-                this.bufferTrackBar.Value = this.packetCount;
+                this.bufferTrackBar.Value = Math.Min(this.packetCount, this.bufferTrackBar.Maximum);
             }
             this.SetPlaybackRunning(false);
             this.imageBuffer = null;
@@ -339,7 +340,7 @@ namespace MJPEG.Forms
             {
                 this.SetSourceOpen(true);
             }
-            if (this.IsSeekEnabled() && ((imageNumber + 1) < this.bufferTrackBar.Maximum))
+            if (this.IsSeekEnabled() && ((imageNumber - 1) <= this.bufferTrackBar.Maximum))
             {
                 this.bufferTrackBar.Value = imageNumber - 1;
             }
@@ -576,7 +577,7 @@ namespace MJPEG.Forms
             {
                 if ((this.currentImage != null) && (this.savePcapDialog.ShowDialog() == DialogResult.OK))
                 {
-                    using (FileStream stream1 = File.OpenWrite(this.savePcapDialog.FileName))
+                    using (FileStream stream1 = File.Create(this.savePcapDialog.FileName))
                     {
                         Data data1 = this.ArrayData[this.currentImage.Index];
                         stream1.Write(data1.ImageData.JpegData, 0, data1.ImageData.JpegLength);
