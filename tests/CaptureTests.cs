@@ -427,6 +427,8 @@ namespace MJPEG.Tests
             // starts between that frame's start and the gap, so its error is listed first.
             string capture = WriteCapture(Frames(0, Channel1, chunk => Avtp(2, false, sequence1 += (byte)(sequence1 == 4 ? 2 : 1), chunk))
                 .Concat(Frames(500, Channel1, chunk => Avtp(1, false, ++sequence0, chunk), 1)));
+            Open();
+            Get<CheckBox>("dumpCheckBox").Checked = false;
             Analyse(capture, 1, "02-00-00-00-00-01", "02-00-00-00-00-02");
             Get<TextBox>("mjpegPathTextBox").Text = Path.Combine(dir, "rec_0.mjpeg");
             Click("OnPlayPauseClick");
