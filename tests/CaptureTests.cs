@@ -203,9 +203,16 @@ namespace MJPEG.Tests
         [Fact]
         public void CaptureFileFailingOnATakenPortEndsWithItsErrorAndStartsAgain()
         {
+            Open();
+            string trace = Path.Combine(dir, "trace.log");
+            Logger.Init(trace);
             using (Take(5002))
                 AnalyseIpCapture();
+            Logger.Init(null);
             Assert.Contains("Capturing", Log);
+            // The capture's error keeps the stack trace of the failed bind.
+            string logged = File.ReadAllText(trace);
+            Assert.Contains("Socket.Bind", logged.Substring(logged.LastIndexOf("Capturing")));
             Assert.Equal(0, Channel(0).ImageCount);
 
             Call("StartOfflineCapture");
@@ -443,6 +450,12 @@ namespace MJPEG.Tests
                 ImageInfo frame = Get<ImageInfo>("currentImage");
                 Assert.Equal(new[] { error.Index, error.ImageNumber }, new[] { frame.Index, frame.ImageNumber });
             }
+
+            // An error that matched no frame leaves the frame shown.
+            ImageInfo shown = Get<ImageInfo>("currentImage");
+            ListViewItem unmatched = Get<ListView>("errorList").Items.Add(new ListViewItem("") { Tag = new CheckInfo() });
+            unmatched.Selected = true;
+            Assert.Same(shown, Get<ImageInfo>("currentImage"));
         }
     }
 }

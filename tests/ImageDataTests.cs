@@ -42,6 +42,18 @@ namespace MJPEG.Tests
         }
 
         [Fact]
+        public void FrameOfANewSizeIsDrawnInEachOfTheFourBitmaps()
+        {
+            ImageData data = Frame(64 * 48 * 3);
+            data.DecodeJpeg(2);
+            for (int i = 0; i < 4; i++)
+                data.GetImage();
+            data.DecodeJpeg(1);
+            data.GetImage();
+            Assert.Equal(new Size(64, 48), data.GetImage().Size);
+        }
+
+        [Fact]
         public void GarbageOrATooSmallBitmapLeavesNoSize()
         {
             ImageData data = Frame(64 * 48 * 3);

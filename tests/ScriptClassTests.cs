@@ -45,13 +45,15 @@ namespace MJPEG.Tests
         public void RawFrameSentIsCapturedAndChecked()
         {
             lo.Filter = "ether proto 0x88b5";
+            // The reply, with the addresses reversed, is captured before the frame sent itself.
+            lo.SendPacket(new EthernetPacket(PhysicalAddress.Parse("020000000002"), PhysicalAddress.Parse("020000000001"), (EthernetType)0x88B5) { PayloadData = new byte[] { 0xCD } });
             var frame = new EthernetPacket(PhysicalAddress.Parse("020000000001"), PhysicalAddress.Parse("020000000002"), (EthernetType)0x88B5) { PayloadData = new byte[] { 0xAB } };
 
             Assert.Null(script.SendRawPacket("raw", frame.Bytes, "EF", 300));
             string line = Assert.Single(lines);
             Assert.StartsWith("raw", line);
             Assert.Contains("EF", line);
-            Assert.DoesNotContain("timeout", line);
+            Assert.EndsWith("CD", line);
         }
 
         [Fact]

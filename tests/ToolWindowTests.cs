@@ -71,10 +71,12 @@ namespace MJPEG.Tests
 
         static EthernetPacket Udp(string srcMac, string src, string dst)
         {
-            var ip = new IPv4Packet(IPAddress.Parse(src), IPAddress.Parse(dst)) { PayloadPacket = new UdpPacket(5000, 6000) { PayloadData = new byte[] { 1, 2, 3 } } };
+            var udp = new UdpPacket(5000, 6000) { PayloadData = new byte[] { 1, 2, 3 } };
+            var ip = new IPv4Packet(IPAddress.Parse(src), IPAddress.Parse(dst)) { PayloadPacket = udp };
             var eth = new EthernetPacket(PhysicalAddress.Parse(srcMac), PhysicalAddress.Parse("00-00-00-00-00-09"), EthernetType.IPv4) { PayloadPacket = ip };
             eth.UpdateCalculatedValues();
             ip.UpdateIPChecksum();
+            udp.UpdateUdpChecksum();
             return eth;
         }
 
@@ -86,6 +88,9 @@ namespace MJPEG.Tests
             using (var form = new FormIP())
             {
                 form.Show();
+                // A name without ".ip.cap" leaves the output to be chosen.
+                Set(form, "iFile", input);
+                Assert.Equal("", Get<TextBox>(form, "oFile").Text);
                 Set(form, "iFile", input + ".ip.cap");
                 Assert.Equal(input, Get<TextBox>(form, "oFile").Text);
                 Set(form, "iPs", "10.0.0.1 => 192.168.0.1\r\n\r\n10.0.0.2 => 10.0.0.3");
@@ -103,6 +108,7 @@ namespace MJPEG.Tests
                 Assert.Equal("192.168.0.1", ((IPv4Packet)second.PayloadPacket).DestinationAddress.ToString());
                 Assert.Equal("10.0.0.9", ((IPv4Packet)second.PayloadPacket).SourceAddress.ToString());
                 Assert.True(((IPv4Packet)first.PayloadPacket).ValidIPChecksum && ((IPv4Packet)second.PayloadPacket).ValidIPChecksum);
+                Assert.True(first.Extract<UdpPacket>().ValidUdpChecksum && second.Extract<UdpPacket>().ValidUdpChecksum);
 
                 Set(form, "iPs", "10.0.0.1 => 192.168.0.1\r\n10.0.0.2 -> 10.0.0.3");
                 Assert.Contains("Error in line:2", Logged(() => Click(form, "Adapter_Click")));
@@ -128,6 +134,8 @@ namespace MJPEG.Tests
                 using (var form = new FormCameraUpdate())
                 {
                     form.Show();
+                    Set(form, "tbxIP", "127.0.0.x");
+                    Assert.Equal("", Get<TextBox>(form, "tbxUdpMessage").Text);
                     Set(form, "tbxIP", "127.0.0.1");
                     Get<NumericUpDown>(form, "nudUDP_Port").Value = ((IPEndPoint)camera.Client.LocalEndPoint).Port;
                     Get<NumericUpDown>(form, "nudTFTP_port").Value = tftpPort;
@@ -168,10 +176,19 @@ namespace MJPEG.Tests
                 lo.Filter = "udp port 6000";
                 lo.OnPacketArrival += (s, e) => { lock (seen) seen.Add(((IPv4Packet)e.GetPacket().GetPacket().PayloadPacket).SourceAddress.ToString()); };
                 lo.StartCapture();
+                // An adapter that is gone by the time Go is pressed fails to open; the next run still sends.
+                Process.Start("ip", "link add mjpgt2 type veth peer name mjpgt3").WaitForExit();
                 form.Show();
+                Process.Start("ip", "link del mjpgt2").WaitForExit();
                 var adapters = Get<ComboBox>(form, "comboBoxNetwork");
-                adapters.SelectedItem = adapters.Items.Cast<DeviceDescriptions.CaptureDeviceInfo>().First(i => i.GetDevice().Name == "lo");
                 Set(form, "textBoxFile", input);
+                adapters.SelectedItem = adapters.Items.Cast<DeviceDescriptions.CaptureDeviceInfo>().First(i => i.GetDevice().Name == "mjpgt2");
+                Logged(() =>
+                {
+                    Click(form, "buttonGo_Click");
+                    Pump(() => Get<Button>(form, "buttonGo").Text == "GO");
+                });
+                adapters.SelectedItem = adapters.Items.Cast<DeviceDescriptions.CaptureDeviceInfo>().First(i => i.GetDevice().Name == "lo");
                 Click(form, "buttonGo_Click");
                 Pump(() => Get<Button>(form, "buttonGo").Text == "GO");
                 Pump(() => { lock (seen) return seen.Count >= 2; }, 5);
@@ -198,6 +215,11 @@ namespace MJPEG.Tests
                 // Each bound limits its pair: the maximum cannot go below the minimum and back.
                 Assert.Equal(30, Get<NumericUpDown>(form, "numericUpDownDurationMax").Minimum);
                 Assert.Equal(50, Get<NumericUpDown>(form, "numericUpDownDurationMin").Maximum);
+
+                // Each limit opens in its own control, a duration above the packet-count range too.
+                form.Check = new CheckSettings { DurationMax = 5000, DurationMin = 2000, PacketCountMax = 300, PacketCountMin = 2, PcapPacketSize = 40 << 20 };
+                check = form.Check;
+                Assert.Equal(new[] { 5000, 2000, 300, 2 }, new[] { check.DurationMax, check.DurationMin, check.PacketCountMax, check.PacketCountMin });
             }
         }
     }

@@ -69,8 +69,9 @@ namespace MJPEG
                 return Image.FromStream(new MemoryStream(this.JpegData, 0, this.JpegLength), false, false);
             }
             bitmap = buffers[this.buffer];
-            // A bitmap is built only when the slot is empty or the frame size has changed.
-            if (this._sizeChanged || (bitmap == null))
+            // A bitmap is built only when the slot is empty, the frame size has changed or the slot
+            // holds a bitmap of another size.
+            if (this._sizeChanged || (bitmap == null) || (bitmap.Size != this.clientRect.Size))
             {
                 buffers[this.buffer] = new Bitmap(this.Width, this.Height, PixelFormat.Format24bppRgb);
                 bitmap = buffers[this.buffer];

@@ -183,14 +183,20 @@ namespace MJPEG
                 _watch.Start();
 
                 string tmp = @"timeout";
-                // With no break, the loop always waits the full timeout and keeps only the last
-                // frame captured, whatever its addresses.
+                // The reply is the first frame captured with the source and destination MACs of
+                // the sent frame reversed.
+                EthernetPacket sent = p as EthernetPacket;
                 while (_watch.ElapsedMilliseconds < timeout)
                 {
                     RawCapture raw = liveDevice.GetNextPacket(out PacketCapture e) == GetPacketStatus.PacketRead ? e.GetPacket() : null;
                     if (raw != null)
                     {
-                        tmp = DataConverter.bytes2string(raw.Data, ProcessMemoryHelper.DecryptResourceString(6302));
+                        EthernetPacket reply = PacketDotNet.Packet.ParsePacket(raw.LinkLayerType, raw.Data) as EthernetPacket;
+                        if (reply != null && reply.DestinationHardwareAddress.Equals(sent.SourceHardwareAddress) && reply.SourceHardwareAddress.Equals(sent.DestinationHardwareAddress))
+                        {
+                            tmp = DataConverter.bytes2string(raw.Data, ProcessMemoryHelper.DecryptResourceString(6302));
+                            break;
+                        }
                     }
                 }
                 _watch.Stop();

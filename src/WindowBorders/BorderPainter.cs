@@ -33,6 +33,7 @@ namespace WindowBorders
                     Graphics g = Graphics.FromHdc(hdc);
                     Rectangle rect = new Rectangle(0, 0, width, height);
                     ControlPaint.DrawBorder(g, rect, _color, ButtonBorderStyle.Solid);
+                    g.Dispose();
                     // The message is marked handled only when a device context was obtained.
                     m.Result = (IntPtr)1;
                     ReleaseDC(m.HWnd, hdc);

@@ -86,7 +86,7 @@ namespace MJPEG.Forms
             // 
             this.nudTFTP_port.Location = new System.Drawing.Point(480, 35);
             this.nudTFTP_port.Maximum = new decimal(new int[] {
-            65536,
+            65535,
             0,
             0,
             0});
@@ -194,7 +194,7 @@ namespace MJPEG.Forms
             // 
             this.nudUDP_Port.Location = new System.Drawing.Point(480, 61);
             this.nudUDP_Port.Maximum = new decimal(new int[] {
-            65536,
+            65535,
             0,
             0,
             0});

@@ -13,11 +13,12 @@ namespace MJPEG.Forms
     {
         /// <summary>
         /// Snapshot of the form's fields, taken when the upload starts; the worker reads the
-        /// address and ports from here.
+        /// address, ports and message from here.
         /// </summary>
         private CameraSettings settingsBeforeUpdate;
         /// <summary>
-        /// Temporary file holding the header and the firmware, created again on each upload.
+        /// Temporary file holding the header and the firmware, created again on each upload and
+        /// deleted when it ends.
         /// </summary>
         private string tmpFile;
 
@@ -192,7 +193,7 @@ namespace MJPEG.Forms
 
                 // Upper-casing first lets one Replace strip both "0x" and "0X" prefixes before the
                 // hex text is converted.
-                byte[] updatePacket = Utils.ToByteArray(tbxUdpMessage.Text.ToUpper().Replace("0X", ""));
+                byte[] updatePacket = Utils.ToByteArray(settingsBeforeUpdate.SoftwareUpdate.UDPMessage.ToUpper().Replace("0X", ""));
 
 
                 TFTPClient client = new TFTPClient(settingsBeforeUpdate.SoftwareUpdate.IP, (int)settingsBeforeUpdate.SoftwareUpdate.TFTP_Port);
@@ -204,7 +205,7 @@ namespace MJPEG.Forms
                     //udp
                     using (UdpClient udpClient = new UdpClient(settingsBeforeUpdate.SoftwareUpdate.IP, (int)settingsBeforeUpdate.SoftwareUpdate.UDP_Port))
                     {
-                        Log("Sending " + tbxUdpMessage.Text);
+                        Log("Sending " + settingsBeforeUpdate.SoftwareUpdate.UDPMessage);
                         udpClient.Send(updatePacket, updatePacket.Length);
 
                         Thread.Sleep(3000);
@@ -269,8 +270,9 @@ namespace MJPEG.Forms
         private void workerUpdate_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Runs on the UI thread after DoWork returns, whether the upload finished, failed or
-            // was cancelled.
+            // was cancelled; the temporary file is no longer needed.
             progressBar.Value = 0;
+            File.Delete(tmpFile);
 
             UploadInProgress = false;
         }
@@ -280,18 +282,19 @@ namespace MJPEG.Forms
             //Calculate the UDP message
             string[] ipArray = tbxIP.Text.Split('.');
             // Only a four-part address fills the message. The last part goes into the placeholder
-            // as two hex digits, so 69 gives 0x45. An empty last part or any other shape clears
-            // the message.
+            // as two hex digits, so 69 gives 0x45. An empty or non-numeric last part or any other
+            // shape clears the message.
+            short lastPart;
             if (ipArray.Length == 4)
             {
-                if (ipArray[3].Trim().Length == 0)
+                if (!short.TryParse(ipArray[3].Trim(), out lastPart))
                 {
                     tbxUdpMessage.Text = "";
                     return;
                 }
 
                 string UdpMessage = "0x0C 0x04 0x02 0xAB 0xCD 0x05 0x0C 0x05 0x00 0x04 0x00 0xAB 0xCD 0x1A {0} 0x00 0x50 0x00 0x45";
-                UdpMessage = UdpMessage.Replace("{0}", String.Format("0x{0:X2}", Convert.ToInt16(ipArray[3].Trim())));
+                UdpMessage = UdpMessage.Replace("{0}", String.Format("0x{0:X2}", lastPart));
                 tbxUdpMessage.Text = UdpMessage;
             }
             else

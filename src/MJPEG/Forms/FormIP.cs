@@ -372,9 +372,8 @@ namespace MJPEG.Forms
                 }
                 else
                 {
-                    // Closing the device ends Capture on the worker thread; the cancel flag is
-                    // read only after Capture returns.
-                    device.Close();
+                    // The packet handler closes the device on the worker thread, which ends the
+                    // delivery; the cancel flag is read again after Capture returns.
                     SettingWorker.CancelAsync();
                 }
             }
@@ -385,6 +384,11 @@ namespace MJPEG.Forms
         }
         private void OnPacketArrival(object a, PacketCapture c)
         {
+            if (SettingWorker.CancellationPending)
+            {
+                device.Close();
+                return;
+            }
             RawCapture b = c.GetPacket();
             // Shifts the capture timestamp before parsing, so every packet is moved, including
             // non-Ethernet ones. The shift can only go forward: 3600 moves each packet one hour
@@ -431,16 +435,19 @@ namespace MJPEG.Forms
                     ipPacket.DestinationAddress = item.New;
                 }
             }
-            // Recomputed after the swaps so the IPv4 header checksum covers the new addresses.
+            // Recomputed after the swaps so the IPv4 header checksum and the TCP or UDP checksum,
+            // whose pseudo-header holds the addresses, cover the new addresses.
             ipPacket.UpdateIPChecksum();
+            (ipPacket.PayloadPacket as UdpPacket)?.UpdateUdpChecksum();
+            (ipPacket.PayloadPacket as TcpPacket)?.UpdateTcpChecksum();
             writer.Write(b);
         }
 
         private void iFile_TextChanged(object sender, EventArgs e)
         {
-            // "trace.ip.cap" gives "trace"; a name without ".ip.cap" is copied unchanged, so the
-            // output then defaults to the input path.
-            oFile.Text = iFile.Text.Replace(".ip.cap", "");
+            // "trace.ip.cap" gives "trace"; a name without ".ip.cap" leaves the output to be
+            // chosen, so the input is never the output.
+            oFile.Text = iFile.Text.Contains(".ip.cap") ? iFile.Text.Replace(".ip.cap", "") : "";
         }
 
         private void SettingWorker_DoWork(object sender, DoWorkEventArgs e)

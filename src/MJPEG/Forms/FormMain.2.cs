@@ -340,7 +340,7 @@ namespace MJPEG.Forms
             {
                 this.SetSourceOpen(true);
             }
-            if (this.IsSeekEnabled() && ((imageNumber - 1) <= this.bufferTrackBar.Maximum))
+            if (this.IsSeekEnabled() && (imageNumber > 0) && ((imageNumber - 1) <= this.bufferTrackBar.Maximum))
             {
                 this.bufferTrackBar.Value = imageNumber - 1;
             }

@@ -335,7 +335,7 @@ namespace MJPEG.Forms
 					packetDumpCount = 0;
 					// Dots become underscores so the folder name does not end in the file's
 					// extension, e.g. "cap.pcap" gives a folder starting with "cap_pcap_".
-					packetDumpFolder = captureOptions.FilenamePcap.Replace('.', '_') + "_" + System.DateTime.Now.ToString("DDMMMYYYY_HHmm");
+					packetDumpFolder = captureOptions.FilenamePcap.Replace('.', '_') + "_" + System.DateTime.Now.ToString("ddMMMyyyy_HHmm");
 					System.IO.Directory.CreateDirectory(packetDumpFolder);
 				}
 
@@ -602,6 +602,9 @@ namespace MJPEG.Forms
 				}
 
 				liveDevice.OnPcapStatistics += OnPcapStatistics;
+				// The adapter's device is kept between captures: removing the handler before adding
+				// it keeps exactly one subscription.
+				device.OnPacketArrival -= OnPacketArrived;
 				device.OnPacketArrival += OnPacketArrived;
 				activeDevice = device;
 				// The setting is in megabytes; 8 gives 8,388,608 bytes, which is also the progress

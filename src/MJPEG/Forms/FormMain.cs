@@ -226,9 +226,9 @@ namespace MJPEG.Forms
             }
             catch (Exception exception)
             {
-                // Logged here, then rethrown to the capture event's caller.
+                // Logged here, then rethrown with its stack trace to the capture event's caller.
                 this.LogException(exception, "in Receive Count=");
-                throw exception;
+                throw;
             }
         }
 

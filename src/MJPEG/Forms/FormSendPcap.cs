@@ -59,7 +59,8 @@ namespace MJPEG.Forms
 
            liveDevice = device.GetDevice();
            pcapFileName = textBoxFile.Text;
-           // This is the queue size in megabytes; 20 gives 20 * 1024 * 1024 = 20,971,520 bytes.
+           // This is the queue size in megabytes; 20 gives 20 * 1024 * 1024 = 20,971,520 bytes. The
+           // control stops at 2047, whose size in bytes still fits in an int.
            cacheSizeMB = (int)numericUpDownDiskCache.Value;
            queueCount = 0;
            // queueSentEvent starts set so the first full queue is handed over without waiting.
@@ -113,6 +114,7 @@ namespace MJPEG.Forms
         // The partly filled last queue is handed over. After it has been sent, a null queue tells
         // the send thread to stop.
         queueSentEvent.WaitOne();
+        sendQueue?.Dispose();
         sendQueue = fillQueue;
         queueReadyEvent.Set();
         queueSentEvent.WaitOne();
@@ -160,8 +162,11 @@ namespace MJPEG.Forms
         MessageBox.Show(Exc.ToString());
        }
      // This is not reached after Abort, because ThreadAbortException is raised again at the end of
-     // its catch block; the click handler calls StopSending instead. Invoke is needed because
-     // StopSending updates controls.
+     // its catch block; the click handler calls StopSending instead. The read thread is aborted
+     // and joined first, so StopSending never closes the devices and queues under it. Invoke is
+     // needed because StopSending updates controls.
+     readThread.Abort();
+     readThread.Join();
      Invoke(new MethodInvoker(StopSending));
     }
    private
@@ -270,7 +275,7 @@ namespace MJPEG.Forms
        // numericUpDownDiskCache
        //
        numericUpDownDiskCache.Location = new System.Drawing.Point(81, 65);
-       numericUpDownDiskCache.Maximum = new decimal(new int[] { 32000000, 0, 0, 0 });
+       numericUpDownDiskCache.Maximum = new decimal(new int[] { 2047, 0, 0, 0 });
        numericUpDownDiskCache.Minimum = new decimal(new int[] { 10, 0, 0, 0 });
        numericUpDownDiskCache.Name = "numericUpDownDiskCache";
        numericUpDownDiskCache.Size = new System.Drawing.Size(120, 20);
