@@ -217,12 +217,6 @@ namespace MJPEG.Tests
             Pump(() => File.Exists(Path.Combine(dir, "opened")));
         }
 
-        static void Ip(string args)
-        {
-            using (Process ip = Process.Start(new ProcessStartInfo("ip", args) { UseShellExecute = false }))
-                ip.WaitForExit();
-        }
-
         [Fact]
         public void ResolveMacsFillsTheMacBoxesFromTheArpTable()
         {

@@ -195,12 +195,6 @@ namespace MJPEG.Tests
             Assert.Equal(new[] { 64, 128, 30 }, new[] { Settings.Instance.KernelBuffer, Settings.Instance.FifoBuffer, Settings.Instance.ImageBuffer });
         }
 
-        static void Ip(string args)
-        {
-            using (Process ip = Process.Start(new ProcessStartInfo("ip", args) { UseShellExecute = false }))
-                ip.WaitForExit();
-        }
-
         [Fact]
         public void MacResolverFindsTheAddressInTheArpTable()
         {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MJPEG.Tests
 {
-    /// <summary>Reaches the windows' private fields and handlers, and pumps their messages.</summary>
+    /// <summary>Reaches the windows' private fields and handlers, pumps their messages, and runs ip(8).</summary>
     static class Reflect
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
@@ -40,6 +40,13 @@ namespace MJPEG.Tests
                 Thread.Sleep(10);
             }
             Assert.True(done());
+        }
+
+        /// <summary>Runs ip(8) with these arguments (root) and waits for it.</summary>
+        public static void Ip(string args)
+        {
+            using (Process ip = Process.Start(new ProcessStartInfo("ip", args) { UseShellExecute = false }))
+                ip.WaitForExit();
         }
 
         /// <summary>Pumps the messages for the given time.</summary>

@@ -177,9 +177,9 @@ namespace MJPEG.Tests
                 lo.OnPacketArrival += (s, e) => { lock (seen) seen.Add(((IPv4Packet)e.GetPacket().GetPacket().PayloadPacket).SourceAddress.ToString()); };
                 lo.StartCapture();
                 // An adapter that is gone by the time Go is pressed fails to open; the next run still sends.
-                Process.Start("ip", "link add mjpgt2 type veth peer name mjpgt3").WaitForExit();
+                Ip("link add mjpgt2 type veth peer name mjpgt3");
                 form.Show();
-                Process.Start("ip", "link del mjpgt2").WaitForExit();
+                Ip("link del mjpgt2");
                 var adapters = Get<ComboBox>(form, "comboBoxNetwork");
                 Set(form, "textBoxFile", input);
                 adapters.SelectedItem = adapters.Items.Cast<DeviceDescriptions.CaptureDeviceInfo>().First(i => i.GetDevice().Name == "mjpgt2");

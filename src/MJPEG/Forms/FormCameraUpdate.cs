@@ -284,10 +284,9 @@ namespace MJPEG.Forms
             // Only a four-part address fills the message. The last part goes into the placeholder
             // as two hex digits, so 69 gives 0x45. An empty or non-numeric last part or any other
             // shape clears the message.
-            short lastPart;
             if (ipArray.Length == 4)
             {
-                if (!short.TryParse(ipArray[3].Trim(), out lastPart))
+                if (!short.TryParse(ipArray[3].Trim(), out short lastPart))
                 {
                     tbxUdpMessage.Text = "";
                     return;
