@@ -98,8 +98,8 @@ namespace MJPEG.Tests
         {
             if (form == null)
                 Open();
-            Get<RadioButton>("firstRadio").Checked = true;
-            Get<CheckBox>("bypassCheckBox").Checked = Get<CheckBox>("mjpegCheckBox").Checked = Get<CheckBox>("filterCheckBox").Checked = true;
+            Get<RadioButton>("fileModeRadio").Checked = true;
+            Get<CheckBox>("checkFramesCheckBox").Checked = Get<CheckBox>("mjpegCheckBox").Checked = Get<CheckBox>("viewCheckBox").Checked = true;
             Get<ComboBox>("dataFormatComboBox").SelectedIndex = dataFormat;
             for (int i = 0; i < channels.Length; i++)
                 (dataFormat == 0 ? Channel(i).textBoxIP : Channel(i).textBoxMAC).Text = channels[i];
@@ -154,7 +154,7 @@ namespace MJPEG.Tests
                 // Channel 1's frames carry a VLAN tag, and one sequence number is missing.
                 .Concat(Frames(5000, Channel1, chunk => Avtp(2, true, sequence1 += (byte)(sequence1 == 4 ? 2 : 1), chunk))));
             Open();
-            Get<CheckBox>("dumpCheckBox").Checked = false;
+            Get<CheckBox>("keepLast4BytesCheckBox").Checked = false;
             Analyse(capture, 1, "02-00-00-00-00-01", "02-00-00-00-00-02");
 
             Assert.Equal(new[] { 3, 3 }, new[] { Channel(0).ImageCount, Channel(1).ImageCount });
@@ -228,7 +228,7 @@ namespace MJPEG.Tests
             adapters.SelectedIndex = adapters.Items.Cast<string>().ToList().FindIndex(item => item.EndsWith(": lo"));
             Get<ComboBox>("dataFormatComboBox").SelectedIndex = dataFormat;
             (dataFormat == 0 ? Channel(0).textBoxIP : Channel(0).textBoxMAC).Text = channel0;
-            Get<CheckBox>("bypassCheckBox").Checked = true;
+            Get<CheckBox>("checkFramesCheckBox").Checked = true;
             Settings.Instance.Check.PacketCountMin = 1;
             Get<TextBox>("pcapFileTextBox").Text = Path.Combine(dir, "live.pcap");
             Get<TextBox>("mjpegPathTextBox").Text = Path.Combine(dir, "live");
@@ -260,7 +260,7 @@ namespace MJPEG.Tests
         public void LiveCaptureOnLoopbackCountsTheFramesSent()
         {
             // With trace on, every packet captured goes to the pcap file.
-            StartLive(0, "127.0.0.1", () => Get<CheckBox>("mjpegCheckBox").Checked = Get<CheckBox>("logCheckBox").Checked = true);
+            StartLive(0, "127.0.0.1", () => Get<CheckBox>("mjpegCheckBox").Checked = Get<CheckBox>("traceCheckBox").Checked = true);
             using (var sender = new UdpClient())
                 foreach (byte[] frame in Channel1)
                 {
@@ -271,7 +271,7 @@ namespace MJPEG.Tests
             Pump(() => Channel(0).ImageCount == 3);
             Click("UpdateStatusDisplay");
             Assert.StartsWith("#14170", Get<ToolStripStatusLabel>("statusText").Text);
-            Assert.Equal(Settings.Instance.FifoBuffer * 1024 * 1024, Get<ToolStripProgressBar>("kernelProgressBar").Maximum);
+            Assert.Equal(Settings.Instance.FifoBuffer * 1024 * 1024, Get<ToolStripProgressBar>("fifoProgressBar").Maximum);
 
             StopLive();
             Assert.Equal(2 + 2, File.ReadAllLines(Channel(0).FilenameReport).Length);
@@ -288,7 +288,7 @@ namespace MJPEG.Tests
                 Settings.Instance.Check.PcapPacketSize = 2000;
                 // The frames come at once and without their last 4 bytes: no error but the gap.
                 Settings.Instance.Check.DurationMin = 0;
-                Get<CheckBox>("dumpCheckBox").Checked = false;
+                Get<CheckBox>("keepLast4BytesCheckBox").Checked = false;
             });
             LibPcapLiveDevice lo = LibPcapLiveDeviceList.New().Single(device => device.Name == "lo");
             lo.Open(new DeviceConfiguration());
@@ -350,7 +350,7 @@ namespace MJPEG.Tests
             File.Delete(Channel(0).FilenameMjpeg);
 
             // The About window that the refusal opens is accepted.
-            Accepting("OnFormLoad");
+            Accepting("OnStartStopClick");
             Idle(500);
             Assert.True(form.IsDisposed);
             Assert.False(Get<System.ComponentModel.BackgroundWorker>("captureWorker").IsBusy);
@@ -386,17 +386,17 @@ namespace MJPEG.Tests
             Channel(0).pictureBox.Image = Channel(1).pictureBox.Image = null;
 
             Click("OnPlayPauseClick");
-            Pump(() => !Get<System.ComponentModel.BackgroundWorker>("dumpWorker").IsBusy);
+            Pump(() => !Get<System.ComponentModel.BackgroundWorker>("playbackWorker").IsBusy);
             ImageInfo[] frames = Get<ImageInfo[]>("imageInfos");
             Assert.Equal(4 + 2, frames.Length);
             // Every frame is played, and each channel shows its frames.
-            Assert.Equal(frames.Length, Get<int>("packetCount"));
+            Assert.Equal(frames.Length, Get<int>("playbackIndex"));
             Pump(() => Channel(0).pictureBox.Image != null && Channel(1).pictureBox.Image != null);
 
             Get<TrackBar>("bufferTrackBar").Value = 2;
             Assert.Equal(frames[2], Get<ImageInfo>("currentImage"));
             Assert.Equal(new Size(16, 16), Channel(frames[2].Index).pictureBox.Image.Size);
-            Assert.Contains("#14934" + frames[2].Size, Get<TextBox>("denomTextBox").Text);
+            Assert.Contains("#14934" + frames[2].Size, Get<TextBox>("imageInfoTextBox").Text);
 
             // The errors come back from the error files; clicking one seeks to its frame.
             Click("UpdateStatusDisplay");
@@ -408,15 +408,15 @@ namespace MJPEG.Tests
             // Saved over a larger file, its overwrite prompt answered yes.
             string saved = Path.Combine(dir, "frame.bas");
             File.WriteAllBytes(saved, new byte[Channel1[0].Length + 100]);
-            Get<SaveFileDialog>("savePcapDialog").OverwritePrompt = false;
-            WithDialog("savePcapDialog", saved, "SaveCurrentImage");
+            Get<SaveFileDialog>("saveImageDialog").OverwritePrompt = false;
+            WithDialog("saveImageDialog", saved, "SaveCurrentImage");
             Assert.Equal(Channel1[0], File.ReadAllBytes(saved));
 
             // The frame that does not decode shows its data and no picture; the recording stays open.
             Get<ListView>("errorList").Items.Cast<ListViewItem>().Single(item => ((CheckInfo)item.Tag).Index == 0).Selected = true;
             Assert.Equal(frames[3], Get<ImageInfo>("currentImage"));
             Assert.Null(Channel(0).pictureBox.Image);
-            Assert.Contains("#14934" + frames[3].Size, Get<TextBox>("denomTextBox").Text);
+            Assert.Contains("#14934" + frames[3].Size, Get<TextBox>("imageInfoTextBox").Text);
             Assert.Equal(2, Errors().Count);
 
             string export = Path.Combine(dir, "errors.txt");
@@ -435,11 +435,11 @@ namespace MJPEG.Tests
             string capture = WriteCapture(Frames(0, Channel1, chunk => Avtp(2, false, sequence1 += (byte)(sequence1 == 4 ? 2 : 1), chunk))
                 .Concat(Frames(500, Channel1, chunk => Avtp(1, false, ++sequence0, chunk), 1)));
             Open();
-            Get<CheckBox>("dumpCheckBox").Checked = false;
+            Get<CheckBox>("keepLast4BytesCheckBox").Checked = false;
             Analyse(capture, 1, "02-00-00-00-00-01", "02-00-00-00-00-02");
             Get<TextBox>("mjpegPathTextBox").Text = Path.Combine(dir, "rec_0.mjpeg");
             Click("OnPlayPauseClick");
-            Pump(() => !Get<System.ComponentModel.BackgroundWorker>("dumpWorker").IsBusy);
+            Pump(() => !Get<System.ComponentModel.BackgroundWorker>("playbackWorker").IsBusy);
             Click("UpdateStatusDisplay");
 
             Assert.Equal(new[] { 0, 1 }, Errors().Select(e => e.Index));

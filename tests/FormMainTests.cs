@@ -66,7 +66,7 @@ namespace MJPEG.Tests
 
         protected string Log
         {
-            get { return Get<TextBox>("reportFileTextBox").Text + Get<StringBuilder>("logBuilder"); }
+            get { return Get<TextBox>("logTextBox").Text + Get<StringBuilder>("logBuilder"); }
         }
 
         protected Data Channel(int index)
@@ -127,7 +127,7 @@ namespace MJPEG.Tests
             Assert.Contains(Environment.ProcessorCount + " core", Log);
             Assert.Contains("PcapDotNet Version-1.0.0.0", File.ReadAllText(logFile));
             // The live mode is on, the denominator 1 chosen.
-            Assert.True(Get<RadioButton>("secondRadio").Checked);
+            Assert.True(Get<RadioButton>("liveModeRadio").Checked);
             Assert.Equal(1, Get<UserInput>("captureOptions").Denom);
         }
 
@@ -142,8 +142,8 @@ namespace MJPEG.Tests
             Assert.Equal(pcap.ToLower(), Get<TextBox>("pcapFileTextBox").Text);
             Assert.Equal(Path.Combine(dir, "rec"), Get<TextBox>("mjpegPathTextBox").Text);
             // No "t": the file mode; "c", "v", "p": MJPEG, checks and view.
-            Assert.False(Get<RadioButton>("secondRadio").Checked);
-            Assert.True(Get<CheckBox>("mjpegCheckBox").Checked && Get<CheckBox>("bypassCheckBox").Checked && Get<CheckBox>("filterCheckBox").Checked);
+            Assert.False(Get<RadioButton>("liveModeRadio").Checked);
+            Assert.True(Get<CheckBox>("mjpegCheckBox").Checked && Get<CheckBox>("checkFramesCheckBox").Checked && Get<CheckBox>("viewCheckBox").Checked);
             Assert.Equal(0, Get<ComboBox>("cameraComboBox").SelectedIndex);
             Assert.Equal(0, Get<SplitContainer>("graphSplitter").SplitterDistance);
             // "start" is the compact mode.
@@ -191,8 +191,8 @@ namespace MJPEG.Tests
             Click("OnCompactToggleClick");
             Assert.Equal(FormBorderStyle.Sizable, form.FormBorderStyle);
 
-            Get<ComboBox>("formatComboBox").SelectedIndex = 1;
-            Assert.Equal(CaptureStatus.t1_Duration, Get<CaptureStatus>("captureStatus"));
+            Get<ComboBox>("graphTypeComboBox").SelectedIndex = 1;
+            Assert.Equal(CaptureStatus.t1_Duration, Get<CaptureStatus>("graphType"));
             Assert.Equal("Image size", Get<ZedGraphControl>("graphControl").GraphPane.YAxis.Title.Text);
             Get<CheckBox>("autoYScaleCheckBox").Checked = false;
             Assert.False(Get<ZedGraphControl>("graphControl").GraphPane.YAxis.Scale.MaxAuto);
@@ -204,7 +204,7 @@ namespace MJPEG.Tests
             Assert.True(cpus.Items[cpus.Items.Count - 1].Checked);
 
             Click("ClearLogClick");
-            Assert.Equal("", Get<TextBox>("reportFileTextBox").Text);
+            Assert.Equal("", Get<TextBox>("logTextBox").Text);
 
             // The tray menu opens the file its text box names.
             string script = Path.Combine(dir, "open.sh");
@@ -212,7 +212,7 @@ namespace MJPEG.Tests
             Process.Start("chmod", "+x " + script).WaitForExit();
             Get<TextBox>("pcapFileTextBox").Text = script;
             // As a right click on the text box does (Mono's member).
-            typeof(ContextMenuStrip).GetMethod("SetSourceControl", Any).Invoke(Get<ContextMenuStrip>("trayMenu"), new object[] { Get<TextBox>("pcapFileTextBox") });
+            typeof(ContextMenuStrip).GetMethod("SetSourceControl", Any).Invoke(Get<ContextMenuStrip>("pathMenu"), new object[] { Get<TextBox>("pcapFileTextBox") });
             Click("OpenLinkClick");
             Pump(() => File.Exists(Path.Combine(dir, "opened")));
         }

@@ -6,24 +6,20 @@ namespace MJPEG.Forms
 	{
 		private const int StreamCount = 6;
 
-		private readonly string mjpegFileExtension;
-		private readonly string reportFileExtension;
+		private readonly string settingsFilePath;
+		private readonly string logFilePath;
 
 		private UserInput captureOptions;
 
 		private System.Diagnostics.Stopwatch captureTimer;
 		private PCAPDump pcapDump;
-		private bool isRunning;
+		private bool closeRequested;
 		private bool isStopping;
 
-		private Data[] streamData;
-		// The six channels, named differently in the other parts of the form.
-		private Data[] channelData { get { return streamData; } set { streamData = value; } }
-		private Data[] ArrayData { get { return streamData; } }
-		private Data[] ejy3tSTmco { get { return streamData; } }
+		private Data[] channelData;
 
 		private SharpPcap.LibPcap.PcapDevice activeDevice;
-		private SharpPcap.Statistics.StatisticsDevice liveDevice;
+		private SharpPcap.Statistics.StatisticsDevice statisticsDevice;
 
 		private object syncLock;
 		private System.Text.StringBuilder logBuilder;
@@ -32,30 +28,30 @@ namespace MJPEG.Forms
 
 		private System.IO.DriveInfo captureDrive;
 
-		private System.Net.Sockets.Socket statsSocket;
+		private System.Net.Sockets.Socket portSocket;
 
 		private long receivedBytes;
 		private System.Exception captureError;
 
 		private int imageCount;
-		private int errorCount;
+		private int capturedPacketCount;
 		private ulong elapsedTicks;
 		private int packetDumpCount;
 		private string packetDumpFolder;
 
-		private ulong frameTicks;
+		private ulong firstPacketTicks;
 
-		private bool packageDumpEnabled;
+		private bool liveMode;
 
-		private int bufferThreads;
+		private int processorCount;
 
 		private ulong lastTicks;
 
 		private ImagaDataRingBuffer imageBuffer;
 		private PCAPBuffer packetBuffer;
 
-		private int checkCount;
-		private uint lastSequence;
+		private int dumpBytesLeft;
+		private uint capturedBytes;
 
 		private System.Net.Sockets.UdpClient udpClient;
 
@@ -66,20 +62,20 @@ namespace MJPEG.Forms
 		private ZedGraph.PointPairList errorSeries;
 
 		private SharpPcap.LivePcapDeviceList deviceList;
-		private SharpPcap.LivePcapDeviceList liveDeviceList;
-		private CaptureStatus captureStatus;
+		private SharpPcap.LivePcapDeviceList statisticsDeviceList;
+		private CaptureStatus graphType;
 
-		private uint sequenceNumber;
-		private int packetCount;
+		private uint lastDroppedPackets;
+		private int playbackIndex;
 
-		private System.Diagnostics.Stopwatch uptimeTimer;
+		private System.Diagnostics.Stopwatch playbackClock;
 
 		private ImageInfo currentImage;
 		private ImageInfo[] imageInfos;
 		private string[] streamNames;
-		private System.Diagnostics.Process externalProcess;
+		private System.Diagnostics.Process wiresharkProcess;
 
-		private int pendingFrames;
+		private int panel1Height;
 
 		private FormCameraSettings cameraSettingsForm;
 
@@ -87,19 +83,19 @@ namespace MJPEG.Forms
 
 		private System.Windows.Forms.Button applyButton;
 		private System.Windows.Forms.TextBox pcapFileTextBox;
-		private System.Windows.Forms.ContextMenuStrip trayMenu;
+		private System.Windows.Forms.ContextMenuStrip pathMenu;
 		private System.Windows.Forms.ToolStripMenuItem saveMenuItem;
-		private System.Windows.Forms.TextBox reportFileTextBox;
+		private System.Windows.Forms.TextBox logTextBox;
 		private System.Windows.Forms.Label fileLabel;
 		private System.Windows.Forms.Label folderLabel;
 		private System.Windows.Forms.OpenFileDialog openPcapDialog;
 		private System.Windows.Forms.ToolStripMenuItem openMenuItem;
 		private System.Windows.Forms.Button browseButton;
-		private System.Windows.Forms.Timer refreshTimer2;
+		private System.Windows.Forms.Timer statusTimer;
 		private System.Windows.Forms.TrackBar bufferTrackBar;
 		private MJPEG.Forms.PictControl pictureControl1;
 		private System.Windows.Forms.GroupBox optionsGroup;
-		private System.Windows.Forms.TextBox denomTextBox;
+		private System.Windows.Forms.TextBox imageInfoTextBox;
 		private System.Windows.Forms.GroupBox checksGroup;
 		private System.Windows.Forms.GroupBox outputGroup;
 		private System.Windows.Forms.StatusStrip statusStrip;
@@ -111,21 +107,21 @@ namespace MJPEG.Forms
 		private System.Windows.Forms.ColumnHeader imageColumn;
 		private System.Windows.Forms.ColumnHeader messageColumn;
 		private System.Windows.Forms.Button clearButton;
-		private System.Windows.Forms.Label statusLabel;
+		private System.Windows.Forms.Label errorCountLabel;
 		private System.Windows.Forms.SplitContainer mainSplitter;
 		private System.Windows.Forms.ComboBox adapterComboBox;
-		private System.Windows.Forms.Button reloadButton;
+		private System.Windows.Forms.Button startStopButton;
 		private ZedGraph.ZedGraphControl graphControl;
 		private System.Windows.Forms.SplitContainer graphSplitter;
-		private System.Windows.Forms.ComboBox formatComboBox;
+		private System.Windows.Forms.ComboBox graphTypeComboBox;
 		private System.Windows.Forms.ComboBox cameraComboBox;
 		private System.Windows.Forms.ToolStripStatusLabel statusText;
 		private System.ComponentModel.BackgroundWorker captureWorker;
 
-		private System.Windows.Forms.CheckBox logCheckBox;
+		private System.Windows.Forms.CheckBox traceCheckBox;
 		private System.Windows.Forms.CheckBox mjpegCheckBox;
-		private System.Windows.Forms.CheckBox bypassCheckBox;
-		private System.Windows.Forms.CheckBox filterCheckBox;
+		private System.Windows.Forms.CheckBox checkFramesCheckBox;
+		private System.Windows.Forms.CheckBox viewCheckBox;
 		private System.Windows.Forms.Button resetButton;
 		private System.Windows.Forms.ImageList iconList;
 		private System.Windows.Forms.ContextMenuStrip listMenu;
@@ -138,13 +134,13 @@ namespace MJPEG.Forms
 		private System.Windows.Forms.Panel panel1;
 		private System.Windows.Forms.Panel panel2;
 		private System.Windows.Forms.Panel panel3;
-		private System.Windows.Forms.SaveFileDialog savePcapDialog;
+		private System.Windows.Forms.SaveFileDialog saveImageDialog;
 		private ZedGraph.ZedGraphControl secondGraph;
 		private System.Windows.Forms.ToolStripMenuItem settingsMenuItem;
-		private System.Windows.Forms.OpenFileDialog openReportDialog;
+		private System.Windows.Forms.OpenFileDialog openWiresharkDialog;
 		private System.Windows.Forms.Button exitButton;
 		private System.Windows.Forms.SaveFileDialog saveReportDialog;
-		private System.Windows.Forms.OpenFileDialog openFileDialog;
+		private System.Windows.Forms.OpenFileDialog openMjpegDialog;
 		private System.Windows.Forms.Button button1;
 		private System.Windows.Forms.Button startButton;
 		private System.Windows.Forms.Button button2;
@@ -167,7 +163,7 @@ namespace MJPEG.Forms
 		private ColorBorderControlsLibrary.TextBoxWithColorBorder maskTextBox;
 		private ColorBorderControlsLibrary.TextBoxWithColorBorder gatewayTextBox;
 		private ColorBorderControlsLibrary.TextBoxWithColorBorder dnsTextBox;
-		private System.ComponentModel.BackgroundWorker dumpWorker;
+		private System.ComponentModel.BackgroundWorker playbackWorker;
 		private System.Windows.Forms.SplitContainer rootSplitter;
 		private System.Windows.Forms.ColumnHeader sizeColumn;
 		private System.Windows.Forms.ToolStripMenuItem viewMenuItem;
@@ -190,10 +186,10 @@ namespace MJPEG.Forms
 		private ColorBorderControlsLibrary.TextBoxWithColorBorder zipBox;
 		private System.Windows.Forms.Label contactLabel;
 		private System.Windows.Forms.GroupBox radioGroup;
-		private System.Windows.Forms.RadioButton secondRadio;
+		private System.Windows.Forms.RadioButton liveModeRadio;
 		private System.Windows.Forms.Timer refreshTimer;
 		private System.Windows.Forms.ComboBox fpsComboBox;
-		private System.Windows.Forms.CheckBox autoStartCheckBox;
+		private System.Windows.Forms.CheckBox searchSoiCheckBox;
 		private ChangeControl changeControl1;
 		private ChangeControl changeControl2;
 		private ChangeControl changeControl3;
@@ -202,15 +198,15 @@ namespace MJPEG.Forms
 		private ChangeControl changeControl5;
 		private System.Windows.Forms.Panel panel5;
 		private ChangeControl changeControl6;
-		private System.Windows.Forms.ToolStripProgressBar fifoProgressBar;
+		private System.Windows.Forms.ToolStripProgressBar imageBufferProgressBar;
 		private System.Windows.Forms.CheckBox autoYScaleCheckBox;
 		private System.Windows.Forms.ToolStripMenuItem exitMenuItem;
-		private System.Windows.Forms.ToolStripProgressBar kernelProgressBar;
+		private System.Windows.Forms.ToolStripProgressBar fifoProgressBar;
 		private System.Windows.Forms.ListView cpuListView;
 		private System.Windows.Forms.ColumnHeader packetColumn;
 		private System.Windows.Forms.ToolStripStatusLabel packetStatusLabel;
 		private System.Windows.Forms.ToolStripMenuItem docsMenuItem;
-		private System.Windows.Forms.CheckBox dumpCheckBox;
+		private System.Windows.Forms.CheckBox keepLast4BytesCheckBox;
 		private System.Windows.Forms.ComboBox denomComboBox;
 		private System.Windows.Forms.Label rateLabel;
 		private System.Windows.Forms.Label bufferLabel;
@@ -233,7 +229,7 @@ namespace MJPEG.Forms
 			captureOptions = new UserInput();
 			pcapDump = new PCAPDump();
 			captureTimer = new System.Diagnostics.Stopwatch();
-			uptimeTimer = new System.Diagnostics.Stopwatch();
+			playbackClock = new System.Diagnostics.Stopwatch();
 			rateSeries = new ZedGraph.PointPairList();
 			sizeSeries = new ZedGraph.PointPairList();
 			errorSeries = new ZedGraph.PointPairList();
@@ -243,8 +239,8 @@ namespace MJPEG.Forms
 			udpClient = new System.Net.Sockets.UdpClient();
 			argValues = new string[0];
 			// The settings file and the log lie beside the program.
-			mjpegFileExtension = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "MJPEG.xml");
-			reportFileExtension = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "MJPEG.log");
+			settingsFilePath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "MJPEG.xml");
+			logFilePath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "MJPEG.log");
 		}
 
 		private string GetProductVersion()
@@ -263,12 +259,12 @@ namespace MJPEG.Forms
 		/// </summary>
 		private void ApplyCaptureSettings()
 		{
-			captureOptions.Check = bypassCheckBox.Checked;
+			captureOptions.Check = checkFramesCheckBox.Checked;
 			captureOptions.MJPEG = mjpegCheckBox.Checked;
-			captureOptions.Trace = logCheckBox.Checked;
-			captureOptions.View = filterCheckBox.Checked;
-			captureOptions.SearchSOI = autoStartCheckBox.Checked;
-			captureOptions.keepLast4Bytes = dumpCheckBox.Checked;
+			captureOptions.Trace = traceCheckBox.Checked;
+			captureOptions.View = viewCheckBox.Checked;
+			captureOptions.SearchSOI = searchSoiCheckBox.Checked;
+			captureOptions.keepLast4Bytes = keepLast4BytesCheckBox.Checked;
 			// Index 0 selects IP; any other index, including -1, selects MAC.
 			Settings.Instance.DataFormat = dataFormatComboBox.SelectedIndex == 0 ? DataFormat.IP : DataFormat.MAC;
 			Settings.Instance.AdapterIndex = adapterComboBox.SelectedIndex;
@@ -278,9 +274,9 @@ namespace MJPEG.Forms
 				Settings.Instance.AdapterIndex = 0;
 			}
 
-			// Packet dumping only runs when it is enabled and checks are on, and never together
+			// Packet dumping only runs in live mode with checks on, and never together
 			// with MJPEG recording or the PCAP trace.
-			captureOptions.PackageDump = packageDumpEnabled && captureOptions.Check && !captureOptions.MJPEG && !captureOptions.Trace;
+			captureOptions.PackageDump = liveMode && captureOptions.Check && !captureOptions.MJPEG && !captureOptions.Trace;
 			// The extension is appended whenever the name does not already end in it, so "cap.txt"
 			// becomes "cap.txt.pcap".
 			if (!pcapFileTextBox.Text.Trim().ToLower().EndsWith(".pcap")){ pcapFileTextBox.Text += ".pcap";}		// nur .pcap
@@ -289,9 +285,9 @@ namespace MJPEG.Forms
 			var fileName = mjpegPathTextBox.Text;
 			for (var i = 0; i < StreamCount; i++)
 			{
-				streamData[i].Reset();
+				channelData[i].Reset();
 				// "video.mjpg" with stream name "1" becomes "video_1.mjpeg", the name playback looks for.
-				streamData[i].FilenameMjpeg = System.IO.Path.ChangeExtension(fileName, null) + "_" + streamNames[i] + ".mjpeg";
+				channelData[i].FilenameMjpeg = System.IO.Path.ChangeExtension(fileName, null) + "_" + streamNames[i] + ".mjpeg";
 			}
 		}
 
@@ -305,29 +301,29 @@ namespace MJPEG.Forms
 				captureError = null;
 				for (var i = 0; i < StreamCount; i++)
 				{
-					if (streamData[i].Active)
+					if (channelData[i].Active)
 					{
 						// Each active stream takes a free image slot before any packet arrives.
-						streamData[i].ImageData = imageBuffer.GetFreeImageData();
+						channelData[i].ImageData = imageBuffer.GetFreeImageData();
 						if (captureOptions.MJPEG)
 						{
-							streamData[i].MjpegFile.Create(streamData[i].FilenameMjpeg);
-							streamData[i].ReportFile.Create(streamData[i].FilenameReport);
+							channelData[i].MjpegFile.Create(channelData[i].FilenameMjpeg);
+							channelData[i].ReportFile.Create(channelData[i].FilenameReport);
 							// The check error file is only created when recording and checks are
 							// both on.
 							if (captureOptions.Check)
 							{
-								streamData[i].CheckErrorFile.Create(streamData[i].FilenameError);
+								channelData[i].CheckErrorFile.Create(channelData[i].FilenameError);
 							}
 						}
 					}
 				}
 
 				imageCount = 0;
-				errorCount = 0;
+				capturedPacketCount = 0;
 				elapsedTicks = 0;
 				lastTicks = 0;
-				checkCount = 0;
+				dumpBytesLeft = 0;
 
 				if (captureOptions.PackageDump)
 				{
@@ -339,11 +335,11 @@ namespace MJPEG.Forms
 					System.IO.Directory.CreateDirectory(packetDumpFolder);
 				}
 
-				frameTicks = 0;
+				firstPacketTicks = 0;
 
 				if (captureOptions.Check || captureOptions.View)
 				{
-					captureThreads.Start(bufferThreads);
+					captureThreads.Start(processorCount);
 				}
 				// With -1 this call blocks the worker thread until capture ends, for a file at its
 				// last packet, for an adapter when it is closed.
@@ -380,15 +376,15 @@ namespace MJPEG.Forms
 				LogMessage("Abgebrochen");
 			}
 
-			SetRunning(true);
+			SetIdle(true);
 
 			captureDrive = null;
 
 			for (var i = 0; i < StreamCount; i++)
 			{
-				streamData[i].MjpegFile.Close();
-				streamData[i].ReportFile.Close();
-				streamData[i].CheckErrorFile.Close();
+				channelData[i].MjpegFile.Close();
+				channelData[i].ReportFile.Close();
+				channelData[i].CheckErrorFile.Close();
 			}
 
 			if (activeDevice != null)
@@ -396,31 +392,31 @@ namespace MJPEG.Forms
 				activeDevice.Close();
 			}
 
-			if (liveDevice != null)
+			if (statisticsDevice != null)
 			{
-				liveDevice.StopCapture();
-				liveDevice.Close();
+				statisticsDevice.StopCapture();
+				statisticsDevice.Close();
 			}
 			pcapDump.Close();
 			packetBuffer.Close();
 
-			if (statsSocket != null)
+			if (portSocket != null)
 			{
-				statsSocket.Close();
-				statsSocket = null;
+				portSocket.Close();
+				portSocket = null;
 			}
 			// Dropping the ring buffer and forcing a collection frees its memory now;
 			// StartStreaming always builds a new one.
 			imageBuffer = null;
 			System.GC.Collect();
 
-			LogMessage("Max. : " + errorCount);
+			LogMessage("Max. : " + capturedPacketCount);
 			LogMessage("Anzahl Bilder : " + imageCount);
 			// elapsedTicks is multiplied by 10 to get 100 ns TimeSpan ticks, so it counts
 			// microseconds; 1,500,000 shows as 00:00:01.5000. Adding it to DateTime.MinValue lets
 			// HH:mm:ss format it, and the hours wrap after 24.
 			LogMessage("Time : " + (System.DateTime.MinValue + System.TimeSpan.FromTicks((long)elapsedTicks * 10)).ToString("HH:mm:ss.ffff"));
-			errorCount = 0;
+			capturedPacketCount = 0;
 			captureTimer.Stop();
 			LogMessage(captureTimer.ElapsedMilliseconds + " ms");
 		}
@@ -430,12 +426,12 @@ namespace MJPEG.Forms
 		/// </summary>
 		private void StartStreaming()
 		{
-			if (IsSeekEnabled())
+			if (IsSourceOpen())
 			{
 				SetSourceOpen(false);
 			}
 			activeDevice.Open(new SharpPcap.DeviceConfiguration());
-			SetRunning(false);
+			SetIdle(false);
 			long delay = 0;
 			if (delayCheckBox.Checked)
 			{
@@ -444,8 +440,8 @@ namespace MJPEG.Forms
 				delay = System.Convert.ToInt64(delayTextBox.Text);
 			}
 			// Make sure that buffersize will be sufficient for its usage as multireceiver
-			imageBuffer = new ImagaDataRingBuffer(System.Math.Max(Settings.Instance.ImageBuffer, 3 * bufferThreads), 2 * 1024 * 1024, 5 * 1024 * 1024, StreamCount, captureTimer, udpClient, delay);
-			fifoProgressBar.Maximum = imageBuffer.Capacity;
+			imageBuffer = new ImagaDataRingBuffer(System.Math.Max(Settings.Instance.ImageBuffer, 3 * processorCount), 2 * 1024 * 1024, 5 * 1024 * 1024, StreamCount, captureTimer, udpClient, delay);
+			imageBufferProgressBar.Maximum = imageBuffer.Capacity;
 			imageBuffer.Reset();
 			errorList.Items.Clear();
 			captureDrive = null;
@@ -459,7 +455,7 @@ namespace MJPEG.Forms
 			LogMessage(captureOptions.ToString());
 			for (var i = 0; i < StreamCount; i++)
 			{
-				streamData[i].pictureBox.Image = null;
+				channelData[i].pictureBox.Image = null;
 			}
 			// The worker starts last, once the buffer, error list and previews are ready.
 			captureWorker.RunWorkerAsync();
@@ -481,9 +477,9 @@ namespace MJPEG.Forms
 						}
 
 						var message = "";
-						// Decoding is skipped while IsWorkerBusy returns true, and the message
+						// Decoding is skipped while IsPlaying returns true, and the message
 						// then starts out empty.
-						if (!IsWorkerBusy())
+						if (!IsPlaying())
 						{
 							message = imageData.DecodeJpeg(captureOptions.Denom);
 						}
@@ -529,7 +525,7 @@ namespace MJPEG.Forms
 							// imageData.Index selects the stream, so it must stay below
 							// StreamCount. The flag passed on release follows the result of
 							// ShowImage.
-							if (streamData[imageData.Index].ShowImage(imageData))
+							if (channelData[imageData.Index].ShowImage(imageData))
 							{
 								imageBuffer.ReleaseImageData(imageData, true);
 							}
@@ -588,7 +584,7 @@ namespace MJPEG.Forms
 				// Both lists are read at the same index, so they must list the adapters in the
 				// same order.
 				var device = deviceList[adapterComboBox.SelectedIndex];
-				liveDevice = new SharpPcap.Statistics.StatisticsDevice(liveDeviceList[adapterComboBox.SelectedIndex].Interface);
+				statisticsDevice = new SharpPcap.Statistics.StatisticsDevice(statisticsDeviceList[adapterComboBox.SelectedIndex].Interface);
 
 				// ******************** PCAP-Datei löschen ********************
 				if (captureOptions.Trace && System.IO.File.Exists(captureOptions.FilenamePcap))
@@ -601,7 +597,7 @@ namespace MJPEG.Forms
 					System.IO.File.Delete(captureOptions.FilenamePcap);
 				}
 
-				liveDevice.OnPcapStatistics += OnPcapStatistics;
+				statisticsDevice.OnPcapStatistics += OnPcapStatistics;
 				// The adapter's device is kept between captures: removing the handler before adding
 				// it keeps exactly one subscription.
 				device.OnPacketArrival -= OnPacketArrived;
@@ -610,10 +606,10 @@ namespace MJPEG.Forms
 				// The setting is in megabytes; 8 gives 8,388,608 bytes, which is also the progress
 				// bar maximum.
 				device.FIFO_BufferSize = Settings.Instance.FifoBuffer * 1024 * 1024;
-				kernelProgressBar.Maximum = device.FIFO_BufferSize;
+				fifoProgressBar.Maximum = device.FIFO_BufferSize;
 				// The second device only delivers statistics.
-				liveDevice.Open(new SharpPcap.DeviceConfiguration());
-				liveDevice.StartCapture();
+				statisticsDevice.Open(new SharpPcap.DeviceConfiguration());
+				statisticsDevice.StartCapture();
 				// Promiscuous mode receives frames addressed to the cameras' targets as well; the
 				// read timeout is 1000 ms. The kernel buffer setting, in megabytes, is libpcap's buffer size.
 				device.Open(new SharpPcap.DeviceConfiguration { Mode = SharpPcap.DeviceModes.Promiscuous, ReadTimeout = 1000,

@@ -51,8 +51,7 @@ namespace MJPEG.Forms
 
         private void OnSendPcapClick(object sender, EventArgs e)
         {
-            FormSendPcap form = new FormSendPcap();
-            form.Show();
+            new FormSendPcap().Show();
         }
 
         private void OnCameraUpdateClick(object sender, EventArgs e)
@@ -91,14 +90,14 @@ namespace MJPEG.Forms
             // One failed lookup stops the loop, leaving later rows unchanged.
             try
             {
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < StreamCount; i++)
                 {
-                    if (ejy3tSTmco[i].textBoxIP.Text.Trim().Length > 0)
+                    if (channelData[i].textBoxIP.Text.Trim().Length > 0)
                     {
-                        long mac = MacResolver.getRemoteMAC("", ejy3tSTmco[i].textBoxIP.Text);
-                        ejy3tSTmco[i].textBoxMAC.Text = MacResolver.formatMac(mac, '-');
+                        long mac = MacResolver.getRemoteMAC("", channelData[i].textBoxIP.Text);
+                        channelData[i].textBoxMAC.Text = MacResolver.formatMac(mac, '-');
                     }
-                    else ejy3tSTmco[i].textBoxMAC.Text = "";
+                    else channelData[i].textBoxMAC.Text = "";
                 }
             }
             catch (Exception ex)
@@ -110,7 +109,7 @@ namespace MJPEG.Forms
 
         private void OnRefreshTimerTick(object sender, EventArgs e)
         {
-            if (captureStatus != default(CaptureStatus))
+            if (graphType != default(CaptureStatus))
             {
                 try
                 {
@@ -137,19 +136,19 @@ namespace MJPEG.Forms
             refreshTimer.Interval = 1000 / int.Parse(fpsComboBox.Text);
         }
 
-        private void OnAutoStartChanged(object sender, EventArgs e)
+        private void OnSearchSoiChanged(object sender, EventArgs e)
         {
-            captureOptions.SearchSOI = autoStartCheckBox.Checked;
+            captureOptions.SearchSOI = searchSoiCheckBox.Checked;
         }
 
-        private void OnDetailToggleClick(object sender, EventArgs e)
+        private void OnDelayCheckedChanged(object sender, EventArgs e)
         {
             delayTextBox.Enabled = !delayTextBox.Enabled;
         }
 
         private void OnKeepLast4BytesChanged(object sender, EventArgs e)
         {
-            captureOptions.keepLast4Bytes = dumpCheckBox.Checked;
+            captureOptions.keepLast4Bytes = keepLast4BytesCheckBox.Checked;
         }
 
         private void OnAutoScaleChanged(object sender, EventArgs e)
@@ -175,17 +174,17 @@ namespace MJPEG.Forms
 
         private void OnCpuItemChecked(object sender, ItemCheckedEventArgs e)
         {
-            int temp = 0;
+            int affinityMask = 0;
             // One bit per list item, so only as many processors as an int has bits can be mapped.
             for (int i = cpuListView.Items.Count - 1; i >= 0; i--)
             {
                 // Items are read last to first, so item i ends up in bit i: items 0 and 2 checked
                 // give 0b101 = 5.
-                temp = ((temp << 1) + (cpuListView.Items[i].Checked ? 1 : 0));
+                affinityMask = ((affinityMask << 1) + (cpuListView.Items[i].Checked ? 1 : 0));
             }
-            if (temp != 0)
+            if (affinityMask != 0)
             {
-                System.Diagnostics.Process.GetCurrentProcess().ProcessorAffinity = (IntPtr)(temp);
+                System.Diagnostics.Process.GetCurrentProcess().ProcessorAffinity = (IntPtr)(affinityMask);
             }
             else
             {
@@ -204,13 +203,13 @@ namespace MJPEG.Forms
         private void OnStatusUpdate(object sender, EventArgs e)
         {
             // Bypass takes priority over the filter settings.
-            if (bypassCheckBox.Checked)
+            if (checkFramesCheckBox.Checked)
             {
-                packetStatusLabel.Text = Resources.TimerScreen;
+                packetStatusLabel.Text = Resources.CheckOn;
             }
-            else if (filterCheckBox.Checked && (mjpegCheckBox.Checked || logCheckBox.Checked))
+            else if (viewCheckBox.Checked && (mjpegCheckBox.Checked || traceCheckBox.Checked))
             {
-                packetStatusLabel.Text = Resources.DeltaScreen;
+                packetStatusLabel.Text = Resources.ViewWhileRecording;
             }
             else
             {
@@ -220,8 +219,7 @@ namespace MJPEG.Forms
 
         private void OnSaveImagesClick(object sender, EventArgs e)
         {
-            FormSaveImages form = new FormSaveImages();
-            form.Show();
+            new FormSaveImages().Show();
         }
 
         private void OnDenomChanged(object sender, EventArgs e)

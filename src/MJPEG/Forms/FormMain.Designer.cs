@@ -21,15 +21,15 @@ namespace MJPEG.Forms
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormMain));
             this.applyButton = new System.Windows.Forms.Button();
             this.pcapFileTextBox = new System.Windows.Forms.TextBox();
-            this.trayMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.pathMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.openMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.reportFileTextBox = new System.Windows.Forms.TextBox();
+            this.logTextBox = new System.Windows.Forms.TextBox();
             this.fileLabel = new System.Windows.Forms.Label();
             this.folderLabel = new System.Windows.Forms.Label();
             this.openPcapDialog = new System.Windows.Forms.OpenFileDialog();
             this.browseButton = new System.Windows.Forms.Button();
-            this.refreshTimer2 = new System.Windows.Forms.Timer(this.components);
+            this.statusTimer = new System.Windows.Forms.Timer(this.components);
             this.bufferTrackBar = new System.Windows.Forms.TrackBar();
             this.optionsGroup = new System.Windows.Forms.GroupBox();
             this.panel2 = new System.Windows.Forms.Panel();
@@ -49,12 +49,12 @@ namespace MJPEG.Forms
             this.stopButton = new System.Windows.Forms.Button();
             this.graphSplitter = new System.Windows.Forms.SplitContainer();
             this.autoYScaleCheckBox = new System.Windows.Forms.CheckBox();
-            this.formatComboBox = new System.Windows.Forms.ComboBox();
+            this.graphTypeComboBox = new System.Windows.Forms.ComboBox();
             this.graphControl = new ZedGraph.ZedGraphControl();
             this.startButton = new System.Windows.Forms.Button();
             this.secondGraph = new ZedGraph.ZedGraphControl();
             this.setTimeButton = new System.Windows.Forms.Button();
-            this.denomTextBox = new System.Windows.Forms.TextBox();
+            this.imageInfoTextBox = new System.Windows.Forms.TextBox();
             this.connectButton = new System.Windows.Forms.Button();
             this.layoutPanel = new System.Windows.Forms.TableLayoutPanel();
             this.mainLayout = new System.Windows.Forms.TableLayoutPanel();
@@ -74,7 +74,7 @@ namespace MJPEG.Forms
             this.previewLayout = new System.Windows.Forms.TableLayoutPanel();
             this.panel4 = new System.Windows.Forms.Panel();
             this.panel5 = new System.Windows.Forms.Panel();
-            this.reloadButton = new System.Windows.Forms.Button();
+            this.startStopButton = new System.Windows.Forms.Button();
             this.checksGroup = new System.Windows.Forms.GroupBox();
             this.delayTextBox = new System.Windows.Forms.TextBox();
             this.delayCheckBox = new System.Windows.Forms.CheckBox();
@@ -85,15 +85,15 @@ namespace MJPEG.Forms
             this.timeColumn = new System.Windows.Forms.ColumnHeader();
             this.imageColumn = new System.Windows.Forms.ColumnHeader();
             this.messageColumn = new System.Windows.Forms.ColumnHeader();
-            this.statusLabel = new System.Windows.Forms.Label();
+            this.errorCountLabel = new System.Windows.Forms.Label();
             this.outputGroup = new System.Windows.Forms.GroupBox();
             this.cpuListView = new System.Windows.Forms.ListView();
             this.packetColumn = new System.Windows.Forms.ColumnHeader();
             this.exitButton = new System.Windows.Forms.Button();
             this.statusStrip = new System.Windows.Forms.StatusStrip();
             this.statusText = new System.Windows.Forms.ToolStripStatusLabel();
-            this.kernelProgressBar = new System.Windows.Forms.ToolStripProgressBar();
             this.fifoProgressBar = new System.Windows.Forms.ToolStripProgressBar();
+            this.imageBufferProgressBar = new System.Windows.Forms.ToolStripProgressBar();
             this.dropDownButton = new System.Windows.Forms.ToolStripDropDownButton();
             this.aboutMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.viewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -106,27 +106,27 @@ namespace MJPEG.Forms
             this.adapterComboBox = new System.Windows.Forms.ComboBox();
             this.cameraComboBox = new System.Windows.Forms.ComboBox();
             this.captureWorker = new System.ComponentModel.BackgroundWorker();
-            this.logCheckBox = new System.Windows.Forms.CheckBox();
+            this.traceCheckBox = new System.Windows.Forms.CheckBox();
             this.mjpegCheckBox = new System.Windows.Forms.CheckBox();
-            this.bypassCheckBox = new System.Windows.Forms.CheckBox();
-            this.filterCheckBox = new System.Windows.Forms.CheckBox();
+            this.checkFramesCheckBox = new System.Windows.Forms.CheckBox();
+            this.viewCheckBox = new System.Windows.Forms.CheckBox();
             this.filterGroup = new System.Windows.Forms.GroupBox();
             this.filterLabel = new System.Windows.Forms.Label();
             this.panel1 = new System.Windows.Forms.Panel();
-            this.dumpCheckBox = new System.Windows.Forms.CheckBox();
-            this.autoStartCheckBox = new System.Windows.Forms.CheckBox();
+            this.keepLast4BytesCheckBox = new System.Windows.Forms.CheckBox();
+            this.searchSoiCheckBox = new System.Windows.Forms.CheckBox();
             this.radioGroup = new System.Windows.Forms.GroupBox();
-            this.firstRadio = new System.Windows.Forms.RadioButton();
-            this.secondRadio = new System.Windows.Forms.RadioButton();
+            this.fileModeRadio = new System.Windows.Forms.RadioButton();
+            this.liveModeRadio = new System.Windows.Forms.RadioButton();
             this.testButton = new System.Windows.Forms.Button();
             this.currentLineLabel = new System.Windows.Forms.Label();
             this.dataFormatComboBox = new System.Windows.Forms.ComboBox();
             this.dataFormatLabel = new System.Windows.Forms.Label();
-            this.savePcapDialog = new System.Windows.Forms.SaveFileDialog();
-            this.openReportDialog = new System.Windows.Forms.OpenFileDialog();
+            this.saveImageDialog = new System.Windows.Forms.SaveFileDialog();
+            this.openWiresharkDialog = new System.Windows.Forms.OpenFileDialog();
             this.saveReportDialog = new System.Windows.Forms.SaveFileDialog();
-            this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
-            this.dumpWorker = new System.ComponentModel.BackgroundWorker();
+            this.openMjpegDialog = new System.Windows.Forms.OpenFileDialog();
+            this.playbackWorker = new System.ComponentModel.BackgroundWorker();
             this.refreshTimer = new System.Windows.Forms.Timer(this.components);
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.toolTip2 = new System.Windows.Forms.ToolTip(this.components);
@@ -155,7 +155,7 @@ namespace MJPEG.Forms
             this.gatewayTextBox = new ColorBorderControlsLibrary.TextBoxWithColorBorder();
             this.dnsTextBox = new ColorBorderControlsLibrary.TextBoxWithColorBorder();
             this.hostTextBox = new ColorBorderControlsLibrary.TextBoxWithColorBorder();
-            this.trayMenu.SuspendLayout();
+            this.pathMenu.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.bufferTrackBar)).BeginInit();
             this.optionsGroup.SuspendLayout();
             this.panel2.SuspendLayout();
@@ -198,26 +198,26 @@ namespace MJPEG.Forms
             this.applyButton.TabIndex = 0;
             this.applyButton.Text = "...";
             this.applyButton.UseVisualStyleBackColor = true;
-            this.applyButton.Click += new System.EventHandler(this.BrowseSourceFile);
+            this.applyButton.Click += new System.EventHandler(this.BrowsePcapFile);
             // 
             // pcapFileTextBox
             // 
             this.pcapFileTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.pcapFileTextBox.ContextMenuStrip = this.trayMenu;
+            this.pcapFileTextBox.ContextMenuStrip = this.pathMenu;
             this.pcapFileTextBox.Location = new System.Drawing.Point(75, 33);
             this.pcapFileTextBox.Name = "tbFilename";
             this.pcapFileTextBox.Size = new System.Drawing.Size(631, 20);
             this.pcapFileTextBox.TabIndex = 1;
-            this.pcapFileTextBox.TextChanged += new System.EventHandler(this.UpdateFilenameFromCombo);
+            this.pcapFileTextBox.TextChanged += new System.EventHandler(this.OnPcapFileChanged);
             // 
-            // trayMenu
+            // pathMenu
             // 
-            this.trayMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.pathMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.openMenuItem,
             this.saveMenuItem});
-            this.trayMenu.Name = "contextMenuStrip1";
-            this.trayMenu.Size = new System.Drawing.Size(145, 48);
+            this.pathMenu.Name = "contextMenuStrip1";
+            this.pathMenu.Size = new System.Drawing.Size(145, 48);
             // 
             // openMenuItem
             // 
@@ -233,18 +233,18 @@ namespace MJPEG.Forms
             this.saveMenuItem.Text = "Paste and go";
             this.saveMenuItem.Click += new System.EventHandler(this.OpenFolderClick);
             // 
-            // reportFileTextBox
+            // logTextBox
             // 
-            this.reportFileTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.logTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.reportFileTextBox.Location = new System.Drawing.Point(98, 17);
-            this.reportFileTextBox.Multiline = true;
-            this.reportFileTextBox.Name = "tbInfo";
-            this.reportFileTextBox.ReadOnly = true;
-            this.reportFileTextBox.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.reportFileTextBox.Size = new System.Drawing.Size(812, 86);
-            this.reportFileTextBox.TabIndex = 4;
+            this.logTextBox.Location = new System.Drawing.Point(98, 17);
+            this.logTextBox.Multiline = true;
+            this.logTextBox.Name = "tbInfo";
+            this.logTextBox.ReadOnly = true;
+            this.logTextBox.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.logTextBox.Size = new System.Drawing.Size(812, 86);
+            this.logTextBox.TabIndex = 4;
             // 
             // fileLabel
             // 
@@ -278,11 +278,11 @@ namespace MJPEG.Forms
             this.browseButton.UseVisualStyleBackColor = true;
             this.browseButton.Click += new System.EventHandler(this.ClearLogClick);
             // 
-            // refreshTimer2
+            // statusTimer
             // 
-            this.refreshTimer2.Enabled = true;
-            this.refreshTimer2.Interval = 1000;
-            this.refreshTimer2.Tick += new System.EventHandler(this.UpdateStatusDisplay);
+            this.statusTimer.Enabled = true;
+            this.statusTimer.Interval = 1000;
+            this.statusTimer.Tick += new System.EventHandler(this.UpdateStatusDisplay);
             // 
             // bufferTrackBar
             // 
@@ -295,7 +295,7 @@ namespace MJPEG.Forms
             this.bufferTrackBar.Size = new System.Drawing.Size(414, 20);
             this.bufferTrackBar.TabIndex = 0;
             this.bufferTrackBar.TickStyle = System.Windows.Forms.TickStyle.None;
-            this.bufferTrackBar.Scroll += new System.EventHandler(this.OnPlaceholderClick);
+            this.bufferTrackBar.Scroll += new System.EventHandler(this.OnImageTrackBarScroll);
             this.bufferTrackBar.ValueChanged += new System.EventHandler(this.ShowSelectedImageInfo);
             // 
             // optionsGroup
@@ -473,12 +473,12 @@ namespace MJPEG.Forms
             // 
             this.mjpegPathTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.mjpegPathTextBox.ContextMenuStrip = this.trayMenu;
+            this.mjpegPathTextBox.ContextMenuStrip = this.pathMenu;
             this.mjpegPathTextBox.Location = new System.Drawing.Point(69, 4);
             this.mjpegPathTextBox.Name = "tbSource";
             this.mjpegPathTextBox.Size = new System.Drawing.Size(807, 20);
             this.mjpegPathTextBox.TabIndex = 17;
-            this.mjpegPathTextBox.TextChanged += new System.EventHandler(this.OnStopClick);
+            this.mjpegPathTextBox.TextChanged += new System.EventHandler(this.OnMjpegPathChanged);
             // 
             // stopButton
             // 
@@ -489,7 +489,7 @@ namespace MJPEG.Forms
             this.stopButton.TabIndex = 16;
             this.stopButton.Text = "...";
             this.stopButton.UseVisualStyleBackColor = true;
-            this.stopButton.Click += new System.EventHandler(this.BrowseReportFile);
+            this.stopButton.Click += new System.EventHandler(this.BrowseMjpegFile);
             // 
             // graphSplitter
             // 
@@ -502,12 +502,12 @@ namespace MJPEG.Forms
             // graphSplitter.Panel1
             // 
             this.graphSplitter.Panel1.Controls.Add(this.autoYScaleCheckBox);
-            this.graphSplitter.Panel1.Controls.Add(this.formatComboBox);
+            this.graphSplitter.Panel1.Controls.Add(this.graphTypeComboBox);
             this.graphSplitter.Panel1.Controls.Add(this.graphControl);
             this.graphSplitter.Panel1.Controls.Add(this.startButton);
             this.graphSplitter.Panel1.Controls.Add(this.secondGraph);
             this.graphSplitter.Panel1.Controls.Add(this.setTimeButton);
-            this.graphSplitter.Panel1.Controls.Add(this.denomTextBox);
+            this.graphSplitter.Panel1.Controls.Add(this.imageInfoTextBox);
             this.graphSplitter.Panel1.Controls.Add(this.connectButton);
             this.graphSplitter.Panel1MinSize = 0;
             // 
@@ -532,23 +532,23 @@ namespace MJPEG.Forms
             this.autoYScaleCheckBox.UseVisualStyleBackColor = true;
             this.autoYScaleCheckBox.CheckedChanged += new System.EventHandler(this.OnAutoScaleChanged);
             // 
-            // formatComboBox
+            // graphTypeComboBox
             // 
-            this.formatComboBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
+            this.graphTypeComboBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.formatComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.formatComboBox.FormattingEnabled = true;
-            this.formatComboBox.Items.AddRange(new object[] {
+            this.graphTypeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.graphTypeComboBox.FormattingEnabled = true;
+            this.graphTypeComboBox.Items.AddRange(new object[] {
             "-",
             "Image size",
             "Frame interval",
             "Bandwidth"});
-            this.formatComboBox.Location = new System.Drawing.Point(94, 260);
-            this.formatComboBox.Name = "comboBox1";
-            this.formatComboBox.Size = new System.Drawing.Size(336, 21);
-            this.formatComboBox.TabIndex = 25;
-            this.formatComboBox.Visible = false;
-            this.formatComboBox.SelectedIndexChanged += new System.EventHandler(this.OnGraphTypeChanged);
+            this.graphTypeComboBox.Location = new System.Drawing.Point(94, 260);
+            this.graphTypeComboBox.Name = "comboBox1";
+            this.graphTypeComboBox.Size = new System.Drawing.Size(336, 21);
+            this.graphTypeComboBox.TabIndex = 25;
+            this.graphTypeComboBox.Visible = false;
+            this.graphTypeComboBox.SelectedIndexChanged += new System.EventHandler(this.OnGraphTypeChanged);
             // 
             // graphControl
             // 
@@ -609,17 +609,17 @@ namespace MJPEG.Forms
             this.setTimeButton.UseVisualStyleBackColor = true;
             this.setTimeButton.Click += new System.EventHandler(this.SaveCurrentImage);
             // 
-            // denomTextBox
+            // imageInfoTextBox
             // 
-            this.denomTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.imageInfoTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.denomTextBox.Location = new System.Drawing.Point(3, 3);
-            this.denomTextBox.Multiline = true;
-            this.denomTextBox.Name = "tbLog";
-            this.denomTextBox.ReadOnly = true;
-            this.denomTextBox.Size = new System.Drawing.Size(427, 251);
-            this.denomTextBox.TabIndex = 4;
+            this.imageInfoTextBox.Location = new System.Drawing.Point(3, 3);
+            this.imageInfoTextBox.Multiline = true;
+            this.imageInfoTextBox.Name = "tbLog";
+            this.imageInfoTextBox.ReadOnly = true;
+            this.imageInfoTextBox.Size = new System.Drawing.Size(427, 251);
+            this.imageInfoTextBox.TabIndex = 4;
             // 
             // connectButton
             // 
@@ -632,7 +632,7 @@ namespace MJPEG.Forms
             this.connectButton.Text = "IP Connected";
             this.connectButton.UseVisualStyleBackColor = true;
             this.connectButton.Visible = false;
-            this.connectButton.Click += new System.EventHandler(this.OnReservedEventC);
+            this.connectButton.Click += new System.EventHandler(this.OnConnectClick);
             // 
             // layoutPanel
             // 
@@ -720,7 +720,7 @@ namespace MJPEG.Forms
             this.settingsMenuItem.Size = new System.Drawing.Size(136, 22);
             this.settingsMenuItem.Text = "Save capture bin";
             this.settingsMenuItem.Visible = false;
-            this.settingsMenuItem.Click += new System.EventHandler(this.OnReservedEventC);
+            this.settingsMenuItem.Click += new System.EventHandler(this.OnConnectClick);
             // 
             // cell1Panel
             // 
@@ -843,18 +843,18 @@ namespace MJPEG.Forms
             this.panel5.Size = new System.Drawing.Size(28, 65);
             this.panel5.TabIndex = 9;
             // 
-            // reloadButton
+            // startStopButton
             // 
-            this.reloadButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.reloadButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.reloadButton.ForeColor = System.Drawing.Color.Red;
-            this.reloadButton.Location = new System.Drawing.Point(861, 42);
-            this.reloadButton.Name = "btnInitialize";
-            this.reloadButton.Size = new System.Drawing.Size(51, 95);
-            this.reloadButton.TabIndex = 21;
-            this.reloadButton.Text = "Clear";
-            this.reloadButton.UseVisualStyleBackColor = true;
-            this.reloadButton.Click += new System.EventHandler(this.OnFormLoad);
+            this.startStopButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.startStopButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.startStopButton.ForeColor = System.Drawing.Color.Red;
+            this.startStopButton.Location = new System.Drawing.Point(861, 42);
+            this.startStopButton.Name = "btnInitialize";
+            this.startStopButton.Size = new System.Drawing.Size(51, 95);
+            this.startStopButton.TabIndex = 21;
+            this.startStopButton.Text = "Clear";
+            this.startStopButton.UseVisualStyleBackColor = true;
+            this.startStopButton.Click += new System.EventHandler(this.OnStartStopClick);
             // 
             // checksGroup
             // 
@@ -864,7 +864,7 @@ namespace MJPEG.Forms
             this.checksGroup.Controls.Add(this.loopCheckBox);
             this.checksGroup.Controls.Add(this.clearButton);
             this.checksGroup.Controls.Add(this.errorList);
-            this.checksGroup.Controls.Add(this.statusLabel);
+            this.checksGroup.Controls.Add(this.errorCountLabel);
             this.checksGroup.Dock = System.Windows.Forms.DockStyle.Fill;
             this.checksGroup.Location = new System.Drawing.Point(0, 0);
             this.checksGroup.Name = "gbFrameLimit";
@@ -894,7 +894,7 @@ namespace MJPEG.Forms
             this.delayCheckBox.Text = "Delay";
             this.toolTip2.SetToolTip(this.delayCheckBox, "Wait between images");
             this.delayCheckBox.UseVisualStyleBackColor = true;
-            this.delayCheckBox.CheckedChanged += new System.EventHandler(this.OnDetailToggleClick);
+            this.delayCheckBox.CheckedChanged += new System.EventHandler(this.OnDelayCheckedChanged);
             // 
             // loopCheckBox
             // 
@@ -959,22 +959,22 @@ namespace MJPEG.Forms
             this.messageColumn.Text = "Message";
             this.messageColumn.Width = 455;
             // 
-            // statusLabel
+            // errorCountLabel
             // 
-            this.statusLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.statusLabel.Location = new System.Drawing.Point(9, 82);
-            this.statusLabel.Name = "lbLogText";
-            this.statusLabel.Size = new System.Drawing.Size(83, 18);
-            this.statusLabel.TabIndex = 7;
-            this.statusLabel.Text = "Filter : Disable";
-            this.statusLabel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.errorCountLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.errorCountLabel.Location = new System.Drawing.Point(9, 82);
+            this.errorCountLabel.Name = "lbLogText";
+            this.errorCountLabel.Size = new System.Drawing.Size(83, 18);
+            this.errorCountLabel.TabIndex = 7;
+            this.errorCountLabel.Text = "Filter : Disable";
+            this.errorCountLabel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             // 
             // outputGroup
             // 
             this.outputGroup.Controls.Add(this.cpuListView);
             this.outputGroup.Controls.Add(this.exitButton);
             this.outputGroup.Controls.Add(this.browseButton);
-            this.outputGroup.Controls.Add(this.reportFileTextBox);
+            this.outputGroup.Controls.Add(this.logTextBox);
             this.outputGroup.Dock = System.Windows.Forms.DockStyle.Fill;
             this.outputGroup.Location = new System.Drawing.Point(0, 0);
             this.outputGroup.Name = "gbCaptureStatus";
@@ -1018,8 +1018,8 @@ namespace MJPEG.Forms
             this.statusStrip.AutoSize = false;
             this.statusStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.statusText,
-            this.kernelProgressBar,
             this.fifoProgressBar,
+            this.imageBufferProgressBar,
             this.dropDownButton,
             this.packetStatusLabel});
             this.statusStrip.Location = new System.Drawing.Point(0, 726);
@@ -1034,17 +1034,17 @@ namespace MJPEG.Forms
             this.statusText.Size = new System.Drawing.Size(10, 19);
             this.statusText.Text = "-";
             // 
-            // kernelProgressBar
-            // 
-            this.kernelProgressBar.Name = "tspbCapturing";
-            this.kernelProgressBar.Size = new System.Drawing.Size(100, 18);
-            this.kernelProgressBar.Style = System.Windows.Forms.ProgressBarStyle.Continuous;
-            // 
             // fifoProgressBar
             // 
-            this.fifoProgressBar.Name = "tspbPlaying";
-            this.fifoProgressBar.Size = new System.Drawing.Size(50, 18);
+            this.fifoProgressBar.Name = "tspbCapturing";
+            this.fifoProgressBar.Size = new System.Drawing.Size(100, 18);
             this.fifoProgressBar.Style = System.Windows.Forms.ProgressBarStyle.Continuous;
+            // 
+            // imageBufferProgressBar
+            // 
+            this.imageBufferProgressBar.Name = "tspbPlaying";
+            this.imageBufferProgressBar.Size = new System.Drawing.Size(50, 18);
+            this.imageBufferProgressBar.Style = System.Windows.Forms.ProgressBarStyle.Continuous;
             // 
             // dropDownButton
             // 
@@ -1168,7 +1168,7 @@ namespace MJPEG.Forms
             this.cameraComboBox.Size = new System.Drawing.Size(94, 21);
             this.cameraComboBox.TabIndex = 23;
             this.cameraComboBox.Visible = false;
-            this.cameraComboBox.SelectedIndexChanged += new System.EventHandler(this.OnReservedEventA);
+            this.cameraComboBox.SelectedIndexChanged += new System.EventHandler(this.OnCameraChanged);
             // 
             // captureWorker
             // 
@@ -1176,17 +1176,17 @@ namespace MJPEG.Forms
             this.captureWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.OnCaptureDoWork);
             this.captureWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.OnCaptureCompleted);
             // 
-            // logCheckBox
+            // traceCheckBox
             // 
-            this.logCheckBox.AutoSize = true;
-            this.logCheckBox.Enabled = false;
-            this.logCheckBox.Location = new System.Drawing.Point(6, 10);
-            this.logCheckBox.Name = "cbFrameLimit";
-            this.logCheckBox.Size = new System.Drawing.Size(89, 17);
-            this.logCheckBox.TabIndex = 24;
-            this.logCheckBox.Text = "Frame Limit:";
-            this.logCheckBox.UseVisualStyleBackColor = true;
-            this.logCheckBox.CheckedChanged += new System.EventHandler(this.OnStatusUpdate);
+            this.traceCheckBox.AutoSize = true;
+            this.traceCheckBox.Enabled = false;
+            this.traceCheckBox.Location = new System.Drawing.Point(6, 10);
+            this.traceCheckBox.Name = "cbFrameLimit";
+            this.traceCheckBox.Size = new System.Drawing.Size(89, 17);
+            this.traceCheckBox.TabIndex = 24;
+            this.traceCheckBox.Text = "Frame Limit:";
+            this.traceCheckBox.UseVisualStyleBackColor = true;
+            this.traceCheckBox.CheckedChanged += new System.EventHandler(this.OnStatusUpdate);
             // 
             // mjpegCheckBox
             // 
@@ -1201,39 +1201,39 @@ namespace MJPEG.Forms
             this.mjpegCheckBox.UseVisualStyleBackColor = true;
             this.mjpegCheckBox.CheckedChanged += new System.EventHandler(this.OnStatusUpdate);
             // 
-            // bypassCheckBox
+            // checkFramesCheckBox
             // 
-            this.bypassCheckBox.AutoSize = true;
-            this.bypassCheckBox.Checked = true;
-            this.bypassCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.bypassCheckBox.Location = new System.Drawing.Point(6, 56);
-            this.bypassCheckBox.Name = "cbFrameBypass";
-            this.bypassCheckBox.Size = new System.Drawing.Size(87, 17);
-            this.bypassCheckBox.TabIndex = 26;
-            this.bypassCheckBox.Text = "Bypass";
-            this.bypassCheckBox.UseVisualStyleBackColor = true;
-            this.bypassCheckBox.CheckedChanged += new System.EventHandler(this.OnRequestClose);
+            this.checkFramesCheckBox.AutoSize = true;
+            this.checkFramesCheckBox.Checked = true;
+            this.checkFramesCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.checkFramesCheckBox.Location = new System.Drawing.Point(6, 56);
+            this.checkFramesCheckBox.Name = "cbFrameBypass";
+            this.checkFramesCheckBox.Size = new System.Drawing.Size(87, 17);
+            this.checkFramesCheckBox.TabIndex = 26;
+            this.checkFramesCheckBox.Text = "Bypass";
+            this.checkFramesCheckBox.UseVisualStyleBackColor = true;
+            this.checkFramesCheckBox.CheckedChanged += new System.EventHandler(this.OnCheckCheckBoxChanged);
             // 
-            // filterCheckBox
+            // viewCheckBox
             // 
-            this.filterCheckBox.AutoSize = true;
-            this.filterCheckBox.Checked = true;
-            this.filterCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.filterCheckBox.Location = new System.Drawing.Point(6, 79);
-            this.filterCheckBox.Name = "cbFrameFilter";
-            this.filterCheckBox.Size = new System.Drawing.Size(90, 17);
-            this.filterCheckBox.TabIndex = 27;
-            this.filterCheckBox.Text = "Filter";
-            this.filterCheckBox.UseVisualStyleBackColor = true;
-            this.filterCheckBox.CheckedChanged += new System.EventHandler(this.OnStatusUpdate);
+            this.viewCheckBox.AutoSize = true;
+            this.viewCheckBox.Checked = true;
+            this.viewCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.viewCheckBox.Location = new System.Drawing.Point(6, 79);
+            this.viewCheckBox.Name = "cbFrameFilter";
+            this.viewCheckBox.Size = new System.Drawing.Size(90, 17);
+            this.viewCheckBox.TabIndex = 27;
+            this.viewCheckBox.Text = "Filter";
+            this.viewCheckBox.UseVisualStyleBackColor = true;
+            this.viewCheckBox.CheckedChanged += new System.EventHandler(this.OnStatusUpdate);
             // 
             // filterGroup
             // 
             this.filterGroup.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.filterGroup.Controls.Add(this.logCheckBox);
+            this.filterGroup.Controls.Add(this.traceCheckBox);
             this.filterGroup.Controls.Add(this.mjpegCheckBox);
-            this.filterGroup.Controls.Add(this.bypassCheckBox);
-            this.filterGroup.Controls.Add(this.filterCheckBox);
+            this.filterGroup.Controls.Add(this.checkFramesCheckBox);
+            this.filterGroup.Controls.Add(this.viewCheckBox);
             this.filterGroup.Location = new System.Drawing.Point(742, 38);
             this.filterGroup.Name = "groupBox1";
             this.filterGroup.Size = new System.Drawing.Size(113, 99);
@@ -1252,9 +1252,9 @@ namespace MJPEG.Forms
             // panel1
             // 
             this.panel1.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-            this.panel1.Controls.Add(this.dumpCheckBox);
-            this.panel1.Controls.Add(this.autoStartCheckBox);
-            this.panel1.Controls.Add(this.reloadButton);
+            this.panel1.Controls.Add(this.keepLast4BytesCheckBox);
+            this.panel1.Controls.Add(this.searchSoiCheckBox);
+            this.panel1.Controls.Add(this.startStopButton);
             this.panel1.Controls.Add(this.filterGroup);
             this.panel1.Controls.Add(this.radioGroup);
             this.panel1.Controls.Add(this.testButton);
@@ -1286,37 +1286,37 @@ namespace MJPEG.Forms
             this.panel1.Size = new System.Drawing.Size(916, 140);
             this.panel1.TabIndex = 31;
             // 
-            // dumpCheckBox
+            // keepLast4BytesCheckBox
             // 
-            this.dumpCheckBox.AutoSize = true;
-            this.dumpCheckBox.Checked = true;
-            this.dumpCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.dumpCheckBox.Location = new System.Drawing.Point(321, 114);
-            this.dumpCheckBox.Name = "cbFrameLost";
-            this.dumpCheckBox.Size = new System.Drawing.Size(107, 17);
-            this.dumpCheckBox.TabIndex = 51;
-            this.dumpCheckBox.Text = "Alert Frame Lost";
-            this.dumpCheckBox.UseVisualStyleBackColor = true;
-            this.dumpCheckBox.CheckedChanged += new System.EventHandler(this.OnKeepLast4BytesChanged);
+            this.keepLast4BytesCheckBox.AutoSize = true;
+            this.keepLast4BytesCheckBox.Checked = true;
+            this.keepLast4BytesCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.keepLast4BytesCheckBox.Location = new System.Drawing.Point(321, 114);
+            this.keepLast4BytesCheckBox.Name = "cbFrameLost";
+            this.keepLast4BytesCheckBox.Size = new System.Drawing.Size(107, 17);
+            this.keepLast4BytesCheckBox.TabIndex = 51;
+            this.keepLast4BytesCheckBox.Text = "Alert Frame Lost";
+            this.keepLast4BytesCheckBox.UseVisualStyleBackColor = true;
+            this.keepLast4BytesCheckBox.CheckedChanged += new System.EventHandler(this.OnKeepLast4BytesChanged);
             // 
-            // autoStartCheckBox
+            // searchSoiCheckBox
             // 
-            this.autoStartCheckBox.AutoSize = true;
-            this.autoStartCheckBox.Checked = true;
-            this.autoStartCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.autoStartCheckBox.Location = new System.Drawing.Point(182, 114);
-            this.autoStartCheckBox.Name = "cbFrameManAtt";
-            this.autoStartCheckBox.Size = new System.Drawing.Size(133, 17);
-            this.autoStartCheckBox.TabIndex = 50;
-            this.autoStartCheckBox.Text = "Man Atteneted Action";
-            this.autoStartCheckBox.UseVisualStyleBackColor = true;
-            this.autoStartCheckBox.CheckedChanged += new System.EventHandler(this.OnAutoStartChanged);
+            this.searchSoiCheckBox.AutoSize = true;
+            this.searchSoiCheckBox.Checked = true;
+            this.searchSoiCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.searchSoiCheckBox.Location = new System.Drawing.Point(182, 114);
+            this.searchSoiCheckBox.Name = "cbFrameManAtt";
+            this.searchSoiCheckBox.Size = new System.Drawing.Size(133, 17);
+            this.searchSoiCheckBox.TabIndex = 50;
+            this.searchSoiCheckBox.Text = "Man Atteneted Action";
+            this.searchSoiCheckBox.UseVisualStyleBackColor = true;
+            this.searchSoiCheckBox.CheckedChanged += new System.EventHandler(this.OnSearchSoiChanged);
             // 
             // radioGroup
             // 
             this.radioGroup.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.radioGroup.Controls.Add(this.firstRadio);
-            this.radioGroup.Controls.Add(this.secondRadio);
+            this.radioGroup.Controls.Add(this.fileModeRadio);
+            this.radioGroup.Controls.Add(this.liveModeRadio);
             this.radioGroup.Location = new System.Drawing.Point(742, 3);
             this.radioGroup.Name = "gbMode";
             this.radioGroup.Size = new System.Drawing.Size(170, 35);
@@ -1324,28 +1324,28 @@ namespace MJPEG.Forms
             this.radioGroup.TabStop = false;
             this.radioGroup.Text = "Mode";
             // 
-            // firstRadio
+            // fileModeRadio
             // 
-            this.firstRadio.AutoSize = true;
-            this.firstRadio.Checked = true;
-            this.firstRadio.Location = new System.Drawing.Point(81, 16);
-            this.firstRadio.Name = "rdoAutoSetPort";
-            this.firstRadio.Size = new System.Drawing.Size(65, 17);
-            this.firstRadio.TabIndex = 1;
-            this.firstRadio.TabStop = true;
-            this.firstRadio.Text = "Auto";
-            this.firstRadio.UseVisualStyleBackColor = true;
+            this.fileModeRadio.AutoSize = true;
+            this.fileModeRadio.Checked = true;
+            this.fileModeRadio.Location = new System.Drawing.Point(81, 16);
+            this.fileModeRadio.Name = "rdoAutoSetPort";
+            this.fileModeRadio.Size = new System.Drawing.Size(65, 17);
+            this.fileModeRadio.TabIndex = 1;
+            this.fileModeRadio.TabStop = true;
+            this.fileModeRadio.Text = "Auto";
+            this.fileModeRadio.UseVisualStyleBackColor = true;
             // 
-            // secondRadio
+            // liveModeRadio
             // 
-            this.secondRadio.AutoSize = true;
-            this.secondRadio.Location = new System.Drawing.Point(6, 16);
-            this.secondRadio.Name = "rdoManualPort";
-            this.secondRadio.Size = new System.Drawing.Size(65, 17);
-            this.secondRadio.TabIndex = 0;
-            this.secondRadio.Text = "Manual";
-            this.secondRadio.UseVisualStyleBackColor = true;
-            this.secondRadio.CheckedChanged += new System.EventHandler(this.OnStatisticsToggleChanged);
+            this.liveModeRadio.AutoSize = true;
+            this.liveModeRadio.Location = new System.Drawing.Point(6, 16);
+            this.liveModeRadio.Name = "rdoManualPort";
+            this.liveModeRadio.Size = new System.Drawing.Size(65, 17);
+            this.liveModeRadio.TabIndex = 0;
+            this.liveModeRadio.Text = "Manual";
+            this.liveModeRadio.UseVisualStyleBackColor = true;
+            this.liveModeRadio.CheckedChanged += new System.EventHandler(this.OnLiveModeChanged);
             // 
             // testButton
             // 
@@ -1387,15 +1387,15 @@ namespace MJPEG.Forms
             this.dataFormatLabel.TabIndex = 36;
             this.dataFormatLabel.Text = "Port";
             // 
-            // savePcapDialog
+            // saveImageDialog
             // 
-            this.savePcapDialog.DefaultExt = "bas";
-            this.savePcapDialog.Filter = "저장소 (*.bas, *,min)|*.bas;";
+            this.saveImageDialog.DefaultExt = "bas";
+            this.saveImageDialog.Filter = "저장소 (*.bas, *,min)|*.bas;";
             // 
-            // openReportDialog
+            // openWiresharkDialog
             // 
-            this.openReportDialog.Filter = "bin (*.bin)|*.bin;";
-            this.openReportDialog.InitialDirectory = "C:";
+            this.openWiresharkDialog.Filter = "bin (*.bin)|*.bin;";
+            this.openWiresharkDialog.InitialDirectory = "C:";
             // 
             // saveReportDialog
             // 
@@ -1403,15 +1403,15 @@ namespace MJPEG.Forms
             this.saveReportDialog.Filter = "BIN FILE (*.bin)|*.bin;|Text File (*.txt)|*.txt";
             this.saveReportDialog.OverwritePrompt = false;
             // 
-            // openFileDialog
+            // openMjpegDialog
             // 
-            this.openFileDialog.Filter = "bin (*.bin)|*.bin;|Text (*.txt)|*.txt;";
+            this.openMjpegDialog.Filter = "bin (*.bin)|*.bin;|Text (*.txt)|*.txt;";
             // 
-            // dumpWorker
+            // playbackWorker
             // 
-            this.dumpWorker.WorkerSupportsCancellation = true;
-            this.dumpWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.ReadFramesInBackground);
-            this.dumpWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.OnPlaybackCompleted);
+            this.playbackWorker.WorkerSupportsCancellation = true;
+            this.playbackWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.ReadFramesInBackground);
+            this.playbackWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.OnPlaybackCompleted);
             // 
             // refreshTimer
             // 
@@ -1677,7 +1677,7 @@ namespace MJPEG.Forms
             this.Text = "Obvatra Video Analyzer";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormClosingSaveSettings);
             this.Load += new System.EventHandler(this.FormLoad);
-            this.trayMenu.ResumeLayout(false);
+            this.pathMenu.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.bufferTrackBar)).EndInit();
             this.optionsGroup.ResumeLayout(false);
             this.panel2.ResumeLayout(false);
@@ -1739,7 +1739,7 @@ namespace MJPEG.Forms
         /// <summary>
         /// Checked at start; only the Manual button handles CheckedChanged.
         /// </summary>
-        private System.Windows.Forms.RadioButton firstRadio;
+        private System.Windows.Forms.RadioButton fileModeRadio;
         private System.Windows.Forms.Label currentLineLabel;
         private ColorBorderControlsLibrary.TextBoxWithColorBorder portTextBox;
         private ColorBorderControlsLibrary.TextBoxWithColorBorder hostTextBox;

@@ -22,38 +22,38 @@ namespace MJPEG.Forms
             {
                 lock (this.syncLock)
                 {
-                    this.reportFileTextBox.AppendText(this.logBuilder.ToString());
+                    this.logTextBox.AppendText(this.logBuilder.ToString());
                     this.logBuilder.Length = 0;
-                    foreach (CheckInfo info1 in this.checkInfos)
+                    foreach (CheckInfo info in this.checkInfos)
                     {
-                        ListViewItem item1 = new ListViewItem(new string[] {
-                            this.streamNames[info1.Index],
-                            info1.ImageNumber.ToString(),
-                            info1.PacketNumber.ToString(),
-                            info1.ErrorMessage
+                        ListViewItem item = new ListViewItem(new string[] {
+                            this.streamNames[info.Index],
+                            info.ImageNumber.ToString(),
+                            info.PacketNumber.ToString(),
+                            info.ErrorMessage
                         });
-                        item1.ForeColor = this.ArrayData[info1.Index].pictureBox.BorderColor;
-                        item1.Tag = info1;
-                        this.errorList.Items.Add(item1);
+                        item.ForeColor = this.channelData[info.Index].pictureBox.BorderColor;
+                        item.Tag = info;
+                        this.errorList.Items.Add(item);
                         this.errorList.EnsureVisible(this.errorList.Items.Count - 1);
                     }
                     this.checkInfos.Clear();
                 }
-                this.statusLabel.Text = this.errorList.Items.Count.ToString();
-                if (this.packageDumpEnabled && (this.activeDevice != null) && this.activeDevice.Opened)
+                this.errorCountLabel.Text = this.errorList.Items.Count.ToString();
+                if (this.liveMode && (this.activeDevice != null) && this.activeDevice.Opened)
                 {
-                    LivePcapDevice device1 = (LivePcapDevice) this.activeDevice;
-                    ICaptureStatistics statistics1 = this.activeDevice.Statistics;
-                    uint num1 = statistics1.DroppedPackets;
-                    uint num2 = statistics1.ReceivedPackets;
-                    num1 += device1.FIFO_DroppedPackets;
+                    LivePcapDevice device = (LivePcapDevice) this.activeDevice;
+                    ICaptureStatistics statistics = this.activeDevice.Statistics;
+                    uint droppedPackets = statistics.DroppedPackets;
+                    uint receivedPackets = statistics.ReceivedPackets;
+                    droppedPackets += device.FIFO_DroppedPackets;
                     this.statusText.Text = string.Concat(new object[] {
                         ProcessMemoryHelper.DecryptResourceString(14170),
                         (DateTime.MinValue + TimeSpan.FromTicks((long) this.elapsedTicks * 10L)).ToString(ProcessMemoryHelper.DecryptResourceString(14186)),
                         ProcessMemoryHelper.DecryptResourceString(14204),
-                        num2.ToString(),
+                        receivedPackets.ToString(),
                         ProcessMemoryHelper.DecryptResourceString(14238),
-                        num1.ToString(),
+                        droppedPackets.ToString(),
                         ProcessMemoryHelper.DecryptResourceString(14266),
                         this.imageCount.ToString(),
                         ProcessMemoryHelper.DecryptResourceString(14294),
@@ -65,52 +65,52 @@ namespace MJPEG.Forms
                         ProcessMemoryHelper.DecryptResourceString(14370),
                         this.pictureControl1.PaintCount
                     });
-                    this.lastSequence = 0;
+                    this.capturedBytes = 0;
                     this.pictureControl1.PaintCount = 0;
-                    this.fifoProgressBar.Value = this.imageBuffer.Capacity - this.imageBuffer.FreeImageCount;
-                    this.kernelProgressBar.Value = device1.FIFO_BufferDataSize;
-                    if (this.sequenceNumber < num1)
+                    this.imageBufferProgressBar.Value = this.imageBuffer.Capacity - this.imageBuffer.FreeImageCount;
+                    this.fifoProgressBar.Value = device.FIFO_BufferDataSize;
+                    if (this.lastDroppedPackets < droppedPackets)
                     {
-                        this.LogMessage((num1 - this.sequenceNumber).ToString() + ProcessMemoryHelper.DecryptResourceString(14408));
+                        this.LogMessage((droppedPackets - this.lastDroppedPackets).ToString() + ProcessMemoryHelper.DecryptResourceString(14408));
                     }
-                    this.sequenceNumber = num1;
+                    this.lastDroppedPackets = droppedPackets;
                 }
-                else if (this.errorCount > 0)
+                else if (this.capturedPacketCount > 0)
                 {
                     this.statusText.Text = string.Concat(new object[] {
                         ProcessMemoryHelper.DecryptResourceString(14444),
                         (DateTime.MinValue + TimeSpan.FromTicks((long) this.elapsedTicks * 10L)).ToString(ProcessMemoryHelper.DecryptResourceString(14460)),
                         ProcessMemoryHelper.DecryptResourceString(14478),
-                        this.errorCount.ToString(),
+                        this.capturedPacketCount.ToString(),
                         ProcessMemoryHelper.DecryptResourceString(14508),
                         this.imageCount.ToString(),
                         ProcessMemoryHelper.DecryptResourceString(14536),
                         this.imageBuffer.FrameRateDecode.ToString(),
                         ProcessMemoryHelper.DecryptResourceString(14562),
-                        (this.lastSequence >> 17).ToString(),
+                        (this.capturedBytes >> 17).ToString(),
                         ProcessMemoryHelper.DecryptResourceString(14580),
                         this.pictureControl1.PaintCount
                     });
-                    this.lastSequence = 0;
+                    this.capturedBytes = 0;
                     this.pictureControl1.PaintCount = 0;
-                    this.fifoProgressBar.Value = this.imageBuffer.Capacity - this.imageBuffer.FreeImageCount;
+                    this.imageBufferProgressBar.Value = this.imageBuffer.Capacity - this.imageBuffer.FreeImageCount;
                 }
                 else
                 {
                     this.statusText.Text = string.Empty;
+                    this.imageBufferProgressBar.Value = 0;
                     this.fifoProgressBar.Value = 0;
-                    this.kernelProgressBar.Value = 0;
                 }
-                if (this.IsWorkerBusy())
+                if (this.IsPlaying())
                 {
-                    this.bufferTrackBar.Value = Math.Min(this.packetCount, this.bufferTrackBar.Maximum);
+                    this.bufferTrackBar.Value = Math.Min(this.playbackIndex, this.bufferTrackBar.Maximum);
                 }
                 if ((this.captureDrive != null) && (this.captureDrive.AvailableFreeSpace < 104857600L))
                 {
                     this.LogMessage(ProcessMemoryHelper.DecryptResourceString(14618) + this.captureDrive.Name);
                     this.CancelCapture(this, EventArgs.Empty);
                 }
-                if (this.isRunning)
+                if (this.closeRequested)
                 {
                     this.Close();
                 }
@@ -121,7 +121,7 @@ namespace MJPEG.Forms
             }
         }
 
-        private bool IsSeekEnabled()
+        private bool IsSourceOpen()
         {
             return this.bufferTrackBar.Enabled;
         }
@@ -132,81 +132,81 @@ namespace MJPEG.Forms
             {
                 if (value)
                 {
-                    this.firstRadio.Checked = true;
-                    string text1 = this.mjpegPathTextBox.Text;
-                    for (int num1 = 0; num1 < 6; num1++)
+                    this.fileModeRadio.Checked = true;
+                    string mjpegPath = this.mjpegPathTextBox.Text;
+                    for (int i = 0; i < StreamCount; i++)
                     {
-                        this.ArrayData[num1].FilenameMjpeg = text1.Replace("_0.mjpeg", "_" + this.streamNames[num1] + ".mjpeg");
+                        this.channelData[i].FilenameMjpeg = mjpegPath.Replace("_0.mjpeg", "_" + this.streamNames[i] + ".mjpeg");
                     }
-                    List<ImageInfo> list1 = new List<ImageInfo>();
-                    List<CheckInfo> list2 = new List<CheckInfo>();
-                    if (!File.Exists(this.ArrayData[0].FilenameMjpeg) && File.Exists(this.mjpegPathTextBox.Text))
+                    List<ImageInfo> frames = new List<ImageInfo>();
+                    List<CheckInfo> errors = new List<CheckInfo>();
+                    if (!File.Exists(this.channelData[0].FilenameMjpeg) && File.Exists(this.mjpegPathTextBox.Text))
                     {
-                        this.ArrayData[0].FilenameMjpeg = this.mjpegPathTextBox.Text;
+                        this.channelData[0].FilenameMjpeg = this.mjpegPathTextBox.Text;
                     }
-                    int num2 = 0;
-                    for (int num3 = 0; num3 < 6; num3++)
+                    int openCount = 0;
+                    for (int i = 0; i < StreamCount; i++)
                     {
-                        if (File.Exists(this.ArrayData[num3].FilenameMjpeg))
+                        if (File.Exists(this.channelData[i].FilenameMjpeg))
                         {
-                            num2++;
-                            this.ArrayData[num3].MJpegReader = new BinaryReader(File.OpenRead(this.ArrayData[num3].FilenameMjpeg));
-                            using (StreamReader reader1 = File.OpenText(this.ArrayData[num3].FilenameReport))
+                            openCount++;
+                            this.channelData[i].MJpegReader = new BinaryReader(File.OpenRead(this.channelData[i].FilenameMjpeg));
+                            using (StreamReader reportReader = File.OpenText(this.channelData[i].FilenameReport))
                             {
-                                reader1.ReadLine();
-                                reader1.ReadLine();
-                                string text2;
-                                while ((text2 = reader1.ReadLine()) != null)
+                                reportReader.ReadLine();
+                                reportReader.ReadLine();
+                                string line;
+                                while ((line = reportReader.ReadLine()) != null)
                                 {
-                                    ImageInfo info2 = new ImageInfo(text2);
-                                    info2.Index = num3;
-                                    list1.Add(info2);
+                                    ImageInfo frame = new ImageInfo(line);
+                                    frame.Index = i;
+                                    frames.Add(frame);
                                 }
                             }
-                            if ((this.errorList.Items.Count == 0) && File.Exists(this.ArrayData[num3].FilenameError))
+                            if ((this.errorList.Items.Count == 0) && File.Exists(this.channelData[i].FilenameError))
                             {
-                                using (StreamReader reader2 = File.OpenText(this.ArrayData[num3].FilenameError))
+                                using (StreamReader errorReader = File.OpenText(this.channelData[i].FilenameError))
                                 {
-                                    reader2.ReadLine();
-                                    reader2.ReadLine();
-                                    reader2.ReadLine();
-                                    string text3;
-                                    while ((text3 = reader2.ReadLine()) != null)
+                                    errorReader.ReadLine();
+                                    errorReader.ReadLine();
+                                    errorReader.ReadLine();
+                                    string line;
+                                    while ((line = errorReader.ReadLine()) != null)
                                     {
-                                        CheckInfo info3 = new CheckInfo {
-                                            Index = num3
+                                        CheckInfo error = new CheckInfo {
+                                            Index = i
                                         };
-                                        if (info3.Parse(text3))
+                                        if (error.Parse(line))
                                         {
-                                            list2.Add(info3);
+                                            errors.Add(error);
                                         }
                                     }
                                 }
                             }
                         }
                     }
-                    if (num2 == 0)
+                    if (openCount == 0)
                     {
                         throw new Exception("ファイルが存在しません。");
                     }
-                    list1.Sort();
-                    this.imageInfos = list1.ToArray();
+                    frames.Sort();
+                    this.imageInfos = frames.ToArray();
                     if (this.errorList.Items.Count == 0)
                     {
-                        list2.Sort();
-                        foreach (CheckInfo info4 in list2)
+                        errors.Sort();
+                        foreach (CheckInfo error in errors)
                         {
-                            for (int num5 = 0; num5 < this.imageInfos.Length; num5++)
+                            for (int frameIndex = 0; frameIndex < this.imageInfos.Length; frameIndex++)
                             {
-                                if ((this.imageInfos[num5].Index == info4.Index) && (this.imageInfos[num5].ImageNumber == info4.ImageNumber))
+                                if ((this.imageInfos[frameIndex].Index == error.Index) && (this.imageInfos[frameIndex].ImageNumber == error.ImageNumber))
                                 {
-                                    info4.TotalImageNumber = num5 + 1;
+                                    error.TotalImageNumber = frameIndex + 1;
                                     break;
                                 }
                             }
                         }
                         this.errorList.Items.Clear();
-                        this.checkInfos = list2;
+                        this.checkInfos = errors;
                     }
                     this.bufferTrackBar.Maximum = this.imageInfos.Length - 1;
                 }
@@ -215,11 +215,11 @@ namespace MJPEG.Forms
                     this.errorList.Items.Clear();
                     this.SetPlaybackRunning(false);
                     this.currentImage = null;
-                    for (int num6 = 0; num6 < 6; num6++)
+                    for (int i = 0; i < StreamCount; i++)
                     {
-                        if (this.ArrayData[num6].MJpegReader != null)
+                        if (this.channelData[i].MJpegReader != null)
                         {
-                            this.ArrayData[num6].MJpegReader.Close();
+                            this.channelData[i].MJpegReader.Close();
                         }
                     }
                 }
@@ -240,43 +240,43 @@ namespace MJPEG.Forms
 
         private void ReadFramesInBackground(object sender, DoWorkEventArgs e)
         {
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < StreamCount; i++)
             {
-                this.ArrayData[i].Reset();
+                this.channelData[i].Reset();
             }
-            this.captureThreads.Start(this.bufferThreads);
+            this.captureThreads.Start(this.processorCount);
             this.elapsedTicks = 0UL;
-            while (this.packetCount <= this.bufferTrackBar.Maximum)
+            while (this.playbackIndex <= this.bufferTrackBar.Maximum)
             {
-                this.currentImage = this.imageInfos[this.packetCount++];
+                this.currentImage = this.imageInfos[this.playbackIndex++];
                 if (this.elapsedTicks == 0UL)
                 {
-                    this.elapsedTicks = this.currentImage.TimeStamp - ((ulong) this.uptimeTimer.ElapsedMilliseconds);
+                    this.elapsedTicks = this.currentImage.TimeStamp - ((ulong) this.playbackClock.ElapsedMilliseconds);
                 }
-                while (((ulong) ((long) this.elapsedTicks + this.uptimeTimer.ElapsedMilliseconds)) < this.currentImage.TimeStamp)
+                while (((ulong) ((long) this.elapsedTicks + this.playbackClock.ElapsedMilliseconds)) < this.currentImage.TimeStamp)
                 {
                     Thread.Sleep(10);
-                    if (this.dumpWorker.CancellationPending)
+                    if (this.playbackWorker.CancellationPending)
                     {
                         break;
                     }
                 }
-                if (this.dumpWorker.CancellationPending)
+                if (this.playbackWorker.CancellationPending)
                 {
                     break;
                 }
-                Data data1 = this.ArrayData[this.currentImage.Index];
-                data1.MJpegReader.BaseStream.Position = this.currentImage.PositionInMJPEG;
-                data1.ImageData = this.imageBuffer.GetFreeImageData();
+                Data channel = this.channelData[this.currentImage.Index];
+                channel.MJpegReader.BaseStream.Position = this.currentImage.PositionInMJPEG;
+                channel.ImageData = this.imageBuffer.GetFreeImageData();
                 // No size: GetImage decodes the JPEG.
-                data1.ImageData.Reset();
-                data1.ImageData.ImageNumber = (int) this.currentImage.ImageNumber;
-                data1.ImageData.Index = this.currentImage.Index;
-                data1.ImageData.JpegLength = (int) this.currentImage.Size;
-                data1.MJpegReader.Read(data1.ImageData.JpegData, 0, data1.ImageData.JpegLength);
-                this.imageBuffer.SetNextImage(data1.ImageData);
+                channel.ImageData.Reset();
+                channel.ImageData.ImageNumber = this.currentImage.ImageNumber;
+                channel.ImageData.Index = this.currentImage.Index;
+                channel.ImageData.JpegLength = this.currentImage.Size;
+                channel.MJpegReader.Read(channel.ImageData.JpegData, 0, channel.ImageData.JpegLength);
+                this.imageBuffer.SetNextImage(channel.ImageData);
             }
-            e.Cancel = this.dumpWorker.CancellationPending;
+            e.Cancel = this.playbackWorker.CancellationPending;
         }
 
         private void OnPlaybackCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -289,17 +289,17 @@ namespace MJPEG.Forms
             }
             else
             {
-                this.bufferTrackBar.Value = Math.Min(this.packetCount, this.bufferTrackBar.Maximum);
+                this.bufferTrackBar.Value = Math.Min(this.playbackIndex, this.bufferTrackBar.Maximum);
             }
             this.SetPlaybackRunning(false);
             this.imageBuffer = null;
             GC.Collect();
-            this.uptimeTimer.Stop();
+            this.playbackClock.Stop();
         }
 
-        private bool IsWorkerBusy()
+        private bool IsPlaying()
         {
-            return this.dumpWorker.IsBusy;
+            return this.playbackWorker.IsBusy;
         }
 
         private void SetPlaybackRunning(bool value)
@@ -307,46 +307,46 @@ namespace MJPEG.Forms
             this.resetButton.ImageIndex = value ? 1 : 0;
             if (!value)
             {
-                this.dumpWorker.CancelAsync();
+                this.playbackWorker.CancelAsync();
                 this.refreshTimer.Enabled = false;
                 return;
             }
-            if (value && !this.IsSeekEnabled())
+            if (value && !this.IsSourceOpen())
             {
                 this.SetSourceOpen(true);
             }
-            if (this.IsSeekEnabled())
+            if (this.IsSourceOpen())
             {
-                this.uptimeTimer.Start();
+                this.playbackClock.Start();
                 this.captureOptions.Check = false;
                 this.captureOptions.View = true;
-                this.packetCount = this.bufferTrackBar.Value;
+                this.playbackIndex = this.bufferTrackBar.Value;
                 this.refreshTimer.Enabled = true;
-                this.imageBuffer = new ImagaDataRingBuffer(Math.Max(Settings.Instance.ImageBuffer, 5 * this.bufferThreads), 2097152, 0, 6, this.uptimeTimer, this.udpClient, 0L);
+                this.imageBuffer = new ImagaDataRingBuffer(Math.Max(Settings.Instance.ImageBuffer, 5 * this.processorCount), 2097152, 0, StreamCount, this.playbackClock, this.udpClient, 0L);
                 this.imageBuffer.Reset();
-                this.fifoProgressBar.Maximum = this.imageBuffer.Capacity;
-                this.dumpWorker.RunWorkerAsync();
+                this.imageBufferProgressBar.Maximum = this.imageBuffer.Capacity;
+                this.playbackWorker.RunWorkerAsync();
             }
         }
 
         private void OnPlayPauseClick(object sender, EventArgs e)
         {
-            this.SetPlaybackRunning(!this.IsWorkerBusy());
+            this.SetPlaybackRunning(!this.IsPlaying());
         }
 
         private void SeekToImage(int imageNumber)
         {
-            if (!this.IsSeekEnabled())
+            if (!this.IsSourceOpen())
             {
                 this.SetSourceOpen(true);
             }
-            if (this.IsSeekEnabled() && (imageNumber > 0) && ((imageNumber - 1) <= this.bufferTrackBar.Maximum))
+            if (this.IsSourceOpen() && (imageNumber > 0) && ((imageNumber - 1) <= this.bufferTrackBar.Maximum))
             {
                 this.bufferTrackBar.Value = imageNumber - 1;
             }
         }
 
-        private void OnPlaceholderClick(object sender, EventArgs e)
+        private void OnImageTrackBarScroll(object sender, EventArgs e)
         {
         }
 
@@ -356,11 +356,11 @@ namespace MJPEG.Forms
             {
                 this.currentImage = this.imageInfos[this.bufferTrackBar.Value];
                 this.secondGraph.Visible = false;
-                Data data1 = this.ArrayData[this.currentImage.Index];
-                data1.MJpegReader.BaseStream.Position = this.currentImage.PositionInMJPEG;
-                data1.ImageData.JpegLength = (int) this.currentImage.Size;
-                this.ArrayData[this.currentImage.Index].MJpegReader.Read(data1.ImageData.JpegData, 0, data1.ImageData.JpegLength);
-                this.denomTextBox.Text = string.Concat(new object[] {
+                Data channel = this.channelData[this.currentImage.Index];
+                channel.MJpegReader.BaseStream.Position = this.currentImage.PositionInMJPEG;
+                channel.ImageData.JpegLength = this.currentImage.Size;
+                this.channelData[this.currentImage.Index].MJpegReader.Read(channel.ImageData.JpegData, 0, channel.ImageData.JpegLength);
+                this.imageInfoTextBox.Text = string.Concat(new object[] {
                     ProcessMemoryHelper.DecryptResourceString(14804),
                     this.streamNames[this.currentImage.Index],
                     Environment.NewLine,
@@ -383,7 +383,7 @@ namespace MJPEG.Forms
                     this.currentImage.Size,
                     Environment.NewLine
                 });
-                this.ArrayData[this.currentImage.Index].ShowImage2(data1.ImageData);
+                this.channelData[this.currentImage.Index].ShowImage2(channel.ImageData);
             }
             catch (Exception exception1)
             {
@@ -392,7 +392,7 @@ namespace MJPEG.Forms
             }
         }
 
-        private void UpdateFilenameFromCombo(object sender, EventArgs e)
+        private void OnPcapFileChanged(object sender, EventArgs e)
         {
             this.mjpegPathTextBox.Text = this.pcapFileTextBox.Text + ProcessMemoryHelper.DecryptResourceString(15012);
         }
@@ -401,33 +401,33 @@ namespace MJPEG.Forms
         {
             try
             {
-                if ((this.externalProcess == null) || this.externalProcess.HasExited)
+                if ((this.wiresharkProcess == null) || this.wiresharkProcess.HasExited)
                 {
                     if (string.IsNullOrEmpty(Settings.Instance.FilenameWireshark) || !File.Exists(Settings.Instance.FilenameWireshark))
                     {
-                        if (this.openReportDialog.ShowDialog() == DialogResult.OK)
+                        if (this.openWiresharkDialog.ShowDialog() == DialogResult.OK)
                         {
-                            Settings.Instance.FilenameWireshark = this.openReportDialog.FileName;
+                            Settings.Instance.FilenameWireshark = this.openWiresharkDialog.FileName;
                         }
                         else
                         {
                             return;
                         }
                     }
-                    this.externalProcess = new Process();
-                    this.externalProcess.StartInfo.FileName = Settings.Instance.FilenameWireshark;
-                    this.externalProcess.StartInfo.Arguments = string.Concat(new string[] {
+                    this.wiresharkProcess = new Process();
+                    this.wiresharkProcess.StartInfo.FileName = Settings.Instance.FilenameWireshark;
+                    this.wiresharkProcess.StartInfo.Arguments = string.Concat(new string[] {
                         ProcessMemoryHelper.DecryptResourceString(15028),
                         this.currentImage.PacketNumber.ToString(),
                         ProcessMemoryHelper.DecryptResourceString(15038),
                         this.pcapFileTextBox.Text.Replace("\"", string.Empty),
                         ProcessMemoryHelper.DecryptResourceString(15046)
                     });
-                    this.externalProcess.Start();
+                    this.wiresharkProcess.Start();
                 }
                 else
                 {
-                    Extern.SetForegroundWindow(this.externalProcess.MainWindowHandle);
+                    Extern.SetForegroundWindow(this.wiresharkProcess.MainWindowHandle);
                     Thread.Sleep(200);
                     SendKeys.Send(ProcessMemoryHelper.DecryptResourceString(15052) + this.currentImage.PacketNumber.ToString() + ProcessMemoryHelper.DecryptResourceString(15060));
                 }
@@ -440,11 +440,11 @@ namespace MJPEG.Forms
 
         private void OnCheckSettingsClick(object sender, EventArgs e)
         {
-            FormCheckSettings settings1 = new FormCheckSettings();
-            settings1.Check = Settings.Instance.Check;
-            if (settings1.ShowDialog() == DialogResult.OK)
+            FormCheckSettings form = new FormCheckSettings();
+            form.Check = Settings.Instance.Check;
+            if (form.ShowDialog() == DialogResult.OK)
             {
-                Settings.Instance.Check = settings1.Check;
+                Settings.Instance.Check = form.Check;
             }
         }
 
@@ -465,39 +465,39 @@ namespace MJPEG.Forms
             this.Text = stopwatch1.ElapsedMilliseconds.ToString();
         }
 
-        private void OnStatisticsToggleChanged(object sender, EventArgs e)
+        private void OnLiveModeChanged(object sender, EventArgs e)
         {
-            if (this.secondRadio.Checked)
+            if (this.liveModeRadio.Checked)
             {
                 this.SetSourceOpen(false);
             }
-            this.packageDumpEnabled = this.secondRadio.Checked;
-            this.graphControl.Visible = this.secondRadio.Checked;
-            this.formatComboBox.Visible = this.secondRadio.Checked;
-            this.autoYScaleCheckBox.Visible = this.secondRadio.Checked;
-            this.adapterComboBox.Enabled = this.secondRadio.Checked;
-            this.cameraComboBox.Enabled = this.secondRadio.Checked;
-            this.logCheckBox.Enabled = this.secondRadio.Checked;
-            if (!this.secondRadio.Checked)
+            this.liveMode = this.liveModeRadio.Checked;
+            this.graphControl.Visible = this.liveModeRadio.Checked;
+            this.graphTypeComboBox.Visible = this.liveModeRadio.Checked;
+            this.autoYScaleCheckBox.Visible = this.liveModeRadio.Checked;
+            this.adapterComboBox.Enabled = this.liveModeRadio.Checked;
+            this.cameraComboBox.Enabled = this.liveModeRadio.Checked;
+            this.traceCheckBox.Enabled = this.liveModeRadio.Checked;
+            if (!this.liveModeRadio.Checked)
             {
-                this.logCheckBox.Checked = this.secondRadio.Checked;
+                this.traceCheckBox.Checked = this.liveModeRadio.Checked;
             }
         }
 
         private void OnGraphTypeChanged(object sender, EventArgs e)
         {
-            this.graphControl.GraphPane.YAxis.Title.Text = this.formatComboBox.Text;
-            if (this.ArrayData != null)
+            this.graphControl.GraphPane.YAxis.Title.Text = this.graphTypeComboBox.Text;
+            if (this.channelData != null)
             {
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < StreamCount; i++)
                 {
-                    this.ArrayData[i].GraphDataList.Clear();
+                    this.channelData[i].GraphDataList.Clear();
                 }
             }
-            this.captureStatus = (CaptureStatus) this.formatComboBox.SelectedIndex;
+            this.graphType = (CaptureStatus) this.graphTypeComboBox.SelectedIndex;
         }
 
-        private void OnReservedEventA(object sender, EventArgs e)
+        private void OnCameraChanged(object sender, EventArgs e)
         {
         }
 
@@ -541,7 +541,7 @@ namespace MJPEG.Forms
             return Encoding.UTF8.GetString(buffer4);
         }
 
-        private void OnFormLoad(object sender, EventArgs e)
+        private void OnStartStopClick(object sender, EventArgs e)
         {
             this.isStopping = ServiceAdapter.Instance.IsActive();
             if (!this.isStopping)
@@ -559,7 +559,7 @@ namespace MJPEG.Forms
                 this.CancelCapture(sender, e);
                 return;
             }
-            if (this.packageDumpEnabled)
+            if (this.liveMode)
             {
                 this.StartLiveCapture();
                 return;
@@ -567,7 +567,7 @@ namespace MJPEG.Forms
             this.StartOfflineCapture();
         }
 
-        private void OnRequestClose(object sender, EventArgs e)
+        private void OnCheckCheckBoxChanged(object sender, EventArgs e)
         {
             this.OnStatusUpdate(this, EventArgs.Empty);
         }
@@ -576,12 +576,12 @@ namespace MJPEG.Forms
         {
             try
             {
-                if ((this.currentImage != null) && (this.savePcapDialog.ShowDialog() == DialogResult.OK))
+                if ((this.currentImage != null) && (this.saveImageDialog.ShowDialog() == DialogResult.OK))
                 {
-                    using (FileStream stream1 = File.Create(this.savePcapDialog.FileName))
+                    using (FileStream stream = File.Create(this.saveImageDialog.FileName))
                     {
-                        Data data1 = this.ArrayData[this.currentImage.Index];
-                        stream1.Write(data1.ImageData.JpegData, 0, data1.ImageData.JpegLength);
+                        Data channel = this.channelData[this.currentImage.Index];
+                        stream.Write(channel.ImageData.JpegData, 0, channel.ImageData.JpegLength);
                     }
                 }
             }
@@ -598,13 +598,13 @@ namespace MJPEG.Forms
                 // The errors listed, written as an error file.
                 if (this.saveReportDialog.ShowDialog() == DialogResult.OK)
                 {
-                    CheckErrorFile file1 = new CheckErrorFile();
-                    file1.Create(this.saveReportDialog.FileName);
-                    foreach (ListViewItem item1 in this.errorList.Items)
+                    CheckErrorFile errorFile = new CheckErrorFile();
+                    errorFile.Create(this.saveReportDialog.FileName);
+                    foreach (ListViewItem item in this.errorList.Items)
                     {
-                        file1.Write((CheckInfo) item1.Tag);
+                        errorFile.Write((CheckInfo) item.Tag);
                     }
-                    file1.Close();
+                    errorFile.Close();
                 }
             }
             catch (Exception exception1)
@@ -613,13 +613,13 @@ namespace MJPEG.Forms
             }
         }
 
-        private void OnReservedEventC(object sender, EventArgs e)
+        private void OnConnectClick(object sender, EventArgs e)
         {
         }
 
-        private void BrowseSourceFile(object sender, EventArgs e)
+        private void BrowsePcapFile(object sender, EventArgs e)
         {
-            if (!this.packageDumpEnabled)
+            if (!this.liveMode)
             {
                 if (this.openPcapDialog.ShowDialog() == DialogResult.OK)
                 {
@@ -632,15 +632,15 @@ namespace MJPEG.Forms
             }
         }
 
-        private void BrowseReportFile(object sender, EventArgs e)
+        private void BrowseMjpegFile(object sender, EventArgs e)
         {
-            if (this.openFileDialog.ShowDialog() == DialogResult.OK)
+            if (this.openMjpegDialog.ShowDialog() == DialogResult.OK)
             {
-                this.mjpegPathTextBox.Text = this.openFileDialog.FileName;
+                this.mjpegPathTextBox.Text = this.openMjpegDialog.FileName;
             }
         }
 
-        private void OnStopClick(object sender, EventArgs e)
+        private void OnMjpegPathChanged(object sender, EventArgs e)
         {
             this.SetSourceOpen(false);
         }
@@ -661,7 +661,7 @@ namespace MJPEG.Forms
             {
                 this.mainSplitter.SplitterDistance = this.mainSplitter.Height;
             }
-            this.panel1.Height = value ? 0 : this.pendingFrames;
+            this.panel1.Height = value ? 0 : this.panel1Height;
             this.panel3.Height = value ? 0 : 0x1b;
             this.FormBorderStyle = value ? FormBorderStyle.None : FormBorderStyle.Sizable;
             this.WindowState = value ? FormWindowState.Maximized : FormWindowState.Normal;

@@ -24,23 +24,23 @@ namespace MJPEG.Forms
         /// <summary>
         /// パケット受信イベント
         /// </summary>
-        /// <param name="a">送信元</param>
-        /// <param name="b">キャプチャイベント引数</param>
-        private void OnPacketArrived(object a, PacketCapture b)
+        /// <param name="sender">送信元</param>
+        /// <param name="e">キャプチャイベント引数</param>
+        private void OnPacketArrived(object sender, PacketCapture e)
         {
-            RawCapture raw = b.GetPacket();
-            // num is the offset of JPEG data inside the payload, num2 its length, and num5 the
+            RawCapture raw = e.GetPacket();
+            // offset is the offset of JPEG data inside the payload, length its length, and soiOffset the
             // position of a start-of-image marker found by searching, or -1.
-            int num = 0;
-            int num2 = 0;
-            int num5 = -1;
+            int offset = 0;
+            int length = 0;
+            int soiOffset = -1;
             try
             {
                 EthernetPacket packet;
                 byte[] data;
                 // Counts every captured packet, including those rejected below; the value is
                 // stored as the packet number in frame and check-error records.
-                this.errorCount++;
+                this.capturedPacketCount++;
                 if (captureOptions.Trace)
                 {
                     // Trace writes every packet before any filtering, so packets belonging to no
@@ -49,9 +49,9 @@ namespace MJPEG.Forms
                 }
                 // The first captured packet fixes the time origin for frame times, graph x-values
                 // and report timestamps.
-                if (this.frameTicks == 0L)
+                if (this.firstPacketTicks == 0L)
                 {
-                    this.frameTicks = TimeCalc.TotalMicroseconds(raw.Timeval);
+                    this.firstPacketTicks = TimeCalc.TotalMicroseconds(raw.Timeval);
                 }
                 if (captureOptions.PackageDump)
                 {
@@ -65,63 +65,63 @@ namespace MJPEG.Forms
                     return;
                 }
                 int index = 0;
-                Data objB = null;
+                Data channel = null;
                 if (Settings.Instance.DataFormat == DataFormat.IP)
                 {
-                    IPv4Packet packet3 = packet.PayloadPacket as IPv4Packet;
-                    objB = null;
-                    if (packet3 == null)
+                    IPv4Packet ipPacket = packet.PayloadPacket as IPv4Packet;
+                    channel = null;
+                    if (ipPacket == null)
                     {
                         return;
                     }
                     // Channel lookup by source IPv4 address; the first of the six channels that
                     // matches wins, and unmatched sources are ignored.
-                    for (index = 0; index < 6; index++)
+                    for (index = 0; index < StreamCount; index++)
                     {
-                        if (packet3.SourceAddress.Equals(this.channelData[index].Ip))
+                        if (ipPacket.SourceAddress.Equals(this.channelData[index].Ip))
                         {
-                            objB = this.channelData[index];
+                            channel = this.channelData[index];
                             break;
                         }
                     }
-                    if (objB == null)
+                    if (channel == null)
                     {
                         return;
                     }
-                    UdpPacket packet4 = packet3.PayloadPacket as UdpPacket;
-                    if (packet4 == null)
+                    UdpPacket udpPacket = ipPacket.PayloadPacket as UdpPacket;
+                    if (udpPacket == null)
                     {
                         return;
                     }
                     // Bound once, on the destination port of the first matching UDP packet; later
                     // packets to other ports do not rebind it. A failing Bind throws into the
                     // catch below.
-                    if (this.statsSocket == null)
+                    if (this.portSocket == null)
                     {
-                        IPEndPoint localEP = new IPEndPoint(IPAddress.Any, (int)packet4.DestinationPort);
-                        this.statsSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
-                        this.statsSocket.Bind(localEP);
+                        IPEndPoint localEP = new IPEndPoint(IPAddress.Any, (int)udpPacket.DestinationPort);
+                        this.portSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
+                        this.portSocket.Bind(localEP);
                     }
                     // In IP mode the whole UDP payload is JPEG data, starting at offset 0.
-                    data = packet4.PayloadData;
-                    num = 0;
-                    num2 = data.Length;
+                    data = udpPacket.PayloadData;
+                    offset = 0;
+                    length = data.Length;
                 }
                 else
                 {
                     // Each VLAN tag ahead of the EtherType adds 4 bytes: untagged 0x88B5 gives
                     // offset 24, one 0x8100 tag gives 28, a 0x9100 tag gives 32.
-                    if (packet.Type == (EthernetType)0x88b5)
+                    if (packet.Type == EthernetType.Avbtp)
                     {
-                        num = 0x18;
+                        offset = 0x18;
                     }
-                    else if (packet.Type == (EthernetType)0x8100)
+                    else if (packet.Type == EthernetType.VLanTaggedFrame)
                     {
-                        num = 0x1c;
+                        offset = 0x1c;
                     }
-                    else if (packet.Type == (EthernetType)0x9100)
+                    else if (packet.Type == EthernetType.QInQ)
                     {
-                        num = 0x20;
+                        offset = 0x20;
                     }
                     else
                     {
@@ -130,7 +130,7 @@ namespace MJPEG.Forms
                     // Requires the innermost EtherType, 12 bytes before the offset in the full
                     // frame, to be 0x88B5. Untagged, that is frame bytes 12-13; with one tag,
                     // bytes 16-17. The length test keeps both indexes in range.
-                    if ((packet.Bytes.Length <= num - 11) || (packet.Bytes[num - 12] != 0x88) || (packet.Bytes[num - 11] != 0xb5))
+                    if ((packet.Bytes.Length <= offset - 11) || (packet.Bytes[offset - 12] != 0x88) || (packet.Bytes[offset - 11] != 0xb5))
                     {
                         return;
                     }
@@ -138,39 +138,39 @@ namespace MJPEG.Forms
                     // the Ethernet header.
                     data = packet.PayloadData ?? packet.PayloadPacket.Bytes;
                     index = 0;
-                    while (index < 6)
+                    while (index < StreamCount)
                     {
                         // Channels without a MAC address are skipped.
                         if ((this.channelData[index].MacAddress != null) && packet.SourceHardwareAddress.Equals(this.channelData[index].MacAddress))
                         {
-                            objB = this.channelData[index];
+                            channel = this.channelData[index];
                             break;
                         }
                         index++;
                     }
-                    if (objB == null)
+                    if (channel == null)
                     {
                         return;
                     }
                     // Unless keepLast4Bytes is set, the last 4 payload bytes are excluded from the
-                    // JPEG data. A payload shorter than the header makes num2 negative and is
+                    // JPEG data. A payload shorter than the header makes length negative and is
                     // dropped below.
-                    num2 = !captureOptions.keepLast4Bytes ? ((data.Length - num) - 4) : (data.Length - num);
+                    length = !captureOptions.keepLast4Bytes ? ((data.Length - offset) - 4) : (data.Length - offset);
                 }
-                if ((data == null) || (num2 < 0))
+                if ((data == null) || (length < 0))
                 {
                     return;
                 }
                 // Adds the captured byte count; being uint, it wraps past 4 GiB in the default
                 // unchecked context.
-                this.lastSequence += (uint)raw.Data.Length;
+                this.capturedBytes += (uint)raw.Data.Length;
                 // Must be set before StartNewImage, which uses it as the frame boundary time.
                 this.lastTicks = TimeCalc.TotalMicroseconds(raw.Timeval);
                 // A payload whose data begins with FF D8 starts a new frame; the length test
                 // ensures both bytes exist.
-                if ((data.Length > num + 1) && (data[num] == 0xff) && (data[num + 1] == 0xd8))
+                if ((data.Length > offset + 1) && (data[offset] == 0xff) && (data[offset + 1] == 0xd8))
                 {
-                    this.StartNewImage(ref objB, index);
+                    this.StartNewImage(ref channel, index);
                 }
                 else if (captureOptions.SearchSOI)
                 {
@@ -178,41 +178,41 @@ namespace MJPEG.Forms
                     // frame, and the new frame starts at it. Example: offset 24, length 1000,
                     // marker at 124 gives 100 bytes to the old frame and 900 from 124 to the new
                     // one.
-                    num5 = BytesFinder.Find2Bytes(data, 0xff, 0xd8, num, num2 + num);
-                    if (num5 != -1)
+                    soiOffset = BytesFinder.Find2Bytes(data, 0xff, 0xd8, offset, length + offset);
+                    if (soiOffset != -1)
                     {
-                        if (objB.Started)
+                        if (channel.Started)
                         {
-                            this.AppendJpegData(objB, data, num, num5 - num);
+                            this.AppendJpegData(channel, data, offset, soiOffset - offset);
                         }
-                        this.StartNewImage(ref objB, index);
-                        num2 -= num5 - num;
-                        num = num5;
+                        this.StartNewImage(ref channel, index);
+                        length -= soiOffset - offset;
+                        offset = soiOffset;
                     }
                 }
                 // Data arriving on a channel before its first start-of-image is discarded.
-                if (objB.Started)
+                if (channel.Started)
                 {
-                    this.AppendJpegData(objB, data, num, num2);
+                    this.AppendJpegData(channel, data, offset, length);
                 }
                 if (Settings.Instance.DataFormat != DataFormat.IP)
                 {
                     // The sequence byte lies 22 bytes before the data offset; with the untagged
                     // offset 24 that is payload byte 2.
-                    byte num7 = data[num - 0x16];
+                    byte sequence = data[offset - 0x16];
                     // Byte arithmetic wraps, so 255 followed by 0 counts as in order. No check
                     // runs before the channel's first frame. The message shows
                     // received:previous-missing; for example, 10 then 13 gives "13:10-2".
-                    if ((objB.ImageCount > 0) && ((byte)(objB.SGA1722_SequenceNumber + 1) != num7))
+                    if ((channel.ImageCount > 0) && ((byte)(channel.SGA1722_SequenceNumber + 1) != sequence))
                     {
-                        CheckInfo e = new CheckInfo {
+                        CheckInfo checkInfo = new CheckInfo {
                             Index = index,
-                            ImageNumber = objB.ImageCount,
-                            PacketNumber = this.errorCount,
-                            ErrorMessage = "Data!=+1 - " + num7.ToString() + ":" + objB.SGA1722_SequenceNumber.ToString() + "-" + ((byte)((num7 - objB.SGA1722_SequenceNumber) - 1)).ToString(),
+                            ImageNumber = channel.ImageCount,
+                            PacketNumber = this.capturedPacketCount,
+                            ErrorMessage = "Data!=+1 - " + sequence.ToString() + ":" + channel.SGA1722_SequenceNumber.ToString() + "-" + ((byte)((sequence - channel.SGA1722_SequenceNumber) - 1)).ToString(),
                             TotalImageNumber = imageCount
                         };
-                        this.LogCheckError(e);
+                        this.LogCheckError(checkInfo);
                         if (this.loopCheckBox.Checked)
                         {
                             // Only the first byte of the converted resource string is sent.
@@ -221,7 +221,7 @@ namespace MJPEG.Forms
                     }
                     // Updated even after a gap, so each gap is reported once and the next packet
                     // is compared with this one.
-                    objB.SGA1722_SequenceNumber = num7;
+                    channel.SGA1722_SequenceNumber = sequence;
                 }
             }
             catch (Exception exception)
@@ -236,84 +236,84 @@ namespace MJPEG.Forms
         /// 画像データ割り付け
         /// </summary>
         ///
-        /// <param name="a">データ</param>
-        /// <param name="b">Index</param>
-        private void StartNewImage(ref Data a, int b)
+        /// <param name="channel">データ</param>
+        /// <param name="index">Index</param>
+        private void StartNewImage(ref Data channel, int index)
         {
             // Time of this boundary relative to the first captured packet.
-            this.elapsedTicks = this.lastTicks - this.frameTicks;
+            this.elapsedTicks = this.lastTicks - this.firstPacketTicks;
             // The first call on a channel only starts a frame; there is no previous frame to
             // finish.
-            if (a.ImageCount > 0)
+            if (channel.ImageCount > 0)
             {
                 // Microseconds to milliseconds: a frame started at 1,000,000 and ended at
                 // 1,033,400 lasts 33 ms.
-                a.ImageData.Duration = (int)((this.lastTicks - a.TimeStamp) / 1000UL);
-                a.ImageData.Time = this.elapsedTicks;
+                channel.ImageData.Duration = (int)((this.lastTicks - channel.TimeStamp) / 1000UL);
+                channel.ImageData.Time = this.elapsedTicks;
                 if (captureOptions.MJPEG)
                 {
                     // The report is written before the JPEG, so the recorded file position is
                     // where this frame starts in the MJPEG file.
-                    a.ReportFile.Write(a.ImageCount, (a.TimeStamp - this.frameTicks) / 1000UL, a.ImageData, a.MjpegFile.Position);
-                    a.MjpegFile.Write(a.ImageData.JpegData, a.ImageData.JpegLength);
+                    channel.ReportFile.Write(channel.ImageCount, (channel.TimeStamp - this.firstPacketTicks) / 1000UL, channel.ImageData, channel.MjpegFile.Position);
+                    channel.MjpegFile.Write(channel.ImageData.JpegData, channel.ImageData.JpegLength);
                 }
-                if (this.packageDumpEnabled)
+                if (this.liveMode)
                 {
-                    this.AddGraphPoint(a.ImageData);
+                    this.AddGraphPoint(channel.ImageData);
                 }
                 if (captureOptions.Check || captureOptions.View)
                 {
                     // The finished buffer passes to imageBuffer and the channel continues with a
                     // free one; the channel must not touch the handed-off buffer afterwards.
                     ImageData data = this.imageBuffer.GetFreeImageData();
-                    this.imageBuffer.SetNextImage(a.ImageData);
-                    a.ImageData = data;
+                    this.imageBuffer.SetNextImage(channel.ImageData);
+                    channel.ImageData = data;
                 }
             }
-            a.TimeStamp = this.lastTicks;
-            a.ImageCount++;
+            channel.TimeStamp = this.lastTicks;
+            channel.ImageCount++;
             this.imageCount++;
-            a.ImageData.Index = b;
-            a.ImageData.ImageNumber = a.ImageCount;
-            a.ImageData.TotalImageNumber = this.imageCount;
+            channel.ImageData.Index = index;
+            channel.ImageData.ImageNumber = channel.ImageCount;
+            channel.ImageData.TotalImageNumber = this.imageCount;
             // Reset to 0 here; the packet carrying the start marker is counted when its data is
             // appended.
-            a.ImageData.PacketCount = 0;
-            a.ImageData.PacketNumber = this.errorCount;
-            a.ImageData.JpegLength = 0;
-            a.Started = true;
+            channel.ImageData.PacketCount = 0;
+            channel.ImageData.PacketNumber = this.capturedPacketCount;
+            channel.ImageData.JpegLength = 0;
+            channel.Started = true;
         }
 
         /// <summary>
         /// イメージデータ追記
         /// </summary>
         ///
-        /// <param name="a">データ</param>
-        /// <param name="b">バッファ</param>
-        /// <param name="e">Offset</param>
-        /// <param name="m">Length</param>
-        private void AppendJpegData(Data a, byte[] b, int e, int m)
+        /// <param name="channel">データ</param>
+        /// <param name="buffer">バッファ</param>
+        /// <param name="offset">Offset</param>
+        /// <param name="length">Length</param>
+        private void AppendJpegData(Data channel, byte[] buffer, int offset, int length)
         {
             // The buffer has a fixed capacity. A chunk that does not fit is dropped whole, yet
             // still counts as a packet. The message is logged once per run of overflows, and a
             // later chunk that fits is still appended.
-            if ((a.ImageData.JpegLength + m) <= a.ImageData.JpegData.Length)
+            if ((channel.ImageData.JpegLength + length) <= channel.ImageData.JpegData.Length)
             {
-                System.Array.Copy(b, e, a.ImageData.JpegData, a.ImageData.JpegLength, m);
-                a.ImageData.JpegLength += m;
-                a.DataOverflow = false;
+                System.Array.Copy(buffer, offset, channel.ImageData.JpegData, channel.ImageData.JpegLength, length);
+                channel.ImageData.JpegLength += length;
+                channel.DataOverflow = false;
             }
-            else if (!a.DataOverflow)
+            else if (!channel.DataOverflow)
             {
                 this.LogMessage("JPEG Data Overflow");
-                a.DataOverflow = true;
+                channel.DataOverflow = true;
             }
-            a.ImageData.PacketCount++;
+            channel.ImageData.PacketCount++;
         }
 
-        private void LogCheckError(CheckInfo a)
+        private void LogCheckError(CheckInfo info)
         {
-            string message = "Error End Image=" + a.ImageNumber.ToString() + ", Packet=" + a.PacketNumber + ", " + a.ErrorMessage;
+            string message = "Error End Image=" + info.ImageNumber.ToString() + ", Packet=" + info.PacketNumber + ", " + info.ErrorMessage;
             Logger.Write(message);
             // syncLock is shared with LogMessage, so the log and check records are changed under
             // one lock.
@@ -331,16 +331,16 @@ namespace MJPEG.Forms
                         this.pcapDump.Create(filename);
                         this.LogMessage("Create Cap File:" + filename);
                     }
-                    this.checkCount = Settings.Instance.Check.PcapPacketSize;
+                    this.dumpBytesLeft = Settings.Instance.Check.PcapPacketSize;
                 }
-                this.checkInfos.Add(a);
+                this.checkInfos.Add(info);
                 // Failures writing the per-channel error file are swallowed, so they never stop
                 // capture.
                 try
                 {
                     if (captureOptions.MJPEG)
                     {
-                        this.channelData[a.Index].CheckErrorFile.Write(a);
+                        this.channelData[info.Index].CheckErrorFile.Write(info);
                     }
                 }
                 catch (Exception)
@@ -350,7 +350,7 @@ namespace MJPEG.Forms
         }
 
         /// <summary>
-        /// Writes a packet leaving the packet buffer into the open error dump. checkCount holds the
+        /// Writes a packet leaving the packet buffer into the open error dump. dumpBytesLeft holds the
         /// bytes still to be written; at 0 the dump is closed.
         /// </summary>
         ///
@@ -362,8 +362,8 @@ namespace MJPEG.Forms
                 if (this.pcapDump.IsOpened)
                 {
                     this.pcapDump.Write(a);
-                    this.checkCount -= a.Data.Length;
-                    if (this.checkCount <= 0)
+                    this.dumpBytesLeft -= a.Data.Length;
+                    if (this.dumpBytesLeft <= 0)
                     {
                         this.pcapDump.Close();
                     }
@@ -409,7 +409,7 @@ namespace MJPEG.Forms
             {
                 // The text of the control that opened the tray menu is used as the path; it opens
                 // with its associated application.
-                Process.Start(this.trayMenu.SourceControl.Text);
+                Process.Start(this.pathMenu.SourceControl.Text);
             }
             catch (Exception exception)
             {
@@ -427,7 +427,7 @@ namespace MJPEG.Forms
         {
             try
             {
-                Process.Start(Path.GetDirectoryName(this.trayMenu.SourceControl.Text));
+                Process.Start(Path.GetDirectoryName(this.pathMenu.SourceControl.Text));
             }
             catch (Exception exception)
             {
@@ -445,12 +445,12 @@ namespace MJPEG.Forms
         {
             try
             {
-                Logger.Init(this.reportFileExtension);
+                Logger.Init(this.logFilePath);
 
                 Logger.Write("Start Program");
                 // Channel indexes map to the picture controls out of numeric order; the same index
                 // selects the graph curve and error records.
-                this.channelData = new Data[6];
+                this.channelData = new Data[StreamCount];
                 this.channelData[0] = new Data(
                     this.pictureControl1,
                     this.changeControl1,
@@ -492,7 +492,7 @@ namespace MJPEG.Forms
 
                 this.captureThreads = new ThreadHandler(new ThreadStart(this.ProcessImageQueue));
 
-                Settings.Load(this.mjpegFileExtension);
+                Settings.Load(this.settingsFilePath);
                 // A sequence gap is reported to the camera's UDP port, the one the update window uses.
                 if (!string.IsNullOrEmpty(Settings.Instance.Camera.SoftwareUpdate.IP))
                 {
@@ -511,7 +511,7 @@ namespace MJPEG.Forms
                 this.dataFormatComboBox.SelectedIndex = (int)Settings.Instance.DataFormat;
                 this.denomComboBox.SelectedIndex = 0;
                 this.deviceList = LivePcapDeviceList.Instance;
-                this.liveDeviceList = LivePcapDeviceList.New();
+                this.statisticsDeviceList = LivePcapDeviceList.New();
                 foreach (LivePcapDevice device in this.deviceList)
                 {
                     this.adapterComboBox.Items.Add(device.Description + " : " + device.Name);
@@ -528,7 +528,7 @@ namespace MJPEG.Forms
                 // the remaining setup is skipped.
                 this.adapterComboBox.SelectedIndex = Settings.Instance.AdapterIndex;
 
-                for (int j = 0; j < 6; j++)
+                for (int j = 0; j < StreamCount; j++)
                 {
                     // One curve per channel, in channel order, coloured like that channel's
                     // picture box.
@@ -558,8 +558,8 @@ namespace MJPEG.Forms
                 Logger.Write("MJPEG Version-" + FileVersionInfo.GetVersionInfo(Path.Combine(Application.StartupPath, @"MJPEG.exe")).FileVersion);
                 Logger.Write("MJPEG Shared Version-" + FileVersionInfo.GetVersionInfo(Path.Combine(Application.StartupPath, @"MJPEG.Shared.dll")).FileVersion);
                 this.LogMessage("");
-                this.bufferThreads = Environment.ProcessorCount;
-                this.LogMessage(this.bufferThreads.ToString() + " core");
+                this.processorCount = Environment.ProcessorCount;
+                this.LogMessage(this.processorCount.ToString() + " core");
                 // The buffer holds half the bytes that an error dump is set to record.
                 this.packetBuffer = new PCAPBuffer(Settings.Instance.Check.PcapPacketSize / 2);
 
@@ -567,13 +567,13 @@ namespace MJPEG.Forms
                 ImageData data = new ImageData(100, 1000);
                 data.DecodeJpeg(1);
 
-                this.pendingFrames = this.panel1.Height;
-                this.secondRadio.Checked = true;
-                this.bypassCheckBox.Checked = false;
+                this.panel1Height = this.panel1.Height;
+                this.liveModeRadio.Checked = true;
+                this.checkFramesCheckBox.Checked = false;
                 this.mjpegCheckBox.Checked = false;
 
                 // One checked entry per logical processor.
-                for (int i = 0; i < this.bufferThreads; i++)
+                for (int i = 0; i < this.processorCount; i++)
                 {
                     ListViewItem item2 = new ListViewItem("CPU" + i.ToString());
                     item2.Checked = true;
@@ -632,8 +632,7 @@ namespace MJPEG.Forms
                     this.LogMessage("Err3-" + str + ",SelfWord Test");
                     continue;
                 }
-                string key = strArray[0];
-                switch (key)
+                switch (strArray[0])
                 {
                     case "pcapfile":
                         this.pcapFileTextBox.Text = strArray[1];
@@ -668,15 +667,15 @@ namespace MJPEG.Forms
                         continue;
 
                     case "flag":
-                        // Assignment, not comparison: 't' sets secondRadio, and the 'x' log flag
+                        // Assignment, not comparison: 't' sets liveModeRadio, and the 'x' log flag
                         // is read only when 't' is present. Example: "flag#tcv".
-                        if (this.secondRadio.Checked = strArray[1].Contains("t"))
+                        if (this.liveModeRadio.Checked = strArray[1].Contains("t"))
                         {
-                            this.logCheckBox.Checked = strArray[1].Contains("x");
+                            this.traceCheckBox.Checked = strArray[1].Contains("x");
                         }
                         this.mjpegCheckBox.Checked = strArray[1].Contains("c");
-                        this.bypassCheckBox.Checked = strArray[1].Contains("v");
-                        this.filterCheckBox.Checked = strArray[1].Contains("p");
+                        this.checkFramesCheckBox.Checked = strArray[1].Contains("v");
+                        this.viewCheckBox.Checked = strArray[1].Contains("p");
                         continue;
 
                     case "viewmode":
@@ -700,7 +699,7 @@ namespace MJPEG.Forms
             }
             if (flag)
             {
-                this.OnFormLoad(this, EventArgs.Empty);
+                this.OnStartStopClick(this, EventArgs.Empty);
             }
         }
 
@@ -720,14 +719,14 @@ namespace MJPEG.Forms
                 {
                     this.CancelCapture(this, EventArgs.Empty);
                     b.Cancel = true;
-                    this.isRunning = true;
+                    this.closeRequested = true;
                 }
                 else
                 {
                     Settings.Instance.FilenamePcap = this.pcapFileTextBox.Text;
                     Settings.Instance.IPs.Clear();
                     Settings.Instance.MACs.Clear();
-                    for (int i = 0; i < 6; i++)
+                    for (int i = 0; i < StreamCount; i++)
                     {
                         Settings.Instance.IPs.Add(this.channelData[i].textBoxIP.Text);
                         Settings.Instance.MACs.Add(this.channelData[i].textBoxMAC.Text);
@@ -739,7 +738,7 @@ namespace MJPEG.Forms
                     {
                         Settings.Instance.AdapterIndex = 0;
                     }
-                    Settings.Save(this.mjpegFileExtension);
+                    Settings.Save(this.settingsFilePath);
                 }
             }
             catch (Exception exception)
@@ -750,30 +749,30 @@ namespace MJPEG.Forms
         }
 
         /// <summary>
-        /// IsRunningの設定
+        /// 待機状態の設定
         /// </summary>
-        private void SetRunning(bool a)
+        private void SetIdle(bool idle)
         {
             // The edit controls are enabled when the argument is true; the refresh timer runs only
             // when it is false.
-            this.radioGroup.Enabled = a;
-            this.pcapFileTextBox.Enabled = a;
-            this.applyButton.Enabled = a;
-            this.testButton.Enabled = a;
-            for (int i = 0; i < 6; i++)
+            this.radioGroup.Enabled = idle;
+            this.pcapFileTextBox.Enabled = idle;
+            this.applyButton.Enabled = idle;
+            this.testButton.Enabled = idle;
+            for (int i = 0; i < StreamCount; i++)
             {
-                this.channelData[i].textBoxIP.Enabled = a;
-                this.channelData[i].textBoxMAC.Enabled = a;
+                this.channelData[i].textBoxIP.Enabled = idle;
+                this.channelData[i].textBoxMAC.Enabled = idle;
             }
-            this.dataFormatComboBox.Enabled = a;
-            this.mjpegPathTextBox.Enabled = a;
-            this.stopButton.Enabled = a;
-            this.clearButton.Enabled = a;
-            this.resetButton.Enabled = a;
-            this.packetStatusLabel.Visible = a;
-            this.filterGroup.Enabled = a;
-            this.reloadButton.Text = !a ? ProcessMemoryHelper.DecryptResourceString(14158) : ProcessMemoryHelper.DecryptResourceString(14144);
-            this.refreshTimer.Enabled = !a;
+            this.dataFormatComboBox.Enabled = idle;
+            this.mjpegPathTextBox.Enabled = idle;
+            this.stopButton.Enabled = idle;
+            this.clearButton.Enabled = idle;
+            this.resetButton.Enabled = idle;
+            this.packetStatusLabel.Visible = idle;
+            this.filterGroup.Enabled = idle;
+            this.startStopButton.Text = !idle ? ProcessMemoryHelper.DecryptResourceString(14158) : ProcessMemoryHelper.DecryptResourceString(14144);
+            this.refreshTimer.Enabled = !idle;
         }
 
         private void CancelCapture(object a, EventArgs b)
@@ -795,7 +794,7 @@ namespace MJPEG.Forms
         private void AddGraphPoint(ImageData a)
         {
             // The x-value is microseconds since the first packet; other statuses add no point.
-            switch (this.captureStatus)
+            switch (this.graphType)
             {
                 case CaptureStatus.t1_Duration:
                     this.channelData[a.Index].GraphDataList.Add((double)a.Time, (double)a.Duration);
@@ -813,7 +812,7 @@ namespace MJPEG.Forms
 
         private void ClearLogClick(object a, EventArgs b)
         {
-            this.reportFileTextBox.Clear();
+            this.logTextBox.Clear();
         }
     }
 }

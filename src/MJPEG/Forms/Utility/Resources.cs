@@ -10,14 +10,14 @@ namespace MJPEG.Forms.Utility
     {
         private static ResourceManager resourceMan = new ResourceManager("MJPEG.Forms.Utility.Resources", typeof(Resources).Assembly);
 
-        internal static string TimerScreen
+        internal static string CheckOn
         {
-            get { return resourceMan.GetString("TimerScreen"); }
+            get { return resourceMan.GetString("CheckOn"); }
         }
 
-        internal static string DeltaScreen
+        internal static string ViewWhileRecording
         {
-            get { return resourceMan.GetString("DeltaScreen"); }
+            get { return resourceMan.GetString("ViewWhileRecording"); }
         }
     }
 }
