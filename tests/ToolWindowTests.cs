@@ -96,8 +96,8 @@ namespace MJPEG.Tests
                 Set(form, "iPs", "10.0.0.1 => 192.168.0.1\r\n\r\n10.0.0.2 => 10.0.0.3");
                 Set(form, "mACs", "00-00-00-00-00-01 => 02-00-00-00-00-aa");
                 Get<NumericUpDown>(form, "iSeconds").Value = 60;
-                Click(form, "Adapter_Click");
-                Pump(() => Get<Button>(form, "adapters").Text == "Start");
+                Click(form, "startButton_Click");
+                Pump(() => Get<Button>(form, "startButton").Text == "Start");
 
                 List<RawCapture> output = ReadCapture(input);
                 Assert.Equal(new ulong[] { 1060, 1061 }, output.Select(r => r.Timeval.Seconds));
@@ -111,7 +111,7 @@ namespace MJPEG.Tests
                 Assert.True(first.Extract<UdpPacket>().ValidUdpChecksum && second.Extract<UdpPacket>().ValidUdpChecksum);
 
                 Set(form, "iPs", "10.0.0.1 => 192.168.0.1\r\n10.0.0.2 -> 10.0.0.3");
-                Assert.Contains("Error in line:2", Logged(() => Click(form, "Adapter_Click")));
+                Assert.Contains("Error in line:2", Logged(() => Click(form, "startButton_Click")));
             }
         }
 

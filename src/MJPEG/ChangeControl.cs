@@ -13,9 +13,9 @@ namespace MJPEG
         private static Font font = new Font("Out Rage DEMO", 8);
         private static SolidBrush _solidBrush = new SolidBrush(Color.Black);
         private static Point point = new Point(0, 0);
-        private static new string[] str = new string[] { "■□□", "□□■" };
+        private static new string[] glyphs = new string[] { "■□□", "□□■" };
 
-        private byte val = 0;
+        private byte changeCount = 0;
         private bool change = false;
 
         public bool Change
@@ -31,12 +31,12 @@ namespace MJPEG
             // only once.
             if (Change)
             {
-                val++;
+                changeCount++;
                 Change = false;
             }
-            // val is a byte and wraps from 255 to 0, but 256 is even, so the parity keeps
+            // changeCount is a byte and wraps from 255 to 0, but 256 is even, so the parity keeps
             // alternating.
-            e.Graphics.DrawString(str[val % 2], font, _solidBrush, point);
+            e.Graphics.DrawString(glyphs[changeCount % 2], font, _solidBrush, point);
         }
     }
 }

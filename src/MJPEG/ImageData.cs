@@ -13,12 +13,12 @@ namespace MJPEG
     public class ImageData
     {
         private bool _sizeChanged = true;
-        private byte buffer;
+        private byte bufferIndex;
         /// <summary>
         /// Each ImageData walks through four bitmaps of its own, so a bitmap handed out stays this
         /// frame's picture while the next frames are drawn.
         /// </summary>
-        private Bitmap[] buffers = new Bitmap[4];
+        private Bitmap[] buffers = new Bitmap[MaxBuffers];
         private Rectangle clientRect = new Rectangle(0, 0, 1, 1);
         private static object drawSync = new object();
         private int index;
@@ -26,7 +26,7 @@ namespace MJPEG
         private int imageNumber;
         private int totalImageNumber;
         private int jpegLength;
-        private ulong millisecond;
+        private ulong time;
         private int packetCount;
         private int duration;
         private const int MaxBuffers = 4;
@@ -49,15 +49,14 @@ namespace MJPEG
         /// </summary>
         public RGB[] GetHistogram()
         {
-            RGB[] rgbArray = null;
-            rgbArray = new RGB[0x100];
+            RGB[] histogram = new RGB[0x100];
             for (int i = 0; i < this.BitmapLength; i += 3)
             {
-                rgbArray[this.BitmapData[i + 2]].R++;
-                rgbArray[this.BitmapData[i + 1]].G++;
-                rgbArray[this.BitmapData[i]].B++;
+                histogram[this.BitmapData[i + 2]].R++;
+                histogram[this.BitmapData[i + 1]].G++;
+                histogram[this.BitmapData[i]].B++;
             }
-            return rgbArray;
+            return histogram;
         }
 
         public Image GetImage()
@@ -68,25 +67,24 @@ namespace MJPEG
             {
                 return Image.FromStream(new MemoryStream(this.JpegData, 0, this.JpegLength), false, false);
             }
-            bitmap = buffers[this.buffer];
+            bitmap = buffers[this.bufferIndex];
             // A bitmap is built only when the slot is empty, the frame size has changed or the slot
             // holds a bitmap of another size.
             if (this._sizeChanged || (bitmap == null) || (bitmap.Size != this.clientRect.Size))
             {
-                buffers[this.buffer] = new Bitmap(this.Width, this.Height, PixelFormat.Format24bppRgb);
-                bitmap = buffers[this.buffer];
+                buffers[this.bufferIndex] = new Bitmap(this.Width, this.Height, PixelFormat.Format24bppRgb);
+                bitmap = buffers[this.bufferIndex];
                 this._sizeChanged = false;
             }
             // Moves to the next of the four slots, wrapping 3 to 0, so the bitmap just returned is
             // not rewritten by this instance's next call.
-            this.buffer = (byte)(this.buffer + 1);
-            this.buffer = (byte)(this.buffer % 4);
-            BitmapData bitmapdata = bitmap.LockBits(this.clientRect, ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
-            IntPtr scan = bitmapdata.Scan0;
+            this.bufferIndex = (byte)(this.bufferIndex + 1);
+            this.bufferIndex = (byte)(this.bufferIndex % MaxBuffers);
+            BitmapData lockedBits = bitmap.LockBits(this.clientRect, ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
             // One block copy, so BitmapData must already be in the bitmap's row layout and hold at
             // least BitmapLength bytes.
-            System.Runtime.InteropServices.Marshal.Copy(this.BitmapData, 0, scan, this.BitmapLength);
-            bitmap.UnlockBits(bitmapdata);
+            Marshal.Copy(this.BitmapData, 0, lockedBits.Scan0, this.BitmapLength);
+            bitmap.UnlockBits(lockedBits);
             return bitmap;
         }
 
@@ -273,11 +271,11 @@ namespace MJPEG
         {
             get
             {
-                return this.millisecond;
+                return this.time;
             }
             set
             {
-                this.millisecond = value;
+                this.time = value;
             }
         }
 

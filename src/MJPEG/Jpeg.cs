@@ -26,7 +26,7 @@ namespace MJPEG
         {
             // Overwrites any existing file, lets others read it while recording, and uses an 8 MiB
             // buffer.
-            stream = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.Read, 0x800000);
+            stream = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.Read, Settings.FileBufferSize);
         }
 
         public long Position
@@ -64,11 +64,11 @@ namespace MJPEG
             this.threads.Clear();
             for (int i = 0; i < count; i++)
             {
-                Thread item = new Thread(this.worker);
+                Thread thread = new Thread(this.worker);
                 // Background threads do not keep the process alive on exit.
-                item.IsBackground = true;
-                this.threads.Add(item);
-                item.Start();
+                thread.IsBackground = true;
+                this.threads.Add(thread);
+                thread.Start();
             }
         }
 

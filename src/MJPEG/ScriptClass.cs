@@ -88,31 +88,31 @@ namespace MJPEG
                 IPAddress source = IPAddress.Parse(sourceIP);
                 IPAddress target = IPAddress.Parse(targetIP);
                 PacketDotNet.IPv4Packet ip;
-                UdpPacket packet;
+                UdpPacket udp;
 
                   // The frame's source is the capturing NIC's own MAC, so replies are addressed
                   // back to this interface.
-                  EthernetPacket p = new EthernetPacket(
+                  EthernetPacket frame = new EthernetPacket(
                       liveDevice.Interface.MacAddress ,destination, EthernetType.IPv4  );
-                  p.Type = EthernetType.IPv4;
+                  frame.Type = EthernetType.IPv4;
 
                 ip = new PacketDotNet.IPv4Packet(source, target);
-                packet = new UdpPacket(portSource, portDest);
+                udp = new UdpPacket(portSource, portDest);
 
                 ip.Version = IPVersion.IPv4;
-                packet.PayloadData = sendData;
+                udp.PayloadData = sendData;
 
                 // The UDP checksum covers the IPv4 pseudo-header, so the UDP packet must be
                 // attached to its IP parent before the checksum is computed.
-                ip.PayloadPacket = packet;
-                p.PayloadPacket = ip;
-                packet.UpdateUdpChecksum();
+                ip.PayloadPacket = udp;
+                frame.PayloadPacket = ip;
+                udp.UpdateUdpChecksum();
                 // The IP checksum is updated last, after the header and payload are complete.
                 ip.UpdateIPChecksum();
 
                 // The frame is sent before the stopwatch starts, so the timeout counts only the
                 // wait for a reply.
-                liveDevice.SendPacket(p);
+                liveDevice.SendPacket(frame);
                 // An empty expect sends without waiting: no reply is read and nothing is checked.
                 if (expect == "")
                     return null;
@@ -121,7 +121,7 @@ namespace MJPEG
 
                 // This stays "timeout" when no matching reply arrives in time. Check receives it
                 // like any other received text.
-                string tmp = @"timeout";
+                string received = @"timeout";
                 // Elapsed time is tested only between reads. Frames that are not IPv4 UDP from
                 // target to source are skipped but still use up the time.
                 while (_watch.ElapsedMilliseconds < timeout)
@@ -135,12 +135,12 @@ namespace MJPEG
                             ip = etherPacket.PayloadPacket as PacketDotNet.IPv4Packet;
                             if (ip != null)
                             {
-                                packet = ip.PayloadPacket as UdpPacket;
+                                udp = ip.PayloadPacket as UdpPacket;
                                 // Only the IP addresses are matched here; the UDP ports are not
                                 // compared.
-                                if (packet != null && ip.DestinationAddress.Equals(source) && ip.SourceAddress.Equals(target))
+                                if (udp != null && ip.DestinationAddress.Equals(source) && ip.SourceAddress.Equals(target))
                                 {
-                                    tmp = DataConverter.bytes2string(packet.PayloadData, ProcessMemoryHelper.DecryptResourceString(6278));
+                                    received = DataConverter.bytes2string(udp.PayloadData, ProcessMemoryHelper.DecryptResourceString(6278));
                                     break;
                                 }
                             }
@@ -148,7 +148,7 @@ namespace MJPEG
                     }
                 }
                 _watch.Stop();
-                Check(name, expect, tmp);
+                Check(name, expect, received);
             }
             catch (Exception e)
             {
@@ -175,17 +175,17 @@ namespace MJPEG
             try
             {
                 // data must hold a whole Ethernet frame that Packet.ParsePacket can read.
-                Packet p = Packet.ParsePacket(LinkLayers.Ethernet, data);
-                liveDevice.SendPacket(p);
+                Packet packet = Packet.ParsePacket(LinkLayers.Ethernet, data);
+                liveDevice.SendPacket(packet);
                 if (expect == "")
                     return null;
                 _watch.Reset();
                 _watch.Start();
 
-                string tmp = @"timeout";
+                string received = @"timeout";
                 // The reply is the first frame captured with the source and destination MACs of
                 // the sent frame reversed.
-                EthernetPacket sent = p as EthernetPacket;
+                EthernetPacket sent = packet as EthernetPacket;
                 while (_watch.ElapsedMilliseconds < timeout)
                 {
                     RawCapture raw = liveDevice.GetNextPacket(out PacketCapture e) == GetPacketStatus.PacketRead ? e.GetPacket() : null;
@@ -194,13 +194,13 @@ namespace MJPEG
                         EthernetPacket reply = PacketDotNet.Packet.ParsePacket(raw.LinkLayerType, raw.Data) as EthernetPacket;
                         if (reply != null && reply.DestinationHardwareAddress.Equals(sent.SourceHardwareAddress) && reply.SourceHardwareAddress.Equals(sent.DestinationHardwareAddress))
                         {
-                            tmp = DataConverter.bytes2string(raw.Data, ProcessMemoryHelper.DecryptResourceString(6302));
+                            received = DataConverter.bytes2string(raw.Data, ProcessMemoryHelper.DecryptResourceString(6302));
                             break;
                         }
                     }
                 }
                 _watch.Stop();
-                Check(name, expect, tmp);
+                Check(name, expect, received);
             }
             catch (Exception e)
             {
@@ -233,33 +233,33 @@ namespace MJPEG
                 PhysicalAddress targetAddress = PhysicalAddress.Parse(target);
                 // The ushort goes through int into the EtherType enum, so any 16-bit value is
                 // accepted, including ones the enum does not name.
-                EthernetPacket p = new EthernetPacket(sourceAddress, targetAddress, ((EthernetType)(int)type));
-                p.PayloadData = payload;
+                EthernetPacket frame = new EthernetPacket(sourceAddress, targetAddress, ((EthernetType)(int)type));
+                frame.PayloadData = payload;
 
-                liveDevice.SendPacket(p);
+                liveDevice.SendPacket(frame);
                 if (expect == "")
                     return null;
                 _watch.Reset();
                 _watch.Start();
 
-                string tmp = @"timeout";
+                string received = @"timeout";
                 while (_watch.ElapsedMilliseconds < timeout)
                 {
                     RawCapture raw = liveDevice.GetNextPacket(out PacketCapture e) == GetPacketStatus.PacketRead ? e.GetPacket() : null;
                     if (raw != null)
                     {
-                        // p is reused for the reply. A match needs the source and destination MACs
+                        // frame is reused for the reply. A match needs the source and destination MACs
                         // reversed relative to the sent frame.
-                        p = PacketDotNet.Packet.ParsePacket(raw.LinkLayerType, raw.Data) as EthernetPacket;
-                        if (p != null && p.DestinationHardwareAddress.Equals(sourceAddress) && p.SourceHardwareAddress.Equals(targetAddress))
+                        frame = PacketDotNet.Packet.ParsePacket(raw.LinkLayerType, raw.Data) as EthernetPacket;
+                        if (frame != null && frame.DestinationHardwareAddress.Equals(sourceAddress) && frame.SourceHardwareAddress.Equals(targetAddress))
                         {
-                            tmp = DataConverter.bytes2string(p.PayloadData, ProcessMemoryHelper.DecryptResourceString(6326));
+                            received = DataConverter.bytes2string(frame.PayloadData, ProcessMemoryHelper.DecryptResourceString(6326));
                             break;
                         }
                     }
                 }
                 _watch.Stop();
-                Check(name, expect, tmp);
+                Check(name, expect, received);
             }
             catch (Exception e)
             {
@@ -291,9 +291,9 @@ namespace MJPEG
         {
             // A fresh Regex is compiled on every call. It strips matching parts from expected
             // before any comparison is made.
-            Regex r = new Regex(ProcessMemoryHelper.DecryptResourceString(6332));
+            Regex stripPattern = new Regex(ProcessMemoryHelper.DecryptResourceString(6332));
 
-            expected = r.Replace(expected, string.Empty);
+            expected = stripPattern.Replace(expected, string.Empty);
             if (expected == ProcessMemoryHelper.DecryptResourceString(6366))
             {
                 return;

@@ -13,7 +13,7 @@ namespace MJPEG
        public static UInt64 TotalMicroseconds(PosixTimeval time)
        {
            // For example, 12 s and 345 µs give 12000345 µs.
-           return ((ulong)time.Seconds * 1000000) + (ulong)time.MicroSeconds;
+           return (time.Seconds * 1000000) + time.MicroSeconds;
        }
     }
 }

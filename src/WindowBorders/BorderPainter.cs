@@ -47,8 +47,8 @@ namespace WindowBorders
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public void SetBorderColor(Color a) {
-            this._color = a;
+        public void SetBorderColor(Color color) {
+            this._color = color;
         }
   }
 }

@@ -45,8 +45,8 @@ namespace MJPEG.Forms
             {
                 this.tbxFilename.Text = value.SoftwareUpdate.File;
                 this.tbxIP.Text = value.SoftwareUpdate.IP;
-                this.nudTFTP_port.Value = (decimal)value.SoftwareUpdate.TFTP_Port;
-                this.nudUDP_Port.Value = (decimal)value.SoftwareUpdate.UDP_Port;
+                this.nudTFTP_port.Value = value.SoftwareUpdate.TFTP_Port;
+                this.nudUDP_Port.Value = value.SoftwareUpdate.UDP_Port;
                 this.tbxUdpMessage.Text = value.SoftwareUpdate.UDPMessage;
             }
         }
@@ -108,8 +108,7 @@ namespace MJPEG.Forms
                         fs.Write(new byte[1] { (byte)fileSize }, 0, 1);
 
                         //crc
-                        Crc16 crc = new Crc16();
-                        ushort checksum = crc.ComputeChecksum(contentsFile);
+                        ushort checksum = new Crc16().ComputeChecksum(contentsFile);
                         fs.Write(new byte[1] { (byte)(checksum >> 8) }, 0, 1);
                         fs.Write(new byte[1] { (byte)checksum }, 0, 1);
 
@@ -196,14 +195,14 @@ namespace MJPEG.Forms
                 byte[] updatePacket = Utils.ToByteArray(settingsBeforeUpdate.SoftwareUpdate.UDPMessage.ToUpper().Replace("0X", ""));
 
 
-                TFTPClient client = new TFTPClient(settingsBeforeUpdate.SoftwareUpdate.IP, (int)settingsBeforeUpdate.SoftwareUpdate.TFTP_Port);
+                TFTPClient client = new TFTPClient(settingsBeforeUpdate.SoftwareUpdate.IP, settingsBeforeUpdate.SoftwareUpdate.TFTP_Port);
                 // Each pass sends the trigger, waits 3 s, then tries the TFTP put. A
                 // SocketException is logged and the loop retries until success or cancellation;
                 // any other exception ends the loop through the outer catch.
                 do
                 {
                     //udp
-                    using (UdpClient udpClient = new UdpClient(settingsBeforeUpdate.SoftwareUpdate.IP, (int)settingsBeforeUpdate.SoftwareUpdate.UDP_Port))
+                    using (UdpClient udpClient = new UdpClient(settingsBeforeUpdate.SoftwareUpdate.IP, settingsBeforeUpdate.SoftwareUpdate.UDP_Port))
                     {
                         Log("Sending " + settingsBeforeUpdate.SoftwareUpdate.UDPMessage);
                         udpClient.Send(updatePacket, updatePacket.Length);
@@ -250,9 +249,9 @@ namespace MJPEG.Forms
         /// Forwards progress to the UI thread and returns false once cancellation has been
         /// requested.
         /// </summary>
-        bool tftpCallBack(int percentage)
+        bool tftpCallBack(int bytesSent)
         {
-            workerUpdate.ReportProgress(percentage);
+            workerUpdate.ReportProgress(bytesSent);
 
             return !workerUpdate.CancellationPending;
         }

@@ -24,7 +24,7 @@ namespace MJPEG.Forms
             public T New { set; get; }
         }
         private System.ComponentModel.IContainer components = null;
-        private Button adapters;
+        private Button startButton;
         private Label iLabel;
         private Button iBrowse;
         private TextBox iFile;
@@ -35,17 +35,17 @@ namespace MJPEG.Forms
         private OpenFileDialog iFileDialog;
         private Label secondsLabel;
         private NumericUpDown iSeconds;
-        private BackgroundWorker SettingWorker;
+        private BackgroundWorker replaceWorker;
         private ProgressBar PGB;
         private TextBox iPs;
         private TextBox mACs;
         private Label ipLabel;
         private Label macLabel;
-        private TextBox ffffffmessagebox;
+        private TextBox outputBox;
         private List<Replace<IPAddress>> ips;
         private List<Replace<PhysicalAddress>> macs;
         private ulong seconds;
-        private string ifile, dfile;
+        private string inputPath, outputPath;
         private CaptureFileReaderDevice device;
         private CaptureFileWriterDevice writer;
         private Exception error;
@@ -68,7 +68,7 @@ namespace MJPEG.Forms
         private void InitializeComponent()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(FormIP));
-            this.adapters = new Button();
+            this.startButton = new Button();
             this.iLabel = new Label();
             this.iBrowse = new Button();
             this.iFile = new TextBox();
@@ -79,24 +79,24 @@ namespace MJPEG.Forms
             this.iFileDialog = new OpenFileDialog();
             this.secondsLabel = new Label();
             this.iSeconds = new NumericUpDown();
-            this.SettingWorker = new BackgroundWorker();
+            this.replaceWorker = new BackgroundWorker();
             this.PGB = new ProgressBar();
             this.iPs = new TextBox();
             this.mACs = new TextBox();
             this.ipLabel = new Label();
             this.macLabel = new Label();
-            this.ffffffmessagebox = new TextBox();
+            this.outputBox = new TextBox();
             ((ISupportInitialize)this.iSeconds).BeginInit();
             this.SuspendLayout();
-            // adapters
-            this.adapters.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.adapters.Location = new Point(767, 213);
-            this.adapters.Name = "adapters";
-            this.adapters.Size = new Size(75, 23);
-            this.adapters.TabIndex = 0;
-            this.adapters.Text = "Start";
-            this.adapters.UseVisualStyleBackColor = true;
-            this.adapters.Click += new EventHandler(this.Adapter_Click);
+            // startButton
+            this.startButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            this.startButton.Location = new Point(767, 213);
+            this.startButton.Name = "startButton";
+            this.startButton.Size = new Size(75, 23);
+            this.startButton.TabIndex = 0;
+            this.startButton.Text = "Start";
+            this.startButton.UseVisualStyleBackColor = true;
+            this.startButton.Click += new EventHandler(this.startButton_Click);
             // iLabel
             this.iLabel.AutoSize = true;
             this.iLabel.Location = new Point(12, 9);
@@ -112,7 +112,7 @@ namespace MJPEG.Forms
             this.iBrowse.TabIndex = 7;
             this.iBrowse.Text = "...";
             this.iBrowse.UseVisualStyleBackColor = true;
-            this.iBrowse.Click += new EventHandler(this.eBrowse_Click);
+            this.iBrowse.Click += new EventHandler(this.iBrowse_Click);
             // iFile
             this.iFile.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.iFile.Location = new Point(80, 6);
@@ -162,10 +162,10 @@ namespace MJPEG.Forms
             this.iSeconds.Name = "iSeconds";
             this.iSeconds.Size = new Size(122, 20);
             this.iSeconds.TabIndex = 20;
-            // SettingWorker
-            this.SettingWorker.WorkerSupportsCancellation = true;
-            this.SettingWorker.DoWork += new DoWorkEventHandler(this.SettingWorker_DoWork);
-            this.SettingWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.SettingWorker_RunWorkerCompleted);
+            // replaceWorker
+            this.replaceWorker.WorkerSupportsCancellation = true;
+            this.replaceWorker.DoWork += new DoWorkEventHandler(this.replaceWorker_DoWork);
+            this.replaceWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.replaceWorker_RunWorkerCompleted);
             // PGB
             this.PGB.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.PGB.Location = new Point(12, 213);
@@ -202,20 +202,20 @@ namespace MJPEG.Forms
             this.macLabel.Size = new Size(33, 13);
             this.macLabel.TabIndex = 27;
             this.macLabel.Text = "MAC";
-            // ffffffmessagebox
-            this.ffffffmessagebox.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.ffffffmessagebox.Location = new Point(12, 207);
-            this.ffffffmessagebox.Multiline = true;
-            this.ffffffmessagebox.Name = "ffffffmessagebox";
-            this.ffffffmessagebox.ReadOnly = true;
-            this.ffffffmessagebox.ScrollBars = ScrollBars.Vertical;
-            this.ffffffmessagebox.Size = new Size(830, 0);
-            this.ffffffmessagebox.TabIndex = 28;
+            // outputBox
+            this.outputBox.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.outputBox.Location = new Point(12, 207);
+            this.outputBox.Multiline = true;
+            this.outputBox.Name = "outputBox";
+            this.outputBox.ReadOnly = true;
+            this.outputBox.ScrollBars = ScrollBars.Vertical;
+            this.outputBox.Size = new Size(830, 0);
+            this.outputBox.TabIndex = 28;
             // FormIP
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(854, 249);
-            this.Controls.Add(this.ffffffmessagebox);
+            this.Controls.Add(this.outputBox);
             this.Controls.Add(this.macLabel);
             this.Controls.Add(this.ipLabel);
             this.Controls.Add(this.mACs);
@@ -229,19 +229,19 @@ namespace MJPEG.Forms
             this.Controls.Add(this.iLabel);
             this.Controls.Add(this.iBrowse);
             this.Controls.Add(this.iFile);
-            this.Controls.Add(this.adapters);
+            this.Controls.Add(this.startButton);
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
             this.Icon = (Icon)resources.GetObject("$this.Icon");
             this.Name = "FormIP";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "IP / MAC Replace";
-            this.Load += new EventHandler(this.MessageBoxForm_Load);
+            this.Load += new EventHandler(this.FormIP_Load);
             ((ISupportInitialize)this.iSeconds).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
 
-        private void eBrowse_Click(object a, EventArgs b)
+        private void iBrowse_Click(object a, EventArgs b)
         {
             if (this.iFileDialog.ShowDialog() == DialogResult.OK)
             {
@@ -277,11 +277,11 @@ namespace MJPEG.Forms
                 oBrowse.Enabled = value;
             }
         }
-        private void Adapter_Click(object a, EventArgs b)
+        private void startButton_Click(object a, EventArgs b)
         {
             try
             {
-                if (!SettingWorker.IsBusy)
+                if (!replaceWorker.IsBusy)
                 {
 
                     // IP
@@ -357,24 +357,24 @@ namespace MJPEG.Forms
                     // Copied on the UI thread because the packet handler runs on the worker thread
                     // and must not read controls.
                     seconds = (ulong)iSeconds.Value;
-                    ifile = iFile.Text;
-                    dfile = oFile.Text;
+                    inputPath = iFile.Text;
+                    outputPath = oFile.Text;
 
-                    device = new CaptureFileReaderDevice(ifile);
+                    device = new CaptureFileReaderDevice(inputPath);
                     device.OnPacketArrival -= new PacketArrivalEventHandler(OnPacketArrival);
                     device.OnPacketArrival += new PacketArrivalEventHandler(OnPacketArrival);
 
                     PGB.Style = ProgressBarStyle.Marquee;
-                    adapters.Text = ("Stop");
+                    startButton.Text = ("Stop");
                     // Leaves the Start button enabled so it can act as Stop.
                     Enabled = false;
-                    SettingWorker.RunWorkerAsync();
+                    replaceWorker.RunWorkerAsync();
                 }
                 else
                 {
                     // The packet handler closes the device on the worker thread, which ends the
                     // delivery; the cancel flag is read again after Capture returns.
-                    SettingWorker.CancelAsync();
+                    replaceWorker.CancelAsync();
                 }
             }
             catch (Exception ex)
@@ -384,7 +384,7 @@ namespace MJPEG.Forms
         }
         private void OnPacketArrival(object a, PacketCapture c)
         {
-            if (SettingWorker.CancellationPending)
+            if (replaceWorker.CancellationPending)
             {
                 device.Close();
                 return;
@@ -450,17 +450,17 @@ namespace MJPEG.Forms
             oFile.Text = iFile.Text.Contains(".ip.cap") ? iFile.Text.Replace(".ip.cap", "") : "";
         }
 
-        private void SettingWorker_DoWork(object sender, DoWorkEventArgs e)
+        private void replaceWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             error = null;
             try
             {
                 device.Open();
-                writer = new CaptureFileWriterDevice(dfile, FileMode.Create);
+                writer = new CaptureFileWriterDevice(outputPath, FileMode.Create);
                 writer.Open(device);
                 // -1 reads until the end of the file or until the device is closed.
                 device.Capture(-1);
-                e.Cancel = SettingWorker.CancellationPending;
+                e.Cancel = replaceWorker.CancellationPending;
             }
             catch (Exception ex)
             {
@@ -469,7 +469,7 @@ namespace MJPEG.Forms
             }
         }
 
-        private void SettingWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void replaceWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (error != null)
             {
@@ -484,10 +484,10 @@ namespace MJPEG.Forms
             PGB.Style = ProgressBarStyle.Blocks;
             Enabled = true;
 
-            adapters.Text = ("Start");
+            startButton.Text = ("Start");
         }
 
-        private void MessageBoxForm_Load(object a, EventArgs b)
+        private void FormIP_Load(object a, EventArgs b)
         {
         }
 
@@ -500,13 +500,13 @@ namespace MJPEG.Forms
             if (string.IsNullOrEmpty(line)) return;
 
             // Called from other threads; the append is re-invoked on the text box's own thread.
-            if (this.ffffffmessagebox.InvokeRequired)
+            if (this.outputBox.InvokeRequired)
             {
-                this.ffffffmessagebox.Invoke(new AppendTextHandler(OnOutputDataReceived), line);
+                this.outputBox.Invoke(new AppendTextHandler(OnOutputDataReceived), line);
                 return;
             }
 
-            this.ffffffmessagebox.AppendText(line + Environment.NewLine);
+            this.outputBox.AppendText(line + Environment.NewLine);
         }
 
         private delegate void AppendTextHandler(string s);

@@ -157,9 +157,9 @@ namespace MJPEG.Forms
      catch (ThreadAbortException)
        {
        }
-     catch (Exception Exc)
+     catch (Exception ex)
        {
-        MessageBox.Show(Exc.ToString());
+        MessageBox.Show(ex.ToString());
        }
      // This is not reached after Abort, because ThreadAbortException is raised again at the end of
      // its catch block; the click handler calls StopSending instead. The read thread is aborted
